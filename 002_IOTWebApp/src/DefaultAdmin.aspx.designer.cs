@@ -1,0 +1,7 @@
+namespace IOTWebApp
+{
+    public partial class DefaultAdmin
+    {
+        protected global::System.Web.UI.WebControls.Menu MenuAdmin;
+    }
+}

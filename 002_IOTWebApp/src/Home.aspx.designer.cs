@@ -1,0 +1,7 @@
+namespace IOTWebApp
+{
+    public partial class Home
+    {
+        protected global::System.Web.UI.WebControls.Label LabelMensaje;
+    }
+}

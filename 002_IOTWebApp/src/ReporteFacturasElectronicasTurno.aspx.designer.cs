@@ -1,0 +1,19 @@
+namespace IOTWebApp
+{
+    public partial class ReporteFacturasElectronicasTurno
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaIni;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaFin;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TextBoxNumeroFactura;
+
+        protected global::System.Web.UI.WebControls.LinkButton LinkButtonConsultar;
+
+        protected global::System.Web.UI.WebControls.Label LabelMensaje;
+
+        protected global::Microsoft.Reporting.WebForms.ReportViewer ReportViewerPrincipal;
+
+        protected global::System.Web.UI.WebControls.Button btnExport;
+    }
+}

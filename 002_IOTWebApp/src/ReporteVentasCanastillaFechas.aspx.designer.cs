@@ -1,0 +1,17 @@
+namespace IOTWebApp
+{
+    public partial class ReporteVentasCanastillaFechas
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TextBoxFechaInicial;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TextBoxFechaFinal;
+
+        protected global::System.Web.UI.WebControls.CheckBoxList IslasList;
+
+        protected global::System.Web.UI.WebControls.LinkButton LinkButtonConsultar;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl ErrorMsg;
+
+        protected global::Microsoft.Reporting.WebForms.ReportViewer ReportViewerPrincipal;
+    }
+}

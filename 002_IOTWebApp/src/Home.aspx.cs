@@ -18,7 +18,9 @@ namespace IOTWebApp
         [ThreadStatic]
         private static SessionSky sessionSky;
 
-        protected void Page_Load(object sender, EventArgs e)
+        // PreRender, not Load: the master picks the session's station in its own Load, which runs
+        // after the page's Load, so on the first visit after sign-in the station is set only by now.
+        protected void Page_PreRender(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
 

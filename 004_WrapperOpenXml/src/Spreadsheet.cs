@@ -146,13 +146,33 @@ namespace Wrapper.OpenXml
             addTable(adapted, s, cords[0], cords[1], workbookPart, worksheetPart);
         }
         /// <summary>
-        /// Graph output is not available; both graph methods throw.
+        /// values[i] is one point { x, y1, y2, ... }; the points are written from row x, column y, and a
+        /// scatter chart with one series per y column is drawn beside them.
         /// </summary>
         public void Add2DGraph(Object[][] values, uint x, uint y, WorksheetPart worksheetPart) {
-            throw new NotImplementedException();
+            addRows(values, x, y, worksheetPart);
+            uint last = x + (uint)values.Length - 1;
+            string series = String.Concat(Enumerable.Range(1, values[0].Length - 1).Select(k => String.Format(
+                "<c:ser><c:idx val=\"{0}\"/><c:order val=\"{0}\"/><c:xVal><c:numRef><c:f>{1}</c:f></c:numRef></c:xVal><c:yVal><c:numRef><c:f>{2}</c:f></c:numRef></c:yVal><c:smooth val=\"0\"/></c:ser>",
+                k - 1, getRange(worksheetPart, y, x, last), getRange(worksheetPart, y + (uint)k, x, last))));
+            addChart("<c:plotArea><c:scatterChart><c:scatterStyle val=\"lineMarker\"/>" + series + "<c:axId val=\"1\"/><c:axId val=\"2\"/></c:scatterChart>" +
+                getAxis("valAx", 1, "b", 2) + getAxis("valAx", 2, "l", 1) + "</c:plotArea>", x, y + (uint)values[0].Length, worksheetPart);
         }
+        /// <summary>
+        /// values[i][j] is the point { x, y, z } of a grid: the y values head the columns from row x,
+        /// column y + 1, each grid row starts with its x value, and a surface chart with one series per
+        /// y column is drawn beside them.
+        /// </summary>
         public void Add3DGraph(Object[][][] values, uint x, uint y, WorksheetPart worksheetPart) {
-            throw new NotImplementedException();
+            Object[][] rows = new Object[][] { new Object[] { "" }.Concat(values[0].Select(p => p[1])).ToArray() }
+                .Concat(values.Select(r => new Object[] { r[0][0] }.Concat(r.Select(p => p[2])).ToArray())).ToArray();
+            addRows(rows, x, y, worksheetPart);
+            uint last = x + (uint)values.Length;
+            string series = String.Concat(Enumerable.Range(1, values[0].Length).Select(k => String.Format(
+                "<c:ser><c:idx val=\"{0}\"/><c:order val=\"{0}\"/><c:tx><c:strRef><c:f>{1}</c:f></c:strRef></c:tx><c:cat><c:numRef><c:f>{2}</c:f></c:numRef></c:cat><c:val><c:numRef><c:f>{3}</c:f></c:numRef></c:val></c:ser>",
+                k - 1, getRange(worksheetPart, y + (uint)k, x, x), getRange(worksheetPart, y, x + 1, last), getRange(worksheetPart, y + (uint)k, x + 1, last))));
+            addChart("<c:view3D><c:rotX val=\"15\"/><c:rotY val=\"20\"/></c:view3D><c:plotArea><c:surface3DChart>" + series + "<c:axId val=\"1\"/><c:axId val=\"2\"/><c:axId val=\"3\"/></c:surface3DChart>" +
+                getAxis("catAx", 1, "b", 2) + getAxis("valAx", 2, "l", 1) + getAxis("serAx", 3, "b", 2) + "</c:plotArea>", x, y + (uint)rows[0].Length, worksheetPart);
         }
         /// <summary>
         /// e must be the workbook root element. The table goes at A1 of the first worksheet part.
@@ -180,9 +200,9 @@ namespace Wrapper.OpenXml
                 .FirstOrDefault();
             if (conditionalFormatting == null)
             {
-                // The schema orders conditionalFormatting before tableParts, so a new block goes
-                // in front of an existing TableParts element instead of after it.
-                ss.TableParts table = worksheetPart.Worksheet.Descendants<ss.TableParts>().Cast<ss.TableParts>().Select(tbl => tbl).FirstOrDefault();
+                // The schema orders conditionalFormatting before drawing and tableParts, so a new block goes
+                // in front of an existing Drawing or TableParts element instead of after it.
+                OpenXmlElement table = (OpenXmlElement)worksheetPart.Worksheet.GetFirstChild<ss.Drawing>() ?? worksheetPart.Worksheet.Descendants<ss.TableParts>().FirstOrDefault();
                 if (table == null)
                 {
                     conditionalFormatting = worksheetPart.Worksheet.AppendChild<ss.ConditionalFormatting>(new ss.ConditionalFormatting() { SequenceOfReferences = new ListValue<StringValue>() { InnerText = span } });
@@ -277,7 +297,7 @@ namespace Wrapper.OpenXml
                             MethodInfo cn = mif.Where(m => m.Name.Equals("Count")).FirstOrDefault();
                             if (mi == null)
                             {
-                                dr[prop.Name] = value.Count();
+                                dr[prop.Name] = ((System.Collections.ICollection)value).Count;
                             }
                             else
                             {
@@ -399,6 +419,9 @@ namespace Wrapper.OpenXml
             switch (type)
             {
                 // Strings are stored inline, so no shared string table part is needed.
+                case "Boolean":
+                case "DateTime":
+                case "DBNull":
                 case "String":
                     cell.DataType = ss.CellValues.InlineString;
                     ss.InlineString inlineString = new ss.InlineString();
@@ -414,7 +437,7 @@ namespace Wrapper.OpenXml
                 // Without a DataType the cell is read as a number, so other values are written as
                 // their ToString text.
                 default:
-                    cell.AppendChild(new ss.CellValue() { Text = value.ToString() });
+                    cell.AppendChild(new ss.CellValue() { Text = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) });
                     break;
             }
             return cell;
@@ -499,6 +522,58 @@ namespace Wrapper.OpenXml
                 }
             }
         }
+        //add graph methods
+        private void addRows(Object[][] rows, uint x, uint y, WorksheetPart worksheetPart) {
+            ss.SheetData sd = worksheetPart.Worksheet.GetFirstChild<ss.SheetData>();
+            for (uint i = 0; i < rows.Length; i++)
+            {
+                ss.Row row = getRow(sd, x + i);
+                if (row == null) sd.AppendChild<ss.Row>(createRow(y, x + i, rows[i]));
+                else addToRow(row, y, x + i, rows[i]);
+            }
+        }
+        /// <summary>
+        /// Absolute reference to rows x0..x1 of column y on the worksheet's own sheet, e.g. 'Sheet1'!$B$2:$B$5.
+        /// </summary>
+        private string getRange(WorksheetPart worksheetPart, uint y, uint x0, uint x1) {
+            WorkbookPart workbookPart = worksheetPart.GetParentParts().OfType<WorkbookPart>().First();
+            string name = workbookPart.Workbook.Sheets.Elements<ss.Sheet>().First(s => s.Id == workbookPart.GetIdOfPart(worksheetPart)).Name;
+            return String.Format("'{0}'!${1}${2}:${1}${3}", name.Replace("'", "''"), getHeader(y), x0, x1);
+        }
+        private string getAxis(string type, int id, string position, int crossId) {
+            return String.Format("<c:{0}><c:axId val=\"{1}\"/><c:scaling><c:orientation val=\"minMax\"/></c:scaling><c:delete val=\"0\"/><c:axPos val=\"{2}\"/><c:crossAx val=\"{3}\"/></c:{0}>", type, id, position, crossId);
+        }
+        /// <summary>
+        /// Adds a chart part with the given chart content to the sheet's drawing, anchored from row x,
+        /// column y over 8 columns and 15 rows.
+        /// </summary>
+        private void addChart(string chart, uint x, uint y, WorksheetPart worksheetPart) {
+            DrawingsPart drawingsPart = worksheetPart.DrawingsPart;
+            if (drawingsPart == null)
+            {
+                drawingsPart = worksheetPart.AddNewPart<DrawingsPart>();
+                drawingsPart.WorksheetDrawing = new DocumentFormat.OpenXml.Drawing.Spreadsheet.WorksheetDrawing();
+                // The schema orders drawing before tableParts.
+                ss.Drawing drawing = new ss.Drawing() { Id = worksheetPart.GetIdOfPart(drawingsPart) };
+                ss.TableParts tableParts = worksheetPart.Worksheet.GetFirstChild<ss.TableParts>();
+                if (tableParts == null) worksheetPart.Worksheet.Append(drawing);
+                else worksheetPart.Worksheet.InsertBefore(drawing, tableParts);
+            }
+            ChartPart chartPart = drawingsPart.AddNewPart<ChartPart>();
+            chartPart.ChartSpace = new DocumentFormat.OpenXml.Drawing.Charts.ChartSpace(
+                "<c:chartSpace xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\"><c:chart>" + chart +
+                "<c:legend><c:legendPos val=\"r\"/></c:legend><c:plotVisOnly val=\"1\"/></c:chart></c:chartSpace>");
+            int n = drawingsPart.WorksheetDrawing.ChildElements.Count + 2;
+            drawingsPart.WorksheetDrawing.Append(new DocumentFormat.OpenXml.Drawing.Spreadsheet.TwoCellAnchor(String.Format(
+                "<xdr:twoCellAnchor xmlns:xdr=\"http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\">" +
+                "<xdr:from><xdr:col>{0}</xdr:col><xdr:colOff>0</xdr:colOff><xdr:row>{1}</xdr:row><xdr:rowOff>0</xdr:rowOff></xdr:from>" +
+                "<xdr:to><xdr:col>{2}</xdr:col><xdr:colOff>0</xdr:colOff><xdr:row>{3}</xdr:row><xdr:rowOff>0</xdr:rowOff></xdr:to>" +
+                "<xdr:graphicFrame macro=\"\"><xdr:nvGraphicFramePr><xdr:cNvPr id=\"{4}\" name=\"Chart {4}\"/><xdr:cNvGraphicFramePr/></xdr:nvGraphicFramePr>" +
+                "<xdr:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"0\" cy=\"0\"/></xdr:xfrm><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/chart\">" +
+                "<c:chart xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\" r:id=\"{5}\"/>" +
+                "</a:graphicData></a:graphic></xdr:graphicFrame><xdr:clientData/></xdr:twoCellAnchor>",
+                y - 1, x - 1, y + 7, x + 14, n, drawingsPart.GetIdOfPart(chartPart))));
+        }
 
         /// <summary>
         /// TableName becomes part of the display name, which may not contain spaces.
@@ -531,13 +606,13 @@ namespace Wrapper.OpenXml
             // The range covers the header plus every data row, e.g. 2 columns and 3 rows from A1
             // give "A1:B4".
             string a1 = String.Format("{0}{1}:{2}{3}", getHeader(y) , x, getHeader(y + (uint)t.Columns.Count - 1), x + (uint)t.Rows.Count);
-            // Id and names come from the per-sheet table count, so they repeat when tables on
-            // different sheets reach the same count.
+            // Id and names come from the workbook-wide table count, so they stay unique across sheets.
+            uint tableId = (uint)workbookPart.WorksheetParts.Sum(w => w.TableDefinitionParts.Count());
             ss.Table table = new ss.Table()
             {
-                Id = tableParts.Count,
-                Name = "table" + tableParts.Count,
-                DisplayName = t.TableName + tableParts.Count,
+                Id = tableId,
+                Name = "table" + tableId,
+                DisplayName = t.TableName + tableId,
                 Reference = a1,
                 TotalsRowShown = false
             };

@@ -1,0 +1,78 @@
+using Entidades;
+using IOTData;
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace IOTControl
+{
+    /// <summary>
+    /// Dispensadores de la estacion.
+    /// enviarSolicitudMedidasVeederRoot no habla con ningun equipo: el canal hacia el controlador
+    /// (MQTT/Beagle) no esta en este repositorio, asi que la solicitud solo queda registrada en la
+    /// tabla SolicitudVeederRoot (y en VeederRoot.FechaUltimaSolicitud) para quien la despache.
+    /// </summary>
+    public class DispensadorBL
+    {
+        /// <summary>El dispensador con ese id; sin fila, un Dispensador vacio.</summary>
+        public Dispensador TraerDispensador(string pIdDispensador)
+        {
+            DispensadorDA vlDispensadorDA = new DispensadorDA();
+            Dispensador vlDispensador = new Dispensador();
+            DataTable vlTabla = vlDispensadorDA.TraerDispensador(pIdDispensador);
+            if (vlTabla.Rows.Count > 0)
+            {
+                DataRow vlRow = vlTabla.Rows[0];
+                vlDispensador.idDispensador = vlRow["IdDispensador"].ToString();
+                vlDispensador.idIsla = Convert.ToInt32(vlRow["IdIsla"]);
+                vlDispensador.idEstacion = Convert.ToInt32(vlRow["IdEstacion"]);
+                vlDispensador.numeroIslaLocal = vlRow["NumeroIslaLocal"] == DBNull.Value ? 0 : Convert.ToInt32(vlRow["NumeroIslaLocal"]);
+                vlDispensador.numeroDispensadorLocal = Convert.ToInt32(vlRow["NumeroDispensadorLocal"]);
+                vlDispensador.marca = vlRow["Marca"].ToString();
+                vlDispensador.modelo = vlRow["Modelo"].ToString();
+                vlDispensador.activo = Convert.ToBoolean(vlRow["Activo"]);
+                vlDispensador.ipLocal = vlRow["IpLocal"].ToString();
+                vlDispensador.digitosDinero = Convert.ToInt32(vlRow["DigitosDinero"]);
+                vlDispensador.PPUx10 = Convert.ToBoolean(vlRow["PPUx10"]);
+                vlDispensador.ProximoServicio = Convert.ToDecimal(vlRow["ProximoServicio"]);
+            }
+            return vlDispensador;
+        }
+
+        /// <summary>
+        /// Posiciones del dispensador. pHoraFeliz (de EstacionBL.traerHoraFelizEstacion) no se aplica:
+        /// Posicion no lleva grados ni precios.
+        /// </summary>
+        public List<Posicion> traerPosicionesDispensador(string pIdDispensador, DataTable pHoraFeliz = null)
+        {
+            DispensadorDA vlDispensadorDA = new DispensadorDA();
+            List<Posicion> vlPosicionList = new List<Posicion>();
+            DataTable vlTabla = vlDispensadorDA.traerPosicionesDispensador(pIdDispensador);
+            foreach (DataRow vlRow in vlTabla.Rows)
+            {
+                Posicion vlPosicion = new Posicion();
+                vlPosicion.idPosicion = Convert.ToInt32(vlRow["IdPosicion"]);
+                vlPosicion.numeroPosicionLocal = Convert.ToInt32(vlRow["NumeroPosicionLocal"]);
+                vlPosicion.numeroGrados = Convert.ToInt32(vlRow["NumeroGrados"]);
+                vlPosicion.activo = Convert.ToBoolean(vlRow["Activo"]);
+                vlPosicion.idDispensador = vlRow["IdDispensador"].ToString();
+                vlPosicion.numeroDispensadorLocal = Convert.ToInt32(vlRow["NumeroDispensadorLocal"]);
+                vlPosicion.idIsla = Convert.ToInt32(vlRow["IdIsla"]);
+                vlPosicion.numeroIslaLocal = vlRow["NumeroIslaLocal"] == DBNull.Value ? 0 : Convert.ToInt32(vlRow["NumeroIslaLocal"]);
+                vlPosicion.noIbutton = Convert.ToInt32(vlRow["NoIbutton"]);
+                vlPosicion.noImpresora = Convert.ToInt32(vlRow["NoImpresora"]);
+                vlPosicion.noTag = Convert.ToInt32(vlRow["NoTag"]);
+                vlPosicion.noBanda = Convert.ToInt32(vlRow["NoBanda"]);
+                vlPosicionList.Add(vlPosicion);
+            }
+            return vlPosicionList;
+        }
+
+        /// <summary>Pide lecturas de tanques al equipo Veeder-Root (stand-in: solo registra la solicitud).</summary>
+        public bool enviarSolicitudMedidasVeederRoot(string pMacVeederRoot, int pIdEstacion, string pClientId)
+        {
+            DispensadorDA vlDispensadorDA = new DispensadorDA();
+            return vlDispensadorDA.insertarSolicitudMedidasVeederRoot(pMacVeederRoot, pIdEstacion, pClientId);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Wrapper.OpenXml
+{
+    public interface IWordprocessor
+    {
+    }
+}

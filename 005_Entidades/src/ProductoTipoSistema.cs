@@ -1,0 +1,9 @@
+using System;
+
+namespace Entidades
+{
+    public class ProductoTipoSistema
+    {
+        public int codigoProductoSistema { get; set; }
+    }
+}

@@ -288,7 +288,7 @@ namespace IOTControl
                     venta.idVenta = int.Parse(dtVenta.Rows[0]["idVenta"].ToString());
                     venta.dinero = decimal.Parse(dtVenta.Rows[0]["Dinero"].ToString());
                     venta.volumen = decimal.Parse(dtVenta.Rows[0]["Volumen"].ToString());
-                    venta.precio = decimal.Parse(dtVenta.Rows[0]["Volumen"].ToString());
+                    venta.precio = decimal.Parse(dtVenta.Rows[0]["Precio"].ToString());
                     venta.idEstadoTransaccionPago = dtVenta.Rows[0]["idEstadoTransaccionPago"].ToString();
                     venta.idTipoTransaccion = dtVenta.Rows[0]["IdTipoTransaccion"].ToString();
                     return mensajeSolicitud.RespuestaSolicitud(venta);
@@ -1049,7 +1049,7 @@ namespace IOTControl
                         // The response is read dynamically, so a null or differently shaped
                         // response throws here after the sale has already been marked
                         // synchronized.
-                        logBL.insertarOperacionWeb(fechaActual, fechaActual, "{Cedula: " + identificacionFidelidad + ", Valor: " + dinero.ToString() + "}", ((dynamic)respuesta).toString(), "LEALP", "SATE", idEstacion, idVentaLocal);
+                        logBL.insertarOperacionWeb(fechaActual, fechaActual, "{Cedula: " + identificacionFidelidad + ", Valor: " + dinero.ToString() + "}", ((dynamic)respuesta).toString(), "LEALP", "LEAL", idEstacion, idVenta);
                     }
                 }
             }
@@ -1132,11 +1132,10 @@ namespace IOTControl
                 if (fidelidadService.AcumularFidelizarVenta(int.Parse(codigoEDS), codigoProductoSistema, idTipoIdentificacionFidelidad, identificacionFidelidad, CLIENTE_ID, CLAVE_SECRETA, URL_CLIENTE, venta, idFormaPago, idTipoSistema, out codigoError, out mensajeError, out urlService, out respuesta))
                     actualizarSincronizadoFidelizacion(idProgramacionVenta, true, 0, 0, "", "");
 
-                // The log is written for every sale, successful or not. The sale id is passed as 0
-                // here, unlike the other loyalty syncs.
+                // The log is written for every sale, successful or not.
                 LogOperacionBL logBL = new LogOperacionBL();
                 DateTime fechaActual = DateTime.UtcNow.AddHours(-5);
-                logBL.insertarOperacionWeb(fechaActual, fechaActual, urlService, respuesta, "ACULM", "SATE", idEstacion, 0);
+                logBL.insertarOperacionWeb(fechaActual, fechaActual, urlService, respuesta, "ACULM", "SATE", idEstacion, venta.idVenta);
             }
         }
 

@@ -454,6 +454,7 @@ INSERT INTO ModuloSKY (IdModuloSKY, ModuloSKY) VALUES
   ('FLTEX', 'Flota Texaco'),
   ('FIDCA', 'Fidelizacion Campeon'),
   ('FIDTE', 'Fidelizacion Terpel (Satelite Miles)'),
+  ('FIDLE', 'Fidelizacion Leal'),
   ('IDENT', 'Identificadores'),
   ('PNCOL', 'Puntos Colombia'),
   ('VEEDE', 'Veeder-Root');

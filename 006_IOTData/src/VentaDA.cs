@@ -137,7 +137,8 @@ namespace IOTData
                 "@idEstacion", pIdEstacion, "@idIslero", pIdIslero, "@fecha", pFechaInicial);
             DateTime fechaInicioTurno = apertura == null ? pFechaInicial : Convert.ToDateTime(apertura);
 
-            // La autorizacion de credito viene de la programacion de la terminal o del numero de autorizacion.
+            // La autorizacion de credito viene de la programacion de la terminal o del numero de autorizacion
+            // que recibio la terminal (el del sistema externo o, si es numerico, el IdAutorizacionOnLine local).
             object idAutorizacion = null;
             if (pIdProgramacionTerminal > 0)
                 idAutorizacion = Conexion.Escalar(
@@ -145,10 +146,14 @@ namespace IOTData
                     + "AND NumeroTerminalLocal = @terminal AND IdProgramacionTerminal = @programacion AND IdVenta IS NULL "
                     + "ORDER BY IdProgramacionVenta DESC LIMIT 1",
                     "@idEstacion", pIdEstacion, "@terminal", pNumeroTerminalLocal, "@programacion", pIdProgramacionTerminal);
+            int idLocal;
+            if (!int.TryParse(pNumeroAutorizacionOnLine, out idLocal))
+                idLocal = -1;
             if ((idAutorizacion == null || idAutorizacion == DBNull.Value) && !string.IsNullOrEmpty(pNumeroAutorizacionOnLine))
                 idAutorizacion = Conexion.Escalar(
-                    "SELECT MAX(IdAutorizacionOnLine) FROM AutorizacionOnLine WHERE IdEstacion = @idEstacion AND NumeroAutorizacionOnLine = @numero",
-                    "@idEstacion", pIdEstacion, "@numero", pNumeroAutorizacionOnLine);
+                    "SELECT MAX(IdAutorizacionOnLine) FROM AutorizacionOnLine WHERE IdEstacion = @idEstacion "
+                    + "AND (NumeroAutorizacionOnLine = @numero OR IdAutorizacionOnLine = @idLocal)",
+                    "@idEstacion", pIdEstacion, "@numero", pNumeroAutorizacionOnLine, "@idLocal", idLocal);
             if (idAutorizacion == DBNull.Value)
                 idAutorizacion = null;
 

@@ -15,28 +15,29 @@ namespace IOT.Tests
     /// </summary>
     public class VentaTests
     {
-        private class Escenario
+        internal class Escenario
         {
-            public int IdEstacion, IdPosicion, IdGrado, IdIslero;
+            public int IdEstacion, IdPosicion, IdGrado, IdIslero, IdIsla, IdTanque;
+            public string IdDispensador;
             public DateTime AperturaTurno;
         }
 
-        private static Escenario CrearEstacion()
+        internal static Escenario CrearEstacion()
         {
             Escenario e = new Escenario();
             string sufijo = Guid.NewGuid().ToString("N").Substring(0, 10);
             e.IdEstacion = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Estacion (NombreEstacion, Activo, IdPropietarioEDS) VALUES (@nombre, 1, 1); SELECT LAST_INSERT_ID();",
                 "@nombre", "EDS ventas " + sufijo));
-            int idIsla = Convert.ToInt32(Conexion.Escalar(
+            int idIsla = e.IdIsla = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Isla (IdEstacion, NumeroIslaLocal) VALUES (@e, 1); SELECT LAST_INSERT_ID();", "@e", e.IdEstacion));
-            string idDispensador = "DISP-" + sufijo;
+            string idDispensador = e.IdDispensador = "DISP-" + sufijo;
             Conexion.Ejecutar("INSERT INTO Dispensador (IdDispensador, IdEstacion, IdIsla, NumeroDispensadorLocal) VALUES (@d, @e, @isla, 1)",
                 "@d", idDispensador, "@e", e.IdEstacion, "@isla", idIsla);
             e.IdPosicion = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Posicion (IdDispensador, NumeroPosicionLocal, NumeroGrados) VALUES (@d, 1, 1); SELECT LAST_INSERT_ID();",
                 "@d", idDispensador));
-            int idTanque = Convert.ToInt32(Conexion.Escalar(
+            int idTanque = e.IdTanque = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto) VALUES (@e, 1, 1); SELECT LAST_INSERT_ID();", "@e", e.IdEstacion));
             e.IdGrado = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Grado (IdPosicion, NumeroGradoLocal, IdTanque, IdNivelPrecio) VALUES (@p, 1, @t, 1); SELECT LAST_INSERT_ID();",
@@ -51,7 +52,7 @@ namespace IOT.Tests
         }
 
         /// <summary>Venta de contado en la posicion 1, grado 1: pDinero a 10000 por galon.</summary>
-        private static Venta NuevaVenta(Escenario pEstacion, decimal pDinero)
+        internal static Venta NuevaVenta(Escenario pEstacion, decimal pDinero)
         {
             DateTime inicio = pEstacion.AperturaTurno.AddHours(1);
             return new Venta

@@ -24,6 +24,8 @@ namespace IOT.Tests
         public string Html { get; private set; } = "";
         public Uri Url { get; private set; }
         public HttpStatusCode Status { get; private set; }
+        /// <summary>Media type of the last response (text/html, or the type of a file a page sends).</summary>
+        public string TipoContenido { get; private set; }
 
         public WebClient()
         {
@@ -60,6 +62,28 @@ namespace IOT.Tests
             List<string> todos = new List<string> { "__EVENTTARGET", eventTarget, "__EVENTARGUMENT", "" };
             todos.AddRange(campos);
             return Post(todos.ToArray());
+        }
+
+        /// <summary>PostBack with one file field sent as a browser sends a chosen file (multipart form).</summary>
+        public string PostBackArchivo(string eventTarget, string campoArchivo, string nombreArchivo, byte[] contenido, params string[] campos)
+        {
+            Dictionary<string, string> datos = CamposFormulario(Html);
+            datos["__EVENTTARGET"] = eventTarget;
+            datos["__EVENTARGUMENT"] = "";
+            for (int i = 0; i + 1 < campos.Length; i += 2) datos[campos[i]] = campos[i + 1];
+            MultipartFormDataContent formulario = new MultipartFormDataContent();
+            foreach (KeyValuePair<string, string> campo in datos)
+                formulario.Add(Parte(new ByteArrayContent(Encoding.UTF8.GetBytes(campo.Value)), campo.Key, null));
+            formulario.Add(Parte(new ByteArrayContent(contenido), campoArchivo, nombreArchivo));
+            Match form = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"");
+            string accion = form.Success ? WebUtility.HtmlDecode(form.Groups[1].Value).TrimStart('.', '/') : Url.AbsolutePath.TrimStart('/');
+            return Leer(http.PostAsync(accion, formulario).GetAwaiter().GetResult());
+        }
+
+        private static HttpContent Parte(HttpContent parte, string nombre, string archivo)
+        {
+            parte.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"" + nombre + "\"", FileName = archivo == null ? null : "\"" + archivo + "\"" };
+            return parte;
         }
 
         /// <summary>Signs in on Default.aspx; ends on Home.aspx when the user and password are right.</summary>
@@ -136,6 +160,7 @@ namespace IOT.Tests
         {
             Status = respuesta.StatusCode;
             Url = respuesta.RequestMessage.RequestUri;
+            TipoContenido = respuesta.Content.Headers.ContentType == null ? null : respuesta.Content.Headers.ContentType.MediaType;
             Html = respuesta.Content.ReadAsStringAsync().GetAwaiter().GetResult();
             return Html;
         }

@@ -441,9 +441,7 @@ namespace IOTControl
 				ProductoBL productoBL4 = new ProductoBL();
 				ProductoTipoSistema productoTipoSistema4 = productoBL4.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
 				CreditoDA creditoDA4 = new CreditoDA();
-				// The local row is recorded with system slot 1 even when this call validates slot
-				// 2, unlike SATE and TEXA, which pass the system being validated.
-				int pIdAutorizacion4 = creditoDA4.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pEstacion.IdTipoSistema1, pPlaca);
+				int pIdAutorizacion4 = creditoDA4.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
 				IOTWebClient.MasterOnline.RespuestaModel respuestaModel4 = new MasterOnlineService().AutorizacionMasterOnline(productoTipoSistema4.codigoProductoSistema, pCodigoEDSSistemaValidar, pKilometraje, pIdentificadorWeb);
 				string pEstado = "";
 				if (respuestaModel4.CodRespuesta == "00")
@@ -571,7 +569,7 @@ namespace IOTControl
 				ProductoBL productoBL3 = new ProductoBL();
 				ProductoTipoSistema productoTipoSistema3 = productoBL3.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
 				CreditoDA creditoDA3 = new CreditoDA();
-				int pIdAutorizacion3 = creditoDA3.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pEstacion.IdTipoSistema1, pPlaca);
+				int pIdAutorizacion3 = creditoDA3.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
 				IOTWebClient.Autogas.RespuestaModel respuestaModel3 = new AutogasOnlineService().AutorizacionMasterOnline(productoTipoSistema3.codigoProductoSistema, pCodigoEDSSistemaValidar, pKilometraje, pIdentificadorWeb, pPrecioLocal, out var message, out var respuesta);
 				string pEstado = "";
 				// AGAS accepts both "00" and "0" as approval.
@@ -915,8 +913,9 @@ namespace IOTControl
 					}
 				}
 			}
-			// Reads from the last result returned, so on a network retry the id and the state
-			// belong to that attempt.
+			// Reads from the last result returned, so on a network retry the id, the state and the
+			// message belong to that attempt.
+			respuestaAutorizacionCreditoCanastaModel.Mensaje = dataTable.Rows[0]["Mensaje"].ToString();
 			respuestaAutorizacionCreditoCanastaModel.IdAutorizacionCanastillaCredito = int.Parse(dataTable.Rows[0]["IdAutorizacionCanastillaCredito"].ToString());
 			if (respuestaAutorizacionCreditoCanastaModel.autorizado)
 			{
@@ -1003,7 +1002,7 @@ namespace IOTControl
 		}
 
 		/// <summary>
-		/// Always returns false. For MAOL the product is looked up, but nothing is sent.
+		/// For MAOL in slot 1 the new price of the grade's product goes to MasterOnline; true when it was accepted.
 		/// </summary>
 		public bool SincronizarPrecioOnLine(int pIdEstacion, int pIdGrado, decimal pNuevoPrecio, int pNivelPrecio)
 		{
@@ -1014,7 +1013,7 @@ namespace IOTControl
 			if (pEstacion.IdTipoSistema1 == "MAOL")
 			{
 				ProductoBL productoBL = new ProductoBL();
-				productoBL.traerProductoTipoSistema(pIdGrado, pEstacion.IdTipoSistema1);
+				result = new MasterOnlineService().InsertarPrecio(pEstacion.CodigoEDSSistema1, productoBL.traerProductoTipoSistema(pIdGrado, pEstacion.IdTipoSistema1).codigoProductoSistema, pNuevoPrecio, pNivelPrecio);
 			}
 			return result;
 		}

@@ -74,5 +74,57 @@ namespace IOTControl
             DispensadorDA vlDispensadorDA = new DispensadorDA();
             return vlDispensadorDA.insertarSolicitudMedidasVeederRoot(pMacVeederRoot, pIdEstacion, pClientId);
         }
+
+        /// <summary>Dispensadores de la estacion (EstacionBL.traerDispensadores).</summary>
+        public List<Dispensador> TraerDispensadores(int pIdEstacion)
+        {
+            return new EstacionBL().traerDispensadores(pIdEstacion);
+        }
+
+        /// <summary>1 insertado, -1 IdDispensador ya existe, -2 numero de dispensador repetido en la estacion.</summary>
+        public int InsertarDispensador(Dispensador pDispensador)
+        {
+            DispensadorDA vlDispensadorDA = new DispensadorDA();
+            int vlValidacion = vlDispensadorDA.ValidarDispensador(pDispensador.idDispensador, pDispensador.idEstacion, pDispensador.numeroDispensadorLocal, true);
+            if (vlValidacion < 0)
+            {
+                return vlValidacion;
+            }
+            return vlDispensadorDA.InsertarDispensador(pDispensador.idDispensador, pDispensador.idEstacion, pDispensador.idIsla, pDispensador.numeroDispensadorLocal,
+                pDispensador.marca, pDispensador.modelo, pDispensador.activo, pDispensador.PPUx10, pDispensador.ProximoServicio);
+        }
+
+        /// <summary>Filas actualizadas, -2 numero de dispensador repetido en la estacion.</summary>
+        public int ActualizarDispensador(Dispensador pDispensador)
+        {
+            DispensadorDA vlDispensadorDA = new DispensadorDA();
+            int vlValidacion = vlDispensadorDA.ValidarDispensador(pDispensador.idDispensador, pDispensador.idEstacion, pDispensador.numeroDispensadorLocal, false);
+            if (vlValidacion < 0)
+            {
+                return vlValidacion;
+            }
+            return vlDispensadorDA.ActualizarDispensador(pDispensador.idDispensador, pDispensador.idIsla, pDispensador.numeroDispensadorLocal,
+                pDispensador.marca, pDispensador.modelo, pDispensador.activo, pDispensador.PPUx10, pDispensador.ProximoServicio);
+        }
+
+        public int cambiarEstadoDispensador(string pIdDispensador, bool pActivo)
+        {
+            return new DispensadorDA().cambiarEstadoDispensador(pIdDispensador, pActivo);
+        }
+
+        /// <summary>
+        /// Pide al dispensador su configuracion (stand-in, como enviarSolicitudMedidasVeederRoot: solo la
+        /// registra en SolicitudConfiguracionDispensador para quien la despache).
+        /// </summary>
+        public int solicitarConfiguracion(string pIdDispensador)
+        {
+            return new DispensadorDA().solicitarConfiguracion(pIdDispensador);
+        }
+
+        /// <summary>Agrega una posicion al dispensador (PosicionBL.InsertarPosicion).</summary>
+        public int insertarPosicion(Posicion pPosicion)
+        {
+            return new PosicionBL().InsertarPosicion(pPosicion);
+        }
     }
 }

@@ -937,9 +937,7 @@ namespace IOTControl
                 vlGrado.idTanque = int.Parse(vlTableGrado.Rows[i]["idTanque"].ToString());
                 vlGrado.numeroTanqueLocal = int.Parse(vlTableGrado.Rows[i]["NumeroTanqueLocal"].ToString());
                 vlGrado.idNivelPrecio = int.Parse(vlTableGrado.Rows[i]["idNivelPrecio"].ToString());
-                // nivelPrecio is filled from the idNivelPrecio column, so both properties hold the
-                // same number here.
-                vlGrado.nivelPrecio = int.Parse(vlTableGrado.Rows[i]["idNivelPrecio"].ToString());
+                vlGrado.nivelPrecio = int.Parse(vlTableGrado.Rows[i]["NivelPrecio"].ToString());
                 vlGrado.precio = decimal.Parse(vlTableGrado.Rows[i]["precio"].ToString());
                 vlGrado.activo = true;
 
@@ -952,7 +950,7 @@ namespace IOTControl
             // anything is sent.
             for (int i = 0; i < vlGradoList.Count; i++)
             {
-                vlCreditoBL.SincronizarPrecioOnLine(vlGradoList[i].idEstacion,vlGradoList[i].idGrado,vlGradoList[i].precio, vlGradoList[i].idNivelPrecio);
+                vlCreditoBL.SincronizarPrecioOnLine(vlGradoList[i].idEstacion,vlGradoList[i].idGrado,vlGradoList[i].precio, vlGradoList[i].nivelPrecio);
             }
 
             // The result is true whenever no exception escapes. Individual push results are not
@@ -1105,8 +1103,7 @@ namespace IOTControl
                 vlOrdenMercadoPago.OrdenGenerada = (bool)vlOrdenMercadoPagoTable.Rows[i]["OrdenGenerada"];
                 vlOrdenMercadoPago.Id = vlOrdenMercadoPagoTable.Rows[i]["Id"].ToString();
                 vlOrdenMercadoPago.OrderStatus = vlOrdenMercadoPagoTable.Rows[i]["OrderStatus"].ToString();
-                // The shift id is fixed to 1 for every order, whatever the database holds.
-                vlOrdenMercadoPago.Fk_IdTurno = 1;
+                vlOrdenMercadoPago.Fk_IdTurno = DBNull.Value.Equals(vlOrdenMercadoPagoTable.Rows[i]["IdTurno"]) ? 0 : int.Parse(vlOrdenMercadoPagoTable.Rows[i]["IdTurno"].ToString());
                 vlOrdenMercadoPago.Identificador = vlOrdenMercadoPagoTable.Rows[i]["Identificador"].ToString();
                 vlOrdenMercadoPago.IdPosicion = int.Parse(vlOrdenMercadoPagoTable.Rows[i]["IdPosicion"].ToString());
 
@@ -1143,8 +1140,7 @@ namespace IOTControl
                 vlOrdenMercadoPago.OrdenGenerada = (bool)vlOrdenMercadoPagoTable.Rows[i]["OrdenGenerada"];
                 vlOrdenMercadoPago.Id = vlOrdenMercadoPagoTable.Rows[i]["Id"].ToString();
                 vlOrdenMercadoPago.OrderStatus = vlOrdenMercadoPagoTable.Rows[i]["OrderStatus"].ToString();
-                // The shift id is fixed to 1 here as well.
-                vlOrdenMercadoPago.Fk_IdTurno = 1;
+                vlOrdenMercadoPago.Fk_IdTurno = DBNull.Value.Equals(vlOrdenMercadoPagoTable.Rows[i]["IdTurno"]) ? 0 : int.Parse(vlOrdenMercadoPagoTable.Rows[i]["IdTurno"].ToString());
                 vlOrdenMercadoPago.Identificador = vlOrdenMercadoPagoTable.Rows[i]["Identificador"].ToString();
                 vlOrdenMercadoPago.IdPosicion = int.Parse(vlOrdenMercadoPagoTable.Rows[i]["IdPosicion"].ToString());
             }

@@ -28,5 +28,25 @@ namespace IOTControl
             }
             return vlRecursos;
         }
+
+        public int InsertarRecursoRolEstacion(RecursosRolEstacion pRecurso)
+        {
+            return new RecursosRolEstacionDA().GuardarRecursoRolEstacion(pRecurso.IdRol, pRecurso.IdRecurso, pRecurso.Activo);
+        }
+
+        public int InsertarSubRecursoRolEstacion(SubRecursosRolEstacion pSubRecurso)
+        {
+            return new RecursosRolEstacionDA().GuardarSubRecursoRolEstacion(pSubRecurso.IdRol, pSubRecurso.IdSubRecurso, pSubRecurso.Activo);
+        }
+
+        public int ActualizarRecursoRolEstacion(RecursosRolEstacion pRecurso)
+        {
+            return InsertarRecursoRolEstacion(pRecurso);
+        }
+
+        public int ActualizarSubRecursosRolEstacion(SubRecursosRolEstacion pSubRecurso)
+        {
+            return InsertarSubRecursoRolEstacion(pSubRecurso);
+        }
     }
 }

@@ -1223,7 +1223,7 @@ namespace IOTControl
 
                 IOTWebClient.PuntosColombia.PuntosColombiaService puntosColombiaService = new IOTWebClient.PuntosColombia.PuntosColombiaService();
                 EstacionBL estacionBL = new EstacionBL();
-                Entidades.Parametro parametroPCToken = estacionBL.traerParametro("PCTOKEN", "QA");
+                Entidades.Parametro parametroPCToken = estacionBL.traerParametro("PCTOKEN", pAmbiente);
                 accesToken = parametroPCToken.Valor;
                 // The cached token counts as fresh for 1500 seconds after its last update. For
                 // example, a token saved at 10:00:00 is treated as stale from 10:25:00 onward. The
@@ -1239,7 +1239,7 @@ namespace IOTControl
                 if (DateTime.Compare(parametroPCToken.FechaActualizacion, fchActual) < 0 || accesToken == "")
                 {
                     puntosColombiaService.RenovarAccessToken(out accesToken);
-                    estacionBL.actualizarParametro("PCTOKEN", accesToken, "QA");
+                    estacionBL.actualizarParametro("PCTOKEN", accesToken, pAmbiente);
                 }
 
                 // The out parameter pProcesado is overwritten on every row. When the table holds

@@ -76,6 +76,7 @@ namespace IOTWebApp
                     }
                     else if (objResolucionFacturacion.TipoResolucion.Equals("Canasta"))
                     {
+                        DropDownListTipoResolucion.SelectedValue = "Canasta";
                         DropDownListFacturasAlertaCombustible.EnableViewState = false;
                         DropDownListFacturasAlertaCombustible.Visible = false;
                         DropDownListFacturasAlertaCombustible.Enabled = false;
@@ -87,6 +88,7 @@ namespace IOTWebApp
                     }
                     else
                     {
+                        DropDownListTipoResolucion.SelectedValue = objResolucionFacturacion.TipoResolucion;
                         DropDownListFacturasAlertaCanasta.Enabled = false;
                         DropDownListFacturasAlertaCanasta.Visible = false;
                         DropDownListFacturasAlertaCombustible.SelectedValue = objResolucionFacturacion.FacturasAlerta.ToString();
@@ -119,7 +121,7 @@ namespace IOTWebApp
         /// </summary>
         protected void LinkButtonConfirmar_Click(object sender, EventArgs e)
         {
-            LinkButtonCancelar.Enabled = false;
+            LinkButtonConfirmar.Enabled = false;
             try
             {
                 ResolucionFacturacion objResolucionFacturacion = new ResolucionFacturacion();

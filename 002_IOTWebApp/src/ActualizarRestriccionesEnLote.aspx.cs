@@ -53,6 +53,72 @@ namespace IOTWebApp
                 TraerCuentasClienteEDS(idClienteEDS);
             }
         }
+
+        protected void DropDownListCuentaClienteEDS_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            CheckBoxListVehiculosDisponibles.DataSource = new VehiculoBL().TraerVehiculosPorCuenta(Convert.ToInt32(DropDownListCuentaClienteEDS.SelectedValue));
+            CheckBoxListVehiculosDisponibles.DataBind();
+        }
+
+        /// <summary>Pasa a los seleccionados los vehiculos marcados de la cuenta y la placa escrita si es de un vehiculo del propietario.</summary>
+        protected void LinkButtonAdicionar_Click(object sender, EventArgs e)
+        {
+            if (TextBoxPlaca.Text != "" && new VehiculoBL().TraerVehiculo(sessionSky.UsuarioRegistrado.IdPropietarioEDS, TextBoxPlaca.Text).Placa != null)
+                CheckBoxListVehiculosDisponibles.Items.Add(new ListItem(TextBoxPlaca.Text) { Selected = true });
+            MoverVehiculos(CheckBoxListVehiculosDisponibles, CheckBoxListVehiculosSeleccionados);
+            TextBoxPlaca.Text = "";
+        }
+
+        protected void LinkButtonRetirar_Click(object sender, EventArgs e)
+        {
+            MoverVehiculos(CheckBoxListVehiculosSeleccionados, CheckBoxListVehiculosDisponibles);
+        }
+
+        protected void LinkButtonCancelar_Click(object sender, EventArgs e)
+        {
+            Response.Redirect("Vehiculos.aspx");
+        }
+
+        /// <summary>
+        /// A cada vehiculo seleccionado le guarda los limites, dias y familias del formulario, como
+        /// ActualizarVehiculo (sus estaciones permitidas quedan como estaban).
+        /// </summary>
+        protected void LinkButtonConfirmar_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                int idPropietarioEDS = sessionSky.UsuarioRegistrado.IdPropietarioEDS;
+                VehiculoBL vehiculoBL = new VehiculoBL();
+                RestriccionVehiculoBL restriccionVehiculoBL = new RestriccionVehiculoBL();
+                int actualizados = 0;
+                foreach (ListItem vehiculo in CheckBoxListVehiculosSeleccionados.Items)
+                {
+                    RestriccionVehiculo restriccionVehiculo = restriccionVehiculoBL.TraerRestriccionVehiculo(idPropietarioEDS, vehiculo.Value);
+                    restriccionVehiculo.Activa = true;
+                    restriccionVehiculo.PorVolumen = Convert.ToBoolean(RadioButtonListPorVolumen.SelectedValue);
+                    restriccionVehiculo.VisitasDia = Convert.ToInt32(TextBoxVisitasDia.Text);
+                    restriccionVehiculo.VisitasSemana = Convert.ToInt32(TextBoxVisitasSemana.Text);
+                    restriccionVehiculo.VisitasMes = Convert.ToInt32(TextBoxVisitasMes.Text);
+                    restriccionVehiculo.ValorVisita = Convert.ToDecimal(TextBoxValorVisita.Text);
+                    restriccionVehiculo.ValorSemana = Convert.ToDecimal(TextBoxValorSemana.Text);
+                    restriccionVehiculo.ValorMes = Convert.ToDecimal(TextBoxValorMes.Text);
+                    restriccionVehiculo.RestriccionesDia = CheckBoxListRestriccionDia.Items.Cast<ListItem>().Where(item => item.Selected)
+                        .Select(item => new RestriccionDia { Dia = Convert.ToInt32(item.Value) }).ToList();
+                    restriccionVehiculo.RestriccionesFamiliaProducto = CheckBoxListRestriccionFamiliaProducto.Items.Cast<ListItem>().Where(item => item.Selected)
+                        .Select(item => new RestriccionFamiliaProducto { IdFamiliaProducto = item.Value }).ToList();
+                    restriccionVehiculo.RestriccionesEstacion = restriccionVehiculoBL.TraerRestriccionesEstacion(restriccionVehiculo.IdRestriccionVehiculo);
+                    if (vehiculoBL.ActualizarVehiculoExtendido(vehiculoBL.TraerVehiculo(idPropietarioEDS, vehiculo.Value), restriccionVehiculo))
+                        actualizados++;
+                }
+                LabelMensaje.CssClass = "alert alert-success";
+                LabelMensaje.Text = "Actividad ejecutada exitosamente. Vehículos actualizados: " + actualizados;
+            }
+            catch (Exception ex)
+            {
+                LabelMensaje.CssClass = "alert alert-danger";
+                LabelMensaje.Text = "Ocurrió el siguiente error: " + ex.Message;
+            }
+        }
         #endregion
 
         #region Metodos
@@ -125,6 +191,17 @@ namespace IOTWebApp
             CheckBoxListRestriccionFamiliaProducto.DataValueField = "Key";
             CheckBoxListRestriccionFamiliaProducto.DataTextField = "Value";
             CheckBoxListRestriccionFamiliaProducto.DataBind();
+        }
+
+        private void MoverVehiculos(CheckBoxList origen, CheckBoxList destino)
+        {
+            foreach (ListItem vehiculo in origen.Items.Cast<ListItem>().Where(item => item.Selected).ToList())
+            {
+                origen.Items.Remove(vehiculo);
+                vehiculo.Selected = false;
+                if (destino.Items.FindByValue(vehiculo.Value) == null)
+                    destino.Items.Add(vehiculo);
+            }
         }
         #endregion
     }

@@ -139,7 +139,7 @@ namespace IOTWebApp
                     filaActual.FechaActualizacion = System.DateTime.Now;
                     filaActual.Activo = ((System.Web.UI.WebControls.CheckBox)(object)fila.FindControl("ckActivo"))
                         .Checked;
-                    filaActual.IdUsuario = sessionSky.IdUsuario;
+                    filaActual.IdUsuario = sessionSky.UsuarioRegistrado.IdUsuario;
                     filaActual.TipoActualizacion = "ACTUALIZACION";
                     NuevoModelo.Add(filaActual);
                 }
@@ -238,7 +238,7 @@ namespace IOTWebApp
                 }
                 else
                 {
-                    if (bodegaBL.DisminuirStockBodega(bodega, prod, valorCambio, sessionSky.IdUsuario, "AJUSTE",
+                    if (bodegaBL.DisminuirStockBodega(bodega, prod, valorCambio, sessionSky.UsuarioRegistrado.IdUsuario, "AJUSTE",
                         out result))
                     {
                         // Result codes are 0 for success, -1 for the main storeroom's limits, -2
@@ -288,7 +288,7 @@ namespace IOTWebApp
                 }
                 else
                 {
-                    if (bodegaBL.AumentarStockBodega(bodega, prod, valorCambio, sessionSky.IdUsuario, "AJUSTE",
+                    if (bodegaBL.AumentarStockBodega(bodega, prod, valorCambio, sessionSky.UsuarioRegistrado.IdUsuario, "AJUSTE",
                         out result))
                     {
                         switch (result)

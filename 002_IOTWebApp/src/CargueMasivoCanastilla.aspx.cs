@@ -46,6 +46,7 @@ namespace IOTWebApp
             string saveLocation = Server.MapPath("~/Repositorio/Canastilla/CargueProductosCanastillaEDS") + sessionSky.IdEstacion.ToString() + ".csv"; ;
             // One file per station: each upload overwrites the previous file for the same
             // IdEstacion.
+            Directory.CreateDirectory(Path.GetDirectoryName(saveLocation));
             FileUploadTablaAforo.SaveAs(saveLocation);
 
             // Lee el archivo en el datarable
@@ -67,7 +68,7 @@ namespace IOTWebApp
             try
             {
                 // Splitting only on '\n' leaves a trailing '\r' on the last field of Windows line
-                // endings; blank lines, including the final one, are skipped.
+                // endings (trimmed from the barcode below); blank lines, including the final one, are skipped.
                 foreach (string row in text.Split('\n'))
                 {
                     if (!string.IsNullOrEmpty(row))
@@ -88,7 +89,7 @@ namespace IOTWebApp
                         tableProductos.Rows[tableProductos.Rows.Count - 1][5] = Convert.ToDecimal(fila[3]);
                         tableProductos.Rows[tableProductos.Rows.Count - 1][6] = Convert.ToDecimal(fila[4]);
                         tableProductos.Rows[tableProductos.Rows.Count - 1][7] = Convert.ToString(fila[5]);
-                        tableProductos.Rows[tableProductos.Rows.Count - 1][8] = Convert.ToString(fila[6]);
+                        tableProductos.Rows[tableProductos.Rows.Count - 1][8] = Convert.ToString(fila[6]).Trim();
                         tableProductos.Rows[tableProductos.Rows.Count - 1][9] = "";
 
                     }
@@ -105,7 +106,21 @@ namespace IOTWebApp
             try
             {
                 CanastillaBL objCanastillaBL = new CanastillaBL();
+                List<CategoriaProductoCanastilla> categorias = objCanastillaBL.TraerCategoriasProductoCanastilla(sessionSky.UsuarioRegistrado.IdPropietarioEDS);
                 int cargueMasivo = 1;
+                // Each row is saved as InsertarProductoCanastilla does, in the owner's category of that name;
+                // IdProducto gets the new id or the refusal code (0 when the category does not exist).
+                foreach (DataRow producto in tableProductos.Rows)
+                {
+                    CategoriaProductoCanastilla categoria = categorias.Find(c => c.NombreCategoria.Equals(producto["Categoria"].ToString().Trim(), StringComparison.OrdinalIgnoreCase));
+                    producto["IdProducto"] = categoria == null ? 0 : objCanastillaBL.InsertarProductoCanastilla(new ProductoCanastilla { Activo = true, Cantidad = 1, Imagen = "",
+                        IdCategoriaProducto = categoria.IdCategoriaProducto, NombreCategoriaProducto = categoria.NombreCategoria, IdPropietarioEDS = sessionSky.UsuarioRegistrado.IdPropietarioEDS,
+                        Nombre = producto["Producto"].ToString(), Descripcion = producto["Descripcion"].ToString(), Precio = (decimal)producto["Precio"], Impuesto = (decimal)producto["Impuesto"],
+                        CodigoSistema = producto["CodigoSistema"].ToString(), CodigoBarras = producto["CodigoBarras"].ToString() },
+                        new LogOperacion { IdEstacion = sessionSky.IdEstacion, IdUsuario = sessionSky.UsuarioRegistrado.IdUsuario });
+                    if ((int)producto["IdProducto"] <= 0)
+                        cargueMasivo = 0;
+                }
                 if (cargueMasivo == 1)
                 {
                     LabelMensaje.CssClass = "alert alert-success";
@@ -137,7 +152,8 @@ namespace IOTWebApp
         protected void LinkButtonConfirmar_Click(object sender, EventArgs e)
         {
             LinkButtonConfirmar.Enabled = false;
-
+            if (FileUploadTablaAforo.HasFile)
+                CargueMasivo();
             LinkButtonConfirmar.Enabled = true;
             LimpiarFormulario();
         }

@@ -220,15 +220,15 @@ namespace IOTWebApp
             HyperLinkInventarioCombustible2.Visible = iconModulosEstacion.Contains("INVCO");
             HyperLinkCortes1.Visible = iconModulosEstacion.Contains("RFULL");
             HyperLinkCortes2.Visible = iconModulosEstacion.Contains("RFULL");
-            // Only "PROP" users see Usuarios; packet log and EDS mapping are hidden for every
-            // role.
-            if (sessionSky.UsuarioRegistrado.IdRolUsuario.Equals("PROP"))
+            // Only owners ("PROP") and administrators ("ADMI") see Usuarios; EDS mapping (station
+            // setup and modules) only administrators; packet log is hidden for every role.
+            if (sessionSky.UsuarioRegistrado.IdRolUsuario.Equals("PROP") || sessionSky.UsuarioRegistrado.IdRolUsuario.Equals("ADMI"))
             {
                 HyperLinkLogPaquetes1.Visible = false;
-                HyperLinkMapeoEDS1.Visible = false;
+                HyperLinkMapeoEDS1.Visible = sessionSky.UsuarioRegistrado.IdRolUsuario.Equals("ADMI");
                 HyperLinkUsuarios1.Visible = true;
                 HyperLinkLogPaquetes2.Visible = false;
-                HyperLinkMapeoEDS2.Visible = false;
+                HyperLinkMapeoEDS2.Visible = sessionSky.UsuarioRegistrado.IdRolUsuario.Equals("ADMI");
                 HyperLinkUsuarios2.Visible = true;
             }
             else

@@ -130,7 +130,7 @@ namespace IOTWebApp
             // generic error.
             if (e.CommandName.Equals("Disminuir"))
             {
-                 if (bodegaBL.DisminuirStockBodega(sessionSky.IdBodega,ivaInterno,numero,sessionSky.IdUsuario,"AJUSTE",out Resultado) == true)
+                 if (bodegaBL.DisminuirStockBodega(sessionSky.IdBodega,ivaInterno,numero,sessionSky.UsuarioRegistrado.IdUsuario,"AJUSTE",out Resultado) == true)
                 {
                     switch (Resultado)
                     {
@@ -165,7 +165,7 @@ namespace IOTWebApp
             // "AJUSTE" movement type.
             if (e.CommandName.Equals("Aumentar"))
             {
-                if (bodegaBL.AumentarStockBodega(sessionSky.IdBodega, ivaInterno, numero, sessionSky.IdUsuario, "AJUSTE", out Resultado) == true)
+                if (bodegaBL.AumentarStockBodega(sessionSky.IdBodega, ivaInterno, numero, sessionSky.UsuarioRegistrado.IdUsuario, "AJUSTE", out Resultado) == true)
                 {
                     switch (Resultado)
                     {

@@ -9,6 +9,7 @@ using System.IO;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Table = System.Web.UI.WebControls.Table;
 using Entidades;
 using IOTControl;
 
@@ -57,7 +58,7 @@ namespace IOTWebApp
             {
                 List<ProductoCanastaModel> lstProductoCanasta = new List<ProductoCanastaModel>();
 
-                var path = "c:\\tmp\\";
+                var path = System.Configuration.ConfigurationManager.AppSettings["CarpetaCargues"];
 
                 if (!System.IO.Directory.Exists(path))
                 {

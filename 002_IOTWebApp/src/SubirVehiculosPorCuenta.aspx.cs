@@ -90,10 +90,10 @@ namespace IOTWebApp
                         int idCuentaClienteEDS = Convert.ToInt32(DropDownListCuentaClienteEDS.SelectedValue);
                         int idClienteEDS = Convert.ToInt32(DropDownListClienteEDS.SelectedValue);
                         List<VehiculoExportarModel> recordList = new List<VehiculoExportarModel>();
-                        // Every upload is saved under this fixed folder using only the file's own
-                        // name, so a later upload with the same name overwrites the earlier copy
-                        // before it is parsed.
-                        string direccionURL = @"c:\tmp\";
+                        // Every upload is saved under the CarpetaCargues folder (Web.config, ending
+                        // in /; the temp folder if unset) using only the file's own name, so a later
+                        // upload with the same name overwrites the earlier copy before it is parsed.
+                        string direccionURL = System.Configuration.ConfigurationManager.AppSettings["CarpetaCargues"] ?? Path.GetTempPath();
                         if (!System.IO.Directory.Exists(direccionURL))
                         {
                             System.IO.Directory.CreateDirectory(direccionURL);

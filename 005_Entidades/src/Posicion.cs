@@ -16,5 +16,6 @@ namespace Entidades
         public int noImpresora { get; set; }
         public int noTag { get; set; }
         public int noBanda { get; set; }
+        public int multipo15Posicion { get; set; }
     }
 }

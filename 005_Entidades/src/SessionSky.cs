@@ -30,6 +30,7 @@ namespace Entidades
         public int IdIsla { get; set; } = -1;
         public int IdPosicion { get; set; } = -1;
         public int IdProductoCanastilla { get; set; } = -1;
+        public int IdPrecioProducto { get; set; } = -1;
         public int IdResolucion { get; set; } = -1;
         public int Factura { get; set; } = -1;
         public int IdVenta { get; set; } = -1;

@@ -6,5 +6,11 @@ namespace Entidades
     {
         public int idTurnoLocal { get; set; }
         public string cedula { get; set; }
+        public int idTurno { get; set; }
+        public int idIslero { get; set; }
+        public string nombres { get; set; }
+        public string apellidos { get; set; }
+        public DateTime fechaApertura { get; set; }
+        public DateTime fechaCierre { get; set; }
     }
 }

@@ -32,5 +32,13 @@ namespace Entidades
         public decimal valorNeto { get; set; }
         public List<DetalleVentaCanastilla> detalleVentaCanastilla { get; set; }
         public List<PagoVenta> pagosVenta { get; set; }
+        public string Cedula { get; set; }
+        public string Nombres { get; set; }
+        public string Apellidos { get; set; }
+        public bool Anulada { get; set; }
+        public DateTime FechaAnulada { get; set; }
+        public string Motivo { get; set; }
+        public string Responsable { get; set; }
+        public List<PagoVentaCanastilla> pagoVentaCanastilla { get; set; }
     }
 }

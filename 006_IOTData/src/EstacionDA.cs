@@ -225,7 +225,7 @@ namespace IOTData
         public DataTable traerPreciosGradosSincronizarLocal()
         {
             string sql = "SELECT d.IdEstacion, d.IdDispensador, d.NumeroDispensadorLocal, g.IdGrado, g.NumeroGradoLocal, p.IdPosicion, p.NumeroPosicionLocal, "
-                + "pr.IdFamiliaProducto, g.IdTanque AS idTanque, t.NumeroTanqueLocal, g.IdNivelPrecio AS idNivelPrecio, pp.Precio AS precio "
+                + "pr.IdFamiliaProducto, g.IdTanque AS idTanque, t.NumeroTanqueLocal, g.IdNivelPrecio AS idNivelPrecio, n.NivelPrecio, pp.Precio AS precio "
                 + FromGrados + "JOIN Estacion e ON e.IdEstacion = d.IdEstacion "
                 + "WHERE g.Activo = 1 AND e.Activo = 1 AND pp.Precio IS NOT NULL ORDER BY d.IdEstacion, g.IdGrado";
             return Conexion.TraerTabla(sql);
@@ -456,7 +456,7 @@ namespace IOTData
         }
 
         private const string ColumnasOrden = "SELECT IdOrden, IdEstacion, Fecha, IdVenta, ExternalReference, Valor, Sincronizada, OrdenGenerada, Id, "
-            + "OrderStatus, Identificador, IdPosicion FROM OrdenMercadoPago ";
+            + "OrderStatus, Identificador, IdPosicion, IdTurno FROM OrdenMercadoPago ";
 
         /// <summary>Ordenes QR aun no pagadas (Sincronizada = 0).</summary>
         public DataTable ObtenerOrdenesMercadoPagoSinLeerQR()

@@ -15,5 +15,28 @@ namespace IOTData
                 + "WHERE g.IdGrado = @idGrado";
             return Conexion.TraerTabla(sql, "@idGrado", pIdGrado, "@idTipoSistema", pIdTipoSistema);
         }
+
+        /// <summary>Productos de los tanques de la estacion.</summary>
+        public DataTable TraerProductosEDS(int pIdEstacion)
+        {
+            string sql = "SELECT DISTINCT p.IdProducto, p.NombreProducto FROM Tanque t JOIN Producto p ON p.IdProducto = t.IdProducto "
+                + "WHERE t.IdEstacion = @idEstacion ORDER BY p.NombreProducto";
+            return Conexion.TraerTabla(sql, "@idEstacion", pIdEstacion);
+        }
+
+        public DataTable traerProductos()
+        {
+            return Conexion.TraerTabla("SELECT IdProducto, NombreProducto, IdFamiliaProducto FROM Producto WHERE Activo = 1 ORDER BY NombreProducto");
+        }
+
+        public DataTable traerNivelesPrecio()
+        {
+            return Conexion.TraerTabla("SELECT IdNivelPrecio, NivelPrecio FROM NivelPrecio ORDER BY NivelPrecio");
+        }
+
+        public DataTable traerFamiliasProducto()
+        {
+            return Conexion.TraerTabla("SELECT IdFamiliaProducto, FamiliaProducto FROM FamiliaProducto ORDER BY FamiliaProducto");
+        }
     }
 }

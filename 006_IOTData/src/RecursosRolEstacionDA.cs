@@ -16,5 +16,29 @@ namespace IOTData
                 + "WHERE re.IdEstacion = @idEstacion AND rre.IdRolEstacion = @idRolEstacion ORDER BY rre.IdRecurso";
             return Conexion.TraerTabla(sql, "@idEstacion", pIdEstacion, "@idRolEstacion", pIdRolEstacion);
         }
+
+        /// <summary>T0: catalogo de recursos; T1: sus subrecursos.</summary>
+        public DataSet TraerRecursos()
+        {
+            string sql = "SELECT IdRecurso, NombreRecurso FROM Recurso ORDER BY IdRecurso;"
+                + "SELECT IdSubRecurso, IdRecurso, NombreSubRecurso FROM SubRecurso ORDER BY IdSubRecurso;";
+            return Conexion.TraerDataSet(sql);
+        }
+
+        /// <summary>Crea o actualiza el permiso del rol sobre el recurso.</summary>
+        public int GuardarRecursoRolEstacion(int pIdRolEstacion, int pIdRecurso, bool pActivo)
+        {
+            string sql = "INSERT INTO RecursoRolEstacion (IdRolEstacion, IdRecurso, Activo) VALUES (@idRolEstacion, @idRecurso, @activo) "
+                + "ON DUPLICATE KEY UPDATE Activo = @activo";
+            return Conexion.Ejecutar(sql, "@idRolEstacion", pIdRolEstacion, "@idRecurso", pIdRecurso, "@activo", pActivo);
+        }
+
+        /// <summary>Crea o actualiza el permiso del rol sobre el subrecurso.</summary>
+        public int GuardarSubRecursoRolEstacion(int pIdRolEstacion, int pIdSubRecurso, bool pActivo)
+        {
+            string sql = "INSERT INTO SubRecursoRolEstacion (IdRolEstacion, IdSubRecurso, Activo) VALUES (@idRolEstacion, @idSubRecurso, @activo) "
+                + "ON DUPLICATE KEY UPDATE Activo = @activo";
+            return Conexion.Ejecutar(sql, "@idRolEstacion", pIdRolEstacion, "@idSubRecurso", pIdSubRecurso, "@activo", pActivo);
+        }
     }
 }

@@ -578,7 +578,7 @@ namespace IOTData
         /// <summary>
         /// Pasa una venta de contado (recibo) a credito del vehiculo de la placa (del propietario de la
         /// estacion): la venta queda CRED con la placa y el kilometraje, su pago en efectivo pasa a CREDI
-        /// y su valor neto se descuenta de la cuenta (movimiento VENTA). T0.Rows[0][0] = "OK" o el motivo.
+        /// y lo pagado en efectivo se descuenta de la cuenta (movimiento VENTA). T0.Rows[0][0] = "OK" o el motivo.
         /// </summary>
         public DataSet ConvertirVentaEfectivoACredito(int pIdEstacion, int pIdVentaLocal, string pPlaca, int pKilometraje)
         {
@@ -611,7 +611,8 @@ namespace IOTData
         private string convertirACredito(int pIdEstacion, int pIdVentaLocal, DataTable pVehiculo, int pKilometraje)
         {
             DataTable venta = Conexion.TraerTabla(
-                "SELECT IdVenta, IdTipoTransaccion, DineroNeto, IdEstadoTransaccionPago FROM Venta WHERE IdEstacion = @idEstacion AND IdVentaLocal = @recibo",
+                "SELECT v.IdVenta, v.IdTipoTransaccion, v.IdEstadoTransaccionPago, (SELECT COALESCE(SUM(pv.Valor), 0) FROM PagoVenta pv WHERE pv.IdVenta = v.IdVenta "
+                + "AND pv.IdFormaPago = 'EFECT' AND pv.Anulado = 0) AS ValorEfectivo FROM Venta v WHERE v.IdEstacion = @idEstacion AND v.IdVentaLocal = @recibo",
                 "@idEstacion", pIdEstacion, "@recibo", pIdVentaLocal);
             if (venta.Rows.Count == 0)
                 return "No existe una venta con el recibo " + pIdVentaLocal + ".";
@@ -623,7 +624,9 @@ namespace IOTData
                 return "No existe un vehículo activo con ese dato en las cuentas del propietario de la estación.";
             if (!Convert.ToBoolean(pVehiculo.Rows[0]["CuentaActiva"]))
                 return "La cuenta del vehículo no está activa.";
-            decimal valor = Convert.ToDecimal(venta.Rows[0]["DineroNeto"]);
+            decimal valor = Convert.ToDecimal(venta.Rows[0]["ValorEfectivo"]);
+            if (valor <= 0)
+                return "La venta no tiene pago en efectivo.";
             if (Convert.ToDecimal(pVehiculo.Rows[0]["SaldoDisponible"]) < valor)
                 return "La cuenta del vehículo no tiene saldo suficiente.";
 

@@ -1,6 +1,7 @@
 using Entidades;
 using Newtonsoft.Json;
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -19,7 +20,7 @@ namespace IOTWebClient.Campeon
 
         public FidelidadService()
         {
-            urlRest = "https://www.loyalty.example/fide/ws/rest/api.php";
+            urlRest = ConfigurationManager.AppSettings["UrlCampeon"];
         }
 
         /// <summary>
@@ -86,8 +87,8 @@ namespace IOTWebClient.Campeon
         }
 
         /// <summary>
-        /// Returns true whenever a reply arrives and parses; the reply's success flag and points
-        /// are not checked, so a rejected sale still returns true.
+        /// Returns the reply's success flag, so a rejected sale returns false; the points are not
+        /// read.
         /// </summary>
         public bool AcumularFidelizarVenta(string pNumeroComercio, string codigoProducto, string pTipoDocumento, string pDocumento,
                                           string pClientId, string pClientSecret, Venta datosFidelizarVenta, out string mensajeRespuesta,
@@ -154,7 +155,7 @@ namespace IOTWebClient.Campeon
                 mensajeRespuesta = "";
                 // The time is local and formatted with the current culture.
                 fechaRespuesta = DateTime.Now.ToString();
-                return true;
+                return dataResult.success;
             }
             catch (Exception e)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Security.Authentication;
@@ -32,38 +33,38 @@ namespace IOTWebClient.Leal
         /// <summary>
         /// Conexion a la url donde se enceuntra el login que da valides segun el comercio 
         /// </summary>
-        private string login = "https://api.puntosleal.com/api/com_usuarios/login";
+        private string login = ConfigurationManager.AppSettings["UrlLeal"] + "/com_usuarios/login";
         /// <summary>
         /// Conexion a la url donde se enceuntra la url con la que se obtienen el la 
         /// informacion del usuario en Leal
         /// </summary>
-        private string infoUsuarioMe = "https://api.puntosleal.com/api/com_usuarios/me";
+        private string infoUsuarioMe = ConfigurationManager.AppSettings["UrlLeal"] + "/com_usuarios/me";
         /// <summary>
         /// Conexion a la url donde se enceuntra la url con la que se obtiene la 
         /// informacion de la sucursal correspondiente 
         /// </summary>
-        private string infoSucursal = "https://api.puntosleal.com/api/com_sucursales/sucursales_comercio/{0}";
+        private string infoSucursal = ConfigurationManager.AppSettings["UrlLeal"] + "/com_sucursales/sucursales_comercio/{0}";
         /// <summary>
         /// Conexion a la url donde se encuentra la url con la que se recupera la informacion 
         /// del usuario que concuerde 
         /// </summary>
-        private string infoCliente = "https://api.puntosleal.com/api/usu_usuarios/buscar_usuario/{0}/{1}?soloCedula=s&codPais=CO";
+        private string infoCliente = ConfigurationManager.AppSettings["UrlLeal"] + "/usu_usuarios/buscar_usuario/{0}/{1}?soloCedula=s&codPais=CO";
         /// <summary>
         /// Conexion a la url donde se encuentra la url con la que se recuperan los datos
         /// de los premios canjeados por el cliente en dicho comercio, esto implica tener 
         /// validar la cedula del cliente. 
         /// </summary>
-        private string infoPremios = "https://api.puntosleal.com/api/com_premios/consultar_premios_comercio/{0}/{1}";
+        private string infoPremios = ConfigurationManager.AppSettings["UrlLeal"] + "/com_premios/consultar_premios_comercio/{0}/{1}";
         /// <summary>
         /// Url por medio de la cual se envia el codigo de verificacion al cliente, necesario para 
         /// hacer el redimir de puntos en el comercio.
         /// </summary>
-        private string otpPoints = "https://api.puntosleal.com/api/usu_historial_puntos/generarOTPRedencion";
+        private string otpPoints = ConfigurationManager.AppSettings["UrlLeal"] + "/usu_historial_puntos/generarOTPRedencion";
         /// <summary>
         /// Url por medio de la cual se confirma la redencion de puntos y se genera la asociacion 
         /// de dichos puntos al cliente.
         /// </summary>
-        private string redimirPuntos = "https://api.puntosleal.com/api/usu_historial_puntos/redimir_puntos";
+        private string redimirPuntos = ConfigurationManager.AppSettings["UrlLeal"] + "/usu_historial_puntos/redimir_puntos";
         /// <summary>
         /// Conexion a la Url que busca la informacion del cliente sin tener que consultar el pais previamente,
         /// esto para determinar a primera instancia si la cedula le pertenece al cliente, en caso de existir, 
@@ -71,21 +72,21 @@ namespace IOTWebClient.Leal
         /// puesto que la informacion solicitada en el error es la misma que necesita el proceso de registro para 
         /// completar el formulario.
         /// </summary>
-        private string infoClienteSinPais = "https://api.puntosleal.com/api/usu_usuarios/buscar_usuario/{0}/{1}";
+        private string infoClienteSinPais = ConfigurationManager.AppSettings["UrlLeal"] + "/usu_usuarios/buscar_usuario/{0}/{1}";
         /// <summary>
         /// url donde se obtiene todos los premios activos en el comercio, para presentarselo al actor
         /// y que redima.
         /// </summary>
-        private string infoPremiosGeneral = "https://api.puntosleal.com/api/com_premios/listar_premios_comercios/{0}";
+        private string infoPremiosGeneral = ConfigurationManager.AppSettings["UrlLeal"] + "/com_premios/listar_premios_comercios/{0}";
         /// <summary>
         /// Url por la cual se carga puntos al cliente mediante un voucher de pago en la solicitud
         /// </summary>
-        private string cargarPuntos = "https://api.puntosleal.com/api/usu_historial_puntos/cargar_puntos";
+        private string cargarPuntos = ConfigurationManager.AppSettings["UrlLeal"] + "/usu_historial_puntos/cargar_puntos";
         /// <summary>
         /// Conexion a la url donde se envia el detalle de la factura para que Leal maneje los productos que vendio 
         /// la estacion.
         /// </summary>
-        private string detalleFactura = "https://api.puntosleal.com/api/com_facturas/detalles_factura";
+        private string detalleFactura = ConfigurationManager.AppSettings["UrlLeal"] + "/com_facturas/detalles_factura";
         #endregion
 
         #region servicios LealCoins
@@ -93,28 +94,29 @@ namespace IOTWebClient.Leal
         /// <summary>
         /// Url que permite logearse en los servicios del plus de leal coins.
         /// </summary>
-        private string loginLealCoins = "https://coins.leal.co/apiweb/api/usuarios/login_cajero";
+        private string loginLealCoins = ConfigurationManager.AppSettings["UrlLealCoins"] + "/usuarios/login_cajero";
         /// <summary>
         /// Url del plus que permite buscar la información de la persona en el comercio, utilizando el 
         /// endpoint de la fidelizacion de leal.
         /// </summary>
-        private string buscarUsuarioLealCoins = "https://api.puntosleal.com/api/usu_usuarios/buscar_usuario/{0}/{1}?soloCedula=s&codPais=CO";
+        private string buscarUsuarioLealCoins = ConfigurationManager.AppSettings["UrlLeal"] + "/usu_usuarios/buscar_usuario/{0}/{1}?soloCedula=s&codPais=CO";
         /// <summary>
         /// Url que permite verificar el uid, pudiendo validar asi si es una wallet o si es un cliente.
         /// </summary>
-        private string consultarUIDLealCoins = ""; //Se está verificando en buscarUsuarioLealCoins.
+        private string consultarUIDLealCoins = ConfigurationManager.AppSettings["UrlLealCoins"] + "/usuarios/consultar_uid/{0}/{1}";
         /// <summary>
         /// Url que permite validar el saldo del cliente en leal coins.
         /// </summary>
-        private string validarSaldoLealCoins = "https://coins.leal.co/apiweb/api/comercios/validar_saldo_leal_coins";
+        private string validarSaldoLealCoins = ConfigurationManager.AppSettings["UrlLealCoins"] + "/comercios/validar_saldo_leal_coins";
         /// <summary>
         /// Url que permite generar el código que el cliente debe escanear o escribir.
         /// </summary>
-        private string generarCodigoLealCoins = "https://coins.leal.co/apiweb/api/comercios/generar_codigo_leal_coins";
+        private string generarCodigoLealCoins = ConfigurationManager.AppSettings["UrlLealCoins"] + "/comercios/generar_codigo_leal_coins";
         /// <summary>
         /// Url que permite pagar la factura de leal coins.
         /// </summary>
-        private string pagarFacturaLealCoins = "https://coins.leal.co/apiweb/api/comercios/pagar_factura_leal_coins";
+        private string pagarFacturaLealCoins = ConfigurationManager.AppSettings["UrlLealCoins"] + "/comercios/pagar_factura_leal_coins";
+        private string acumularLealCoins = ConfigurationManager.AppSettings["UrlLealCoins"] + "/comercios/acumular_leal_coins";
 
         #endregion
 
@@ -1654,7 +1656,7 @@ namespace IOTWebClient.Leal
 
                 string jsonRequest = Json.Encode(payload);
 
-                WebRequest requester = WebRequest.Create("null");
+                WebRequest requester = WebRequest.Create(this.acumularLealCoins);
                 requester.Method = "POST";
                 requester.ContentType = "application/json";
 

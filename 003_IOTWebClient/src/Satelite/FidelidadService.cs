@@ -1,6 +1,7 @@
 using System;
 
 using System.Collections.Generic;
+using System.Configuration;
 
 
 using System.Data;
@@ -40,7 +41,7 @@ namespace IOTWebClient.Satelite
                 string miUsuario = "<API_USER>";
                 string miClave = "<API_PASSWORD>";
 
-                string urlBase = "https://api.fidelidad.example/venta/v1.0/venta";
+                string urlBase = ConfigurationManager.AppSettings["UrlSateliteMilesVenta"];
 
                 // Basic authentication value: "user:password" as UTF-8 bytes, then Base64.
                 string _auth = Base64Encode(miUsuario + ":" + miClave);
@@ -199,7 +200,7 @@ namespace IOTWebClient.Satelite
                 string miUsuario = "<API_USER>";
                 string miClave = "<API_PASSWORD>";
 
-                string urlBase = "https://api.fidelidad.example/venta/v1.0/venta";
+                string urlBase = ConfigurationManager.AppSettings["UrlSateliteMilesVenta"];
 
                 string _auth = Base64Encode(miUsuario + ":" + miClave);
 
@@ -346,7 +347,7 @@ namespace IOTWebClient.Satelite
                 string miUsuario = "<API_USER>";
                 string miClave = "<API_PASSWORD>";
 
-                string urlBase = "https://api.fidelidad.example/venta/v1.0/venta";
+                string urlBase = ConfigurationManager.AppSettings["UrlSateliteMilesVenta"];
 
                 string _auth = Base64Encode(miUsuario + ":" + miClave);
 
@@ -404,9 +405,9 @@ namespace IOTWebClient.Satelite
 
                 request.AddParameter("application/json", body, RestSharp.ParameterType.RequestBody);
 
-                client.Execute(request);
+                jsonRespuesta = client.Execute(request).Content;
 
-                RespuestaRedencionLifeMilesModel _respuestaRedencionLifeMilesModel = new RespuestaRedencionLifeMilesModel();
+                RespuestaRedencionLifeMilesModel _respuestaRedencionLifeMilesModel = JsonService.DeserializeJSon<RespuestaRedencionLifeMilesModel>(jsonRespuesta);
 
                 if (_respuestaRedencionLifeMilesModel.result.acumulaRedimeClienteRes.descResponse == "Transacción Exitosa")
                 {
@@ -488,7 +489,7 @@ namespace IOTWebClient.Satelite
                 string miUsuario = "<API_USER>";
                 string miClave = "<API_PASSWORD>";
 
-                string urlBase = "https://api.fidelidad.example/validacionvoucher/v1.0/validacionvoucher";
+                string urlBase = ConfigurationManager.AppSettings["UrlSateliteMilesVoucher"];
 
                 string _auth = Base64Encode(miUsuario + ":" + miClave);
 
@@ -517,6 +518,7 @@ namespace IOTWebClient.Satelite
                 request.AddParameter("application/json", body, RestSharp.ParameterType.RequestBody);
 
                 RestSharp.IRestResponse response = client.Execute(request);
+                jsonRespuesta = response.Content;
 
                 RespuestaValidacionVoucher _respuestaValidacionVoucher = JsonService.DeserializeJSon<RespuestaValidacionVoucher>(response.Content);
 
@@ -602,7 +604,7 @@ namespace IOTWebClient.Satelite
                 // 4. For example, a sale of 100000 with vouchers of 60000 adds an entry of 40000.
                 if (valorVoucher < datosFidelizarVenta.dinero)
                 {
-                    medioPagos += "{\"codigoMedioPago\":4,\"monto\":" + (datosFidelizarVenta.dinero - valorVoucher) + ",}";
+                    medioPagos += "{\"codigoMedioPago\":4,\"monto\":" + (datosFidelizarVenta.dinero - valorVoucher) + "}";
                 }
                 else
                 {
@@ -615,7 +617,7 @@ namespace IOTWebClient.Satelite
                 string miUsuario = "<API_USER>";
                 string miClave = "<API_PASSWORD>";
 
-                string urlBase = "https://api.fidelidad.example/venta/v1.0/venta";
+                string urlBase = ConfigurationManager.AppSettings["UrlSateliteMilesVenta"];
 
                 string _auth = Base64Encode(miUsuario + ":" + miClave);
 
@@ -669,6 +671,7 @@ namespace IOTWebClient.Satelite
                 request.AddParameter("application/json", body, RestSharp.ParameterType.RequestBody);
 
                 RestSharp.IRestResponse response = client.Execute(request);
+                jsonRespuesta = response.Content;
 
                 RespuestaReclamarVoucher _respuestaReclamarVoucher = JsonService.DeserializeJSon<RespuestaReclamarVoucher>(response.Content);
 

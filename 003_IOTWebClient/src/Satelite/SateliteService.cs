@@ -2,6 +2,7 @@ using IOTWebClient.ServiceSatelite;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Net;
 using System.Runtime.Serialization;
@@ -22,7 +23,7 @@ namespace IOTWebClient.Satelite
         {
             _PasswordWS = "<password>";
             _UsuarioWS = "usuario.ejemplo";
-            _urlWS = "http://172.16.3.12/secureservice/integrator.asmx";
+            _urlWS = ConfigurationManager.AppSettings["IOTWebClient.ServiceSatelite.Integrator"];
             _zonaHoraria = -5;
         }
 
@@ -56,7 +57,7 @@ namespace IOTWebClient.Satelite
             }
             else
             {
-                fp = fp.Remove(fp.Length - 1);
+                fp = fp.TrimEnd(',');
             }
             if (idCorteLocal == 0)
             {
@@ -64,7 +65,7 @@ namespace IOTWebClient.Satelite
             }
             try
             {
-                jsonMovs = "{\"IP\":\"" + TextoJson(pCodigoDispensadorEDS) + "\",\"F\":\"" + pVenta.fechaFinal.ToString("s") + "-05:00\",\"II\":\"1\",\"IT\":\"" + idCorteLocal.ToString() + "\",\"R\":\"" + pVenta.idVentaLocal.ToString() + "\",\"PR\":\"" + CodigoProductoQuadator.ToString() + "\",\"NC\":\"" + pVenta.numeroPosicionLocal.ToString() + "\",\"NM\":\"" + (pVenta.numeroGradoLocal.ToString() + 1.ToString()) + "\",\"ER\":\"false\",\"P\":\"" + TextoJson(pVenta.placa) + "\",\"IR\":\"" + TextoJson(pVenta.identificadorWeb) + "\",\"V\":\"" + pVenta.dinero.ToString() + "\",\"VD\":\"0\",\"VM\":\"0\",\"FIV\":\"" + pVenta.fechaInicial.ToString("s") + "-05:00\",\"PV\":\"" + pVenta.precio.ToString().Replace(',', '.') + "\",\"VV\":\"" + pVenta.volumen.ToString().Replace(',', '.') + "\",\"FP\":[" + fp + "],\"LIS\":\"" + pVenta.dineroInicial.ToString() + "\",\"LFS\":\"" + pVenta.dineroFinal.ToString() + "\",\"IA\":\"" + TextoJson(Convert.ToString(pVenta.numeroAutorizacionOnLine)) + "\",\"NT\":\"" + 1.ToString() + "\",\"KV\":\"" + pVenta.kilometraje.ToString() + "\",\"VII\":\"" + 0.ToString() + "\"}";
+                jsonMovs = "{\"IP\":\"" + TextoJson(pCodigoDispensadorEDS) + "\",\"F\":\"" + pVenta.fechaFinal.ToString("s") + "-05:00\",\"II\":\"1\",\"IT\":\"" + idCorteLocal.ToString() + "\",\"R\":\"" + pVenta.idVentaLocal.ToString() + "\",\"PR\":\"" + CodigoProductoQuadator.ToString() + "\",\"NC\":\"" + pVenta.numeroPosicionLocal.ToString() + "\",\"NM\":\"" + (pVenta.numeroGradoLocal + 1).ToString() + "\",\"ER\":\"false\",\"P\":\"" + TextoJson(pVenta.placa) + "\",\"IR\":\"" + TextoJson(pVenta.identificadorWeb) + "\",\"V\":\"" + pVenta.dinero.ToString() + "\",\"VD\":\"0\",\"VM\":\"0\",\"FIV\":\"" + pVenta.fechaInicial.ToString("s") + "-05:00\",\"PV\":\"" + pVenta.precio.ToString().Replace(',', '.') + "\",\"VV\":\"" + pVenta.volumen.ToString().Replace(',', '.') + "\",\"FP\":[" + fp + "],\"LIS\":\"" + pVenta.dineroInicial.ToString() + "\",\"LFS\":\"" + pVenta.dineroFinal.ToString() + "\",\"IA\":\"" + TextoJson(Convert.ToString(pVenta.numeroAutorizacionOnLine)) + "\",\"NT\":\"" + 1.ToString() + "\",\"KV\":\"" + pVenta.kilometraje.ToString() + "\",\"VII\":\"" + 0.ToString() + "\"}";
                 osm.PeticionJson = jsonMovs;
                 //----------Inist Peticion Satelite----------                
                 ServiceSatelite.Integrator proxyWebService = new Integrator();
@@ -76,7 +77,7 @@ namespace IOTWebClient.Satelite
                 //Llamado alternativo a satélite
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
 
-                var baseUrlSatelite = "https://api-staging.gateway.example:443/rumboprocesa/v1.0/services/SecureService/Integrator";
+                var baseUrlSatelite = ConfigurationManager.AppSettings["UrlSateliteVenta"];
                 string jsonMovsEncripted = des.EncryptAES256(jsonMovs);
                 var client = new RestClient(baseUrlSatelite);
                 client.Timeout = -1;
@@ -147,7 +148,7 @@ namespace IOTWebClient.Satelite
 
                 //aqui se hace la llamada al endpoint
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                var client = new RestClient("https://api-production.gateway.example:443/rumboliberacion/v1.0/services/SecureService/Integrator");
+                var client = new RestClient(ConfigurationManager.AppSettings["UrlSateliteLiberacion"]);
                 string jsonMovsEncripted = des.EncryptAES256(jsonMovs);
                 client.Timeout = -1;
                 var request = new RestRequest(Method.POST);
@@ -232,7 +233,7 @@ namespace IOTWebClient.Satelite
 
                 //Llamado alternativo a satélite
 
-                var baseUrlSatelite = "https://api-staging.gateway.example:443/rumboho/v1.0/services/SecureService/Integrator";
+                var baseUrlSatelite = ConfigurationManager.AppSettings["UrlSateliteAutorizacion"];
                 //para OSL
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 var bolBase64_osl = des.EncryptAES256(jsonMovs);
@@ -578,7 +579,7 @@ namespace IOTWebClient.Satelite
                 string resp2 = "";
 
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                var baseUrlSatelite = "https://api-staging.gateway.example:443/rumboprocesa/v1.0/services/SecureService/Integrator";
+                var baseUrlSatelite = ConfigurationManager.AppSettings["UrlSateliteVenta"];
 
                 string jsonMovsEncripted = des.EncryptAES256(jsonEnv);
                 var client = new RestClient(baseUrlSatelite);

@@ -1,0 +1,13 @@
+<%@ Page Title="Anular factura electrónica" Language="C#" MasterPageFile="~/Principal.master" AutoEventWireup="true" CodeBehind="AnularFacturaElectronica.aspx.cs" Inherits="IOTWebApp.AnularFacturaElectronica" %>
+
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <h3>Anular factura electrónica</h3>
+    <p>Factura<br />
+        <asp:TextBox ID="txtFactura" runat="server" ReadOnly="true"></asp:TextBox></p>
+    <p>Motivo<br />
+        <asp:TextBox ID="txtMotivo" runat="server" TextMode="MultiLine" Rows="3" MaxLength="250"></asp:TextBox>
+        <asp:RequiredFieldValidator ID="RequiredFieldValidatorDescripcionProducto" runat="server" ControlToValidate="txtMotivo" ErrorMessage="Ingrese el motivo" Display="Dynamic"></asp:RequiredFieldValidator></p>
+    <asp:LinkButton ID="LinkButtonCancelar" runat="server" CssClass="btn btn-danger" CausesValidation="false" OnClick="LinkButtonCancelar_Click">Cancelar</asp:LinkButton>
+    <asp:LinkButton ID="LinkButtonConfirmar" runat="server" CssClass="btn btn-info" OnClick="LinkButtonConfirmar_Click">Anular</asp:LinkButton>
+    <asp:Label ID="LabelMensaje" runat="server"></asp:Label>
+</asp:Content>

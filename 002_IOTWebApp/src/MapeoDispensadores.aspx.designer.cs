@@ -1,0 +1,9 @@
+namespace IOTWebApp {
+    
+    
+    public partial class MapeoDispensadores {
+        protected global::System.Web.UI.WebControls.LinkButton LinkButtonAdicionar;
+        protected global::System.Web.UI.WebControls.LinkButton LinkButtonExportarExcel;
+        protected global::System.Web.UI.WebControls.GridView GridViewDispensadores;
+    }
+}

@@ -1,0 +1,9 @@
+namespace IOTWebApp {
+    
+    
+    public partial class MapeoGrados {
+        protected global::System.Web.UI.WebControls.LinkButton LinkButtonAdicionar;
+        protected global::System.Web.UI.WebControls.LinkButton LinkButtonExportarExcel;
+        protected global::System.Web.UI.WebControls.GridView GridViewGrados;
+    }
+}

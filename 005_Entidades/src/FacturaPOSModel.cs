@@ -1,0 +1,7 @@
+namespace Entidades
+{
+    /// <summary>Factura de una resolucion POS.</summary>
+    public class FacturaPOSModel : FacturaVentaModel
+    {
+    }
+}

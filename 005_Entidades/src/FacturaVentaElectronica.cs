@@ -1,0 +1,7 @@
+namespace Entidades
+{
+    /// <summary>Factura de una resolucion de facturacion electronica.</summary>
+    public class FacturaVentaElectronica : FacturaVentaModel
+    {
+    }
+}

@@ -79,7 +79,7 @@ namespace IOT.Tests
         /// <summary>The name of the CheckBoxList box with that value (a browser sends the value when it is checked).</summary>
         private static string Casilla(WebClient c, string lista, string valor)
         {
-            return Regex.Match(c.Html, "name=\"(" + Regex.Escape(P + lista) + "\\$\\d+)\" value=\"" + Regex.Escape(valor) + "\"").Groups[1].Value;
+            return Regex.Match(c.Html, "name=\"(" + Regex.Escape(P + lista) + "\\$\\d+)\"[^>]*value=\"" + Regex.Escape(valor) + "\"").Groups[1].Value;
         }
 
         [Fact]

@@ -220,6 +220,9 @@ namespace IOT.Tests
                 c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
                 Assert.StartsWith("<td>" + usuario + "</td><td>Pedro Pablo</td><td>Ruiz</td><td>p@flota.co</td><td>CONF</td><td>Si</td>",
                     Fila(c, "GridViewUsuariosPropietarioFlota", usuario));
+                c.PostBack(P + "LinkButtonExportarExcel");
+                Assert.Contains("<td>" + usuario + "</td>", c.Html);
+                Assert.DoesNotContain("<form", c.Html);
             }
         }
 

@@ -94,11 +94,11 @@ namespace IOT.Tests
                 Assert.EndsWith("/InsertarHoraFeliz.aspx", c.Url.AbsolutePath);
 
                 // Hora final antes de la inicial: la pagina informa el error.
-                c.PostBack(P + "LinkButtonAdicionarHoraFeliz", P + "CheckBoxListDias$1", "on", P + "DropDownListHoraInicial", "8", P + "DropDownListMinutoInicial", "0",
+                c.PostBack(P + "LinkButtonAdicionarHoraFeliz", P + "CheckBoxListDias$1", "Lunes", P + "DropDownListHoraInicial", "8", P + "DropDownListMinutoInicial", "0",
                     P + "DropDownListHoraFinal", "6", P + "DropDownListMinutoFinal", "0", P + "TextBoxPrecio", "11000");
                 Assert.Equal("Ocurrió un error al ejecutar la actividad.", c.Texto("LabelMensajeHoraFeliz"));
 
-                c.PostBack(P + "LinkButtonAdicionarHoraFeliz", P + "CheckBoxListDias$1", "on", P + "CheckBoxListDias$5", "on", P + "DropDownListHoraInicial", "6",
+                c.PostBack(P + "LinkButtonAdicionarHoraFeliz", P + "CheckBoxListDias$1", "Lunes", P + "CheckBoxListDias$5", "Viernes", P + "DropDownListHoraInicial", "6",
                     P + "DropDownListMinutoInicial", "5", P + "DropDownListHoraFinal", "8", P + "DropDownListMinutoFinal", "30", P + "TextBoxPrecio", "11000");
                 Assert.Equal("Actividad ejecutada exitosamente.", c.Texto("LabelMensajeHoraFeliz"));
                 Assert.Contains("<td>No</td><td>Si</td><td>No</td><td>No</td><td>No</td><td>Si</td><td>No</td><td>06:05</td><td>08:30</td><td>11000</td>", c.Html);

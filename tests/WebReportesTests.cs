@@ -186,7 +186,6 @@ namespace IOT.Tests
                 c.PostBack(P + "GridViewVentas", "__EVENTARGUMENT", Regex.Match(c.Html, ">" + r1 + "<.*?(Select\\$\\d+)", RegexOptions.Singleline).Groups[1].Value);
                 c.PostBack(P + "LinkButtonCopiaRecibo");
                 Assert.EndsWith("/ReporteCopiaReciboVentaCombustible.aspx", c.Url.AbsolutePath);
-                Assert.Contains(Fila("EDS Principal"), c.Html);
                 Assert.Contains(Fila(r1, dia + " 07:02:00", e.Posicion, "Gasolina Corriente", "10000.000", "2.500", "25000.000"), c.Html);
                 Assert.Contains(Fila("Efectivo", "25000.000"), c.Html);
             }

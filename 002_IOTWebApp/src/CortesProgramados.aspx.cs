@@ -117,12 +117,15 @@ namespace IOTWebApp
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
             GridViewCortesProgramados.GridLines = GridLines.Both;
             GridViewCortesProgramados.HeaderStyle.Font.Bold = true;
-            // Rendering a server control outside the form may need the page to override
-            // VerifyRenderingInServerForm; that is not part of this file.
             GridViewCortesProgramados.RenderControl(htmlWrite);
             Response.Write(stringWrite.ToString());
             // Response.End aborts the request, so no page markup is written after the grid.
             Response.End();
+        }
+
+        // Lets the grid render outside the server form for the export.
+        public override void VerifyRenderingInServerForm(Control control)
+        {
         }
 
         protected void GridViewCortesProgramados_RowCommand(object sender, GridViewCommandEventArgs e)

@@ -39,7 +39,7 @@ build() {
 
 stop() {
   [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
-  pkill -f 'fastcgi-mono-server4' 2>/dev/null || true
+  pkill -f 'fastcgi-mono-server4.*tcp:127.0.0.1:9000' 2>/dev/null || true
   sleep 1
 }
 

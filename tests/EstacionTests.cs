@@ -28,7 +28,7 @@ namespace IOT.Tests
             vlEstacionBL.insertarPrecioProducto(new PrecioProducto { idEstacion = vlIdEstacion, idFamiliaProducto = "CORR", idNivelPrecio = 1, precio = 10000 });
             DateTime vlAhora = DateTime.UtcNow.AddHours(-5);
             Conexion.Ejecutar("INSERT INTO PrecioProductoProgramado (IdEstacion, IdFamiliaProducto, IdNivelPrecio, Precio, FechaProgramacion) "
-                + "VALUES (@e, 'CORR', 1, 11000, @pasado), (@e, 'EXTRA', 1, 13000, @futuro)",
+                + "VALUES (@e, 'CORR', 1, 11000, @pasado), (@e, 'EXTR', 1, 13000, @futuro)",
                 "@e", vlIdEstacion, "@pasado", vlAhora.AddHours(-1), "@futuro", vlAhora.AddHours(1));
 
             Assert.True(vlEstacionBL.actualizarPreciosProductoProgramados("QA"));
@@ -89,7 +89,7 @@ namespace IOT.Tests
                 + "INSERT INTO Grado (IdPosicion, NumeroGradoLocal, IdTanque, IdNivelPrecio) VALUES (@p, 1, LAST_INSERT_ID(), 2), (@p, 2, LAST_INSERT_ID(), 1);",
                 "@e", vlIdEstacion, "@p", vlIdPosicion);
             EstacionBL vlEstacionBL = new EstacionBL();
-            vlEstacionBL.insertarPrecioProducto(new PrecioProducto { idEstacion = vlIdEstacion, idFamiliaProducto = "EXTRA", idNivelPrecio = 2, precio = 14500 });
+            vlEstacionBL.insertarPrecioProducto(new PrecioProducto { idEstacion = vlIdEstacion, idFamiliaProducto = "EXTR", idNivelPrecio = 2, precio = 14500 });
 
             var vlGrados = vlEstacionBL.traerGrados(vlIdEstacion);
 

@@ -340,7 +340,7 @@ namespace IOT.Tests
         [Fact]
         public void L08_insertarVentaFidelizadaPuntosColombia_GuardaYAcumula()
         {
-            Escenario e = CrearEstacion("SKY", 0, pFamilia: "EXTRA");
+            Escenario e = CrearEstacion("SKY", 0, pFamilia: "EXTR");
             Modulo(e, "PNCOL", "NCOM::PC-NCOM-1;;LCOD::PC-LCOD-1");
             string ambiente = "T" + e.Sufijo.Substring(0, 8);
             Conexion.Ejecutar("INSERT INTO Parametro (IdParametro, Ambiente, Parametro, Valor, FechaActualizacion) VALUES ('PCTOKEN', @a, 'Token Puntos Colombia', '', '2000-01-01')", "@a", ambiente);

@@ -404,7 +404,7 @@ namespace IOT.Tests
             int e = CrearEstacion();
             int tanque = new TanqueBL().InsertarTanque(new Tanque { idEstacion = e, numeroTanqueLocal = 1, idProducto = 2, activo = true });
             Assert.Empty(new TanqueBL().traerNivelesPrecio(tanque));
-            new EstacionBL().insertarPrecioProducto(new PrecioProducto { idEstacion = e, idFamiliaProducto = "EXTRA", idNivelPrecio = 2, precio = 15200 });
+            new EstacionBL().insertarPrecioProducto(new PrecioProducto { idEstacion = e, idFamiliaProducto = "EXTR", idNivelPrecio = 2, precio = 15200 });
             new EstacionBL().insertarPrecioProducto(new PrecioProducto { idEstacion = e, idFamiliaProducto = "CORR", idNivelPrecio = 1, precio = 14000 });
             NivelPrecio nivel = Assert.Single(new TanqueBL().traerNivelesPrecio(tanque));
             Assert.Equal(2, nivel.idNivelPrecio);

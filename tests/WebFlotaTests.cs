@@ -153,12 +153,12 @@ namespace IOT.Tests
                 c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
                 Assert.Contains(">Buses urbanos</option>", c.Html);
                 c.PostBack(P + "DropDownListCuentaClienteEDS", P + "DropDownListCuentaClienteEDS", idCuenta.ToString());
-                Assert.Contains("100,000", Valor(c, "TextBoxSaldoActual"));
+                Assert.StartsWith("100000", Regex.Replace(Valor(c, "TextBoxSaldoActual"), "\\D", ""));
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxAdicionSaldo", "50000", P + "TextBoxObservacion", "Recarga de prueba");
                 Assert.Equal("Actividad ejecutada exitosamente.", c.Texto("LabelMensaje"));
                 c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
                 c.PostBack(P + "DropDownListCuentaClienteEDS", P + "DropDownListCuentaClienteEDS", idCuenta.ToString());
-                Assert.Contains("150,000", Valor(c, "TextBoxSaldoActual"));
+                Assert.StartsWith("150000", Regex.Replace(Valor(c, "TextBoxSaldoActual"), "\\D", ""));
             }
             Assert.Equal(150000m, new CuentaClienteEDSBL().TraerCuentaClienteEDS(idCuenta).SaldoActual);
             Assert.Equal("RECAR 50000.000 150000.000 Recarga de prueba 1", Conexion.Escalar("SELECT CONCAT_WS(' ', IdTipoMovimiento, Valor, Saldo, Observacion, IdUsuario) "
@@ -188,7 +188,7 @@ namespace IOT.Tests
 
                 c.Get("DescuentosClienteEDS.aspx");
                 c.PostBack(P + "ComboBoxClienteEDS", P + "ComboBoxClienteEDS", idCliente.ToString());
-                Assert.Matches("<td>" + id + "</td><td>[^<]*5,000[^<]*</td><td>Dinero</td>", c.Html);
+                Assert.Matches("<td>" + id + "</td><td>[^<]*5[.,]?000[^<]*</td><td>Dinero</td>", c.Html);
             }
         }
 
@@ -197,11 +197,16 @@ namespace IOT.Tests
         {
             string cliente = Unico("Flota ");
             int idCliente = CrearCliente(cliente);
-            int idCuenta = CrearCuenta(idCliente, "Camiones", 80000m);
+            int idCuenta = CrearCuenta(idCliente, "Camiones", 0m);
             string placa = Unico("V").Substring(0, 6);
             string banda = Unico("BANDA-");
             using (WebClient c = Entrar())
             {
+                c.Get("InsertarSaldoCuentaClienteEDS.aspx");
+                c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
+                c.PostBack(P + "DropDownListCuentaClienteEDS", P + "DropDownListCuentaClienteEDS", idCuenta.ToString());
+                c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxAdicionSaldo", "80000", P + "TextBoxObservacion", "Saldo inicial");
+
                 c.Get("Vehiculos.aspx");
                 c.PostBack(P + "LinkButtonAdicionar");
                 Assert.EndsWith("/InsertarVehiculo.aspx", c.Url.AbsolutePath);

@@ -17,27 +17,31 @@ namespace IOT.Tests
         private const string P = "ctl00$ContentPlaceHolder1$";
         private static readonly Random Azar = new Random();
 
-        /// <summary>Ingresa y habilita el modulo en la estacion 1 (si ya esta, la pagina lo dice); Home recarga los modulos de la sesion.</summary>
+        /// <summary>Ingresa y habilita el modulo en la estacion 1 (si ya esta, la pagina lo dice); Home recarga los modulos de la sesion y el menu.</summary>
         private static WebClient Ingresar(string pModulo)
         {
             WebClient c = new WebClient();
             c.Ingresar();
-            if (pModulo != null)
-            {
-                c.Get("InsertarModuloEstacion.aspx");
-                c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", pModulo, P + "TextBoxPrecio", "0", P + "DropDownListActivo", "True",
-                    P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2099-01-01", P + "TextBoxFechaRenovacionContrato", "2099-01-01");
-                Assert.Contains(c.Texto("LabelMensaje"), new[] { "Actividad ejecutada exitosamente.", "Módulo ya existe. No se adiciono registro." });
-                c.Get("Home.aspx");
-            }
+            c.Get("InsertarModuloEstacion.aspx");
+            c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", pModulo, P + "TextBoxPrecio", "0", P + "DropDownListActivo", "True",
+                P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2099-01-01", P + "TextBoxFechaRenovacionContrato", "2099-01-01");
+            Assert.Contains(c.Texto("LabelMensaje"), new[] { "Actividad ejecutada exitosamente.", "Módulo ya existe. No se adiciono registro." });
+            c.Get("Home.aspx");
             return c;
+        }
+
+        /// <summary>Opciones (valor, texto) de la lista.</summary>
+        private static MatchCollection Opciones(WebClient c, string pLista)
+        {
+            string lista = Regex.Match(c.Html, "name=\"[^\"]*" + pLista + "\".*?</select>", RegexOptions.Singleline).Value;
+            return Regex.Matches(lista, "<option[^>]*value=\"([^\"]*)\">([^<]*)</option>");
         }
 
         /// <summary>Valor de la opcion de la lista con ese texto.</summary>
         private static string Opcion(WebClient c, string pLista, string pTexto)
         {
-            Match m = Regex.Match(c.Html, "name=\"[^\"]*" + pLista + "\".*?<option[^>]*value=\"([^\"]*)\">" + Regex.Escape(pTexto) + "</option>", RegexOptions.Singleline);
-            Assert.True(m.Success, pTexto + " no esta en " + pLista);
+            Match m = Opciones(c, pLista).Cast<Match>().FirstOrDefault(o => o.Groups[2].Value == pTexto);
+            Assert.True(m != null, pTexto + " no esta en " + pLista);
             return m.Groups[1].Value;
         }
 
@@ -47,8 +51,8 @@ namespace IOT.Tests
             foreach (Match fila in Regex.Matches(c.Html, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
             {
                 if (!fila.Value.Contains(pTexto)) continue;
-                Match m = Regex.Match(fila.Value, pGrilla + "&#39;,&#39;([^&]+)&#39;|" + pGrilla + "','([^']+)'");
-                if (m.Success) return m.Groups[1].Success && m.Groups[1].Value != "" ? m.Groups[1].Value : m.Groups[2].Value;
+                Match m = Regex.Match(fila.Value, pGrilla + "&#39;,&#39;([^&]+)&#39;");
+                if (m.Success) return m.Groups[1].Value;
             }
             throw new Exception(pTexto + " no esta en " + pGrilla);
         }
@@ -58,6 +62,7 @@ namespace IOT.Tests
         {
             using (WebClient c = Ingresar("PCPRO"))
             {
+                Assert.Contains("href=\"MenuPrecios.aspx\"", c.Html);
                 c.Get("MenuPrecios.aspx");
                 Assert.Contains("href=\"PreciosProductoProgramados.aspx\"", c.Html);
                 c.Get("PreciosProductoProgramados.aspx");
@@ -66,8 +71,8 @@ namespace IOT.Tests
 
                 // Nivel de precio nuevo, para no tocar los precios de otras pruebas.
                 c.Post(P + "ImgNewNivel.x", "1", P + "ImgNewNivel.y", "1");
-                int nivel = Regex.Matches(c.Html, "<option value=\"\\d+\">(\\d+)</option>").Cast<Match>().Max(m => int.Parse(m.Groups[1].Value));
-                string idNivel = Opcion(c, "DropDownListNivelPrecio", nivel.ToString());
+                Match ultimo = Opciones(c, "DropDownListNivelPrecio").Cast<Match>().Skip(1).OrderBy(o => int.Parse(o.Groups[2].Value)).Last();
+                string idNivel = ultimo.Groups[1].Value, nivel = ultimo.Groups[2].Value;
 
                 // Fecha especifica (PCPRO) en el pasado: la pagina la rechaza.
                 c.PostBack(P + "DropDownListTipoOperacion", P + "DropDownListTipoOperacion", "FechaEspecifica");
@@ -114,6 +119,7 @@ namespace IOT.Tests
         {
             using (WebClient c = Ingresar("RFULL"))
             {
+                Assert.Contains("href=\"MenuCortes.aspx\"", c.Html);
                 c.Get("MenuCortes.aspx");
                 Assert.Contains("href=\"CortesProgramados.aspx\"", c.Html);
                 c.Get("CortesProgramados.aspx");
@@ -160,6 +166,7 @@ namespace IOT.Tests
             string tanque = idTanque.ToString();
             using (WebClient c = Ingresar("INVCO"))
             {
+                Assert.Contains("href=\"MenuInventarioCombustible.aspx\"", c.Html);
                 c.Get("MenuInventarioCombustible.aspx");
                 Assert.Contains("href=\"AlturasTanque.aspx\"", c.Html);
 

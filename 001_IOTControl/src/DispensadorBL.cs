@@ -116,15 +116,55 @@ namespace IOTControl
         /// Pide al dispensador su configuracion (stand-in, como enviarSolicitudMedidasVeederRoot: solo la
         /// registra en SolicitudConfiguracionDispensador para quien la despache).
         /// </summary>
-        public int solicitarConfiguracion(string pIdDispensador)
+        public bool solicitarConfiguracion(string pIdDispensador)
         {
-            return new DispensadorDA().solicitarConfiguracion(pIdDispensador);
+            return new DispensadorDA().solicitarConfiguracion(pIdDispensador) > 0;
         }
 
         /// <summary>Agrega una posicion al dispensador (PosicionBL.InsertarPosicion).</summary>
         public int insertarPosicion(Posicion pPosicion)
         {
             return new PosicionBL().InsertarPosicion(pPosicion);
+        }
+
+        /// <summary>
+        /// Envia el preset a la tarjeta del dispensador (stand-in: solo lo registra en ProgramacionVenta con
+        /// VentaBL.insertarProgramacionVenta). Completa dispensador y numeros de posicion y grado; false si
+        /// el grado no es de la posicion.
+        /// </summary>
+        public bool enviarPreset(ProgramacionVenta pProgramacion)
+        {
+            Posicion vlPosicion = new PosicionBL().TraerPosicion(pProgramacion.IdPosicion);
+            Grado vlGrado = new GradoBL().TraerGrado(pProgramacion.IdGrado);
+            if (vlPosicion.idPosicion == 0 || vlGrado.idPosicion != vlPosicion.idPosicion)
+            {
+                return false;
+            }
+            pProgramacion.IdDispensador = vlPosicion.idDispensador;
+            pProgramacion.NumeroPosicionLocal = vlPosicion.numeroPosicionLocal;
+            pProgramacion.NumeroGradoLocal = vlGrado.numeroGradoLocal;
+            return new VentaBL().insertarProgramacionVenta(pProgramacion);
+        }
+
+        // Mensajes a la tarjeta SKY (TransmisionMensajesTarjetaSky). Stand-in como los de arriba: el paquete
+        // queda en LogPaquete (LogDA) para quien lo despache; false/0 si la tarjeta no existe.
+
+        /// <summary>Pide el estado actual; devuelve el ultimo estado registrado de sus posiciones (0..3).</summary>
+        public int TraerEstadoActual(int pIdEstacion, string pTarjeta)
+        {
+            new LogDA().InsertarLogPaquete(pTarjeta, "0", "EstadoActual");
+            return new DispensadorDA().TraerEstadoPosiciones(pTarjeta);
+        }
+
+        public bool SolicitarTotales(string pTarjeta)
+        {
+            return new LogDA().InsertarLogPaquete(pTarjeta, "6", "Totales") > 0;
+        }
+
+        public string SeleccionarModoTrabajo(int pIdEstacion, string pTarjeta, int pModoTrabajo, int pModoEmulacion)
+        {
+            int vlFilas = new LogDA().InsertarLogPaquete(pTarjeta, "9", "ModoTrabajo:" + pModoTrabajo + ";ModoEmulacion:" + pModoEmulacion);
+            return vlFilas > 0 ? "Solicitud de modo de trabajo enviada" : "No se pudo enviar la solicitud";
         }
     }
 }

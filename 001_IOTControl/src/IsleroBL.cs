@@ -49,6 +49,13 @@ namespace IOTControl
                 pIslero.clave, pIslero.Direccion, pIslero.Telefono, pIslero.activo, pIslero.esAdmin);
         }
 
+        /// <summary>El islero activo con esa cedula y clave; si no hay, un Islero vacio con idIslero 0.</summary>
+        public Islero AutenticarIslero(string pCedula, string pClave)
+        {
+            DataTable vlIsleroTable = new IsleroDA().AutenticarIslero(pCedula, pClave);
+            return vlIsleroTable.Rows.Count > 0 ? CrearIslero(vlIsleroTable.Rows[0]) : new Islero();
+        }
+
         private Islero CrearIslero(DataRow pRow)
         {
             Islero vlIslero = new Islero();

@@ -71,5 +71,27 @@ namespace IOTControl
         {
             return new GradoBL().InsertarGrado(pGrado);
         }
+
+        /// <summary>Productos (grados activos) de la posicion: IdGrado, NumeroGradoLocal y FamiliaProducto.</summary>
+        public List<Grado> traerProductosPosicion(int pIdPosicion)
+        {
+            List<Grado> vlGrados = new List<Grado>();
+            foreach (DataRow vlRow in new PosicionDA().traerProductosPosicion(pIdPosicion).Rows)
+            {
+                Grado vlGrado = new Grado();
+                vlGrado.idGrado = Convert.ToInt32(vlRow["IdGrado"]);
+                vlGrado.numeroGradoLocal = Convert.ToInt32(vlRow["NumeroGradoLocal"]);
+                vlGrado.familiaProducto = vlRow["FamiliaProducto"].ToString();
+                vlGrado.idPosicion = pIdPosicion;
+                vlGrados.Add(vlGrado);
+            }
+            return vlGrados;
+        }
+
+        /// <summary>El grado con ese id (GradoBL.TraerGrado).</summary>
+        public Grado traerProductoGrado(int pIdGrado)
+        {
+            return new GradoBL().TraerGrado(pIdGrado);
+        }
     }
 }

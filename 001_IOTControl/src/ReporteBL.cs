@@ -157,5 +157,100 @@ namespace IOTControl
         {
             return new ReporteDA().TraerKPIsDashboardCanastillaDiario(idEstacion, fecha);
         }
+        /// <summary>Facturas POS de combustible (una por numero, o las de las ventas entre las dos fechas).</summary>
+        public DataSet TraerFacturasCombustible(int idEstacion, int numeroFactura)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, false, false, numeroFactura, DateTime.MinValue, DateTime.MinValue);
+        }
+
+        public DataSet TraerFacturasCombustible(int idEstacion, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, false, false, -1, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteFacturasAnuladas(int idEstacion, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, false, true, -1, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteFacturasAnuladas(int idEstacion, int numeroFactura)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, false, true, numeroFactura, DateTime.MinValue, DateTime.MinValue);
+        }
+
+        public DataSet TraerReporteFacturasElectronicasAnuladas(int idEstacion, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, true, true, -1, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteFacturasElectronicasAnuladas(int idEstacion, int numeroFactura)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, true, true, numeroFactura, DateTime.MinValue, DateTime.MinValue);
+        }
+
+        /// <summary>Facturas electronicas (y de contingencia) de las ventas entre las dos fechas.</summary>
+        public DataSet TraerReporteFacturasTurno(int idEstacion, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, true, false, -1, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteFacturasTurnoNumFactura(int idEstacion, int numeroFactura)
+        {
+            return new ReporteDA().TraerFacturasCombustible(idEstacion, true, false, numeroFactura, DateTime.MinValue, DateTime.MinValue);
+        }
+
+        /// <summary>islas: numeros de isla separados por coma; null = todas.</summary>
+        public DataSet TraerReporteVentasCanastillaTurnos(int idEstacion, DateTime fechaInicial, DateTime fechaFinal, string islas)
+        {
+            return new ReporteDA().TraerReporteVentasCanastillaTurnos(idEstacion, fechaInicial, fechaFinal, islas);
+        }
+
+        public DataSet TraerReporteComprobanteDiarioVentasCanasta(int idEstacion, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerReporteComprobanteDiarioVentasCanasta(idEstacion, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteCopiaReciboCanastilla(int idEstacion, int idVenta)
+        {
+            return new ReporteDA().TraerReporteCopiaReciboCanastilla(idEstacion, idVenta);
+        }
+
+        /// <summary>Ventas de flota del cliente en todas las estaciones; placa "Todas" o "-1" = todas.</summary>
+        public DataSet TraerReporteVentasCombustibleFlota(int idClienteEDS, string placa, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerReporteVentasCombustibleFlota(idClienteEDS, -1, -1, placa, fechaInicial, fechaFinal);
+        }
+
+        /// <summary>Ventas de flota de todos los clientes: de la estacion, o de los clientes del propietario (-1 = sin ese filtro).</summary>
+        public DataSet TraerReporteVentasCombustibleFlotaTodosLosClientes(int idEstacion, int idPropietarioEDS, string placa, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerReporteVentasCombustibleFlota(-1, idEstacion, idPropietarioEDS, placa, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteDetalleMovimientoSaldoCuentaCliente(int idCuentaCliente, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerReporteDetalleMovimientoSaldoCuentaCliente(idCuentaCliente, fechaInicial, fechaFinal);
+        }
+
+        /// <summary>Una fila por dia entre las dos fechas (como mucho 1000 dias).</summary>
+        public DataSet TraerReporteConciliacionInventarioCombustible(int idTanque, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerReporteConciliacionInventarioCombustible(idTanque, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteTablaAforo(int idTanque)
+        {
+            return new ReporteDA().TraerReporteTablaAforo(idTanque);
+        }
+
+        public DataSet TraerReporteCalibraciones(int idEstacion, DateTime fechaInicial, DateTime fechaFinal)
+        {
+            return new ReporteDA().TraerReporteCalibraciones(idEstacion, fechaInicial, fechaFinal);
+        }
+
+        public DataSet TraerReporteProximosServiciosDispensadores(int idEstacion)
+        {
+            return new ReporteDA().TraerReporteProximosServiciosDispensadores(idEstacion);
+        }
     }
 }

@@ -30,6 +30,11 @@ namespace IOTControl
             return CrearVehiculos(new VehiculoDA().TraerVehiculosPorCuenta(pIdCuentaClienteEDS));
         }
 
+        public List<Vehiculo> TraerVehiculosPorClienteEDS(int pIdClienteEDS)
+        {
+            return CrearVehiculos(new VehiculoDA().TraerVehiculosPorClienteEDS(pIdClienteEDS));
+        }
+
         /// <summary>Vehiculos del propietario cuya placa contiene pPlaca; pIdClienteEDS 0 = de cualquier cliente.</summary>
         public List<Vehiculo> TraerVehiculosPorPlaca(int pIdPropietarioEDS, int pIdClienteEDS, string pPlaca)
         {

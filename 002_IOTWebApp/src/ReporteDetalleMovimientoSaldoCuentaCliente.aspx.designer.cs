@@ -2,8 +2,8 @@ namespace IOTWebApp
 {
     public partial class ReporteDetalleMovimientoSaldoCuentaCliente
     {
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaInicial;
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaFinal;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaInicial;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaFinal;
         protected global::System.Web.UI.WebControls.DropDownList DropDownListClienteEDS;
         protected global::System.Web.UI.WebControls.CompareValidator CompareValidatorClienteEDS;
         protected global::System.Web.UI.WebControls.DropDownList DropDownListCuentaClienteEDS;

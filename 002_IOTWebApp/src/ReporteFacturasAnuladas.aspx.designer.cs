@@ -2,8 +2,8 @@ namespace IOTWebApp
 {
     public partial class ReporteFacturasAnuladas
     {
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaIni;
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaFin;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaIni;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaFin;
         protected global::System.Web.UI.HtmlControls.HtmlInputText TextBoxNumeroFactura;
         protected global::System.Web.UI.WebControls.LinkButton LinkButtonConsultar;
         protected global::System.Web.UI.WebControls.Label LabelMensaje;

@@ -2,9 +2,9 @@ namespace IOTWebApp
 {
     public partial class ReporteFacturasElectronicasAnuladas
     {
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaIni;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaIni;
 
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaFin;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaFin;
 
         protected global::System.Web.UI.HtmlControls.HtmlInputText TextBoxNumeroFactura;
 

@@ -2,9 +2,9 @@ namespace IOTWebApp
 {
     public partial class ReporteVentasCanastillaFechas
     {
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TextBoxFechaInicial;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TextBoxFechaInicial;
 
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TextBoxFechaFinal;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TextBoxFechaFinal;
 
         protected global::System.Web.UI.WebControls.CheckBoxList IslasList;
 

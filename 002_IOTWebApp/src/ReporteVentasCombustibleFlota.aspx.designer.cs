@@ -46,7 +46,7 @@ namespace IOTWebApp {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaIni;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaIni;
         
         /// <summary>
         /// TexBoxFechaFin control.
@@ -55,7 +55,7 @@ namespace IOTWebApp {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaFin;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaFin;
         
         /// <summary>
         /// LinkButtonConsultar control.

@@ -14,8 +14,8 @@ namespace IOTWebApp
     {
         private SessionSky sessionSky;
 
-        protected System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaIni;
-        protected System.Web.UI.HtmlControls.HtmlInputGenericControl TexBoxFechaFin;
+        protected System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaIni;
+        protected System.Web.UI.HtmlControls.HtmlInputText TexBoxFechaFin;
         protected System.Web.UI.HtmlControls.HtmlInputText TextBoxNumeroFactura;
         protected System.Web.UI.WebControls.LinkButton LinkButtonConsultar;
         protected System.Web.UI.WebControls.Label LabelMensaje;

@@ -8,6 +8,7 @@ namespace Entidades
         public string cedula { get; set; }
         public int idTurno { get; set; }
         public int idIslero { get; set; }
+        public int numeroIslaLocal { get; set; }
         public string nombres { get; set; }
         public string apellidos { get; set; }
         public DateTime fechaApertura { get; set; }

@@ -464,15 +464,17 @@ INSERT INTO Parametro (IdParametro, Ambiente, Parametro, Valor, FechaActualizaci
 
 INSERT INTO FamiliaProducto (IdFamiliaProducto, FamiliaProducto) VALUES
   ('CORR', 'Gasolina Corriente'),
-  ('EXTRA', 'Gasolina Extra'),
-  ('ACPM', 'Diesel (ACPM)'),
-  ('GNV', 'Gas Natural Vehicular');
+  ('DIES', 'Diesel'),
+  ('EXTR', 'Gasolina Extra'),
+  ('PLUS', 'Gasolina Plus'),
+  ('PREM', 'Gasolina Premium'),
+  ('SUPM', 'Super Max'),
+  ('SUPR', 'Supreme');
 
 INSERT INTO Producto (IdProducto, NombreProducto, IdFamiliaProducto) VALUES
   (1, 'Gasolina Corriente', 'CORR'),
-  (2, 'Gasolina Extra', 'EXTRA'),
-  (3, 'ACPM', 'ACPM'),
-  (4, 'GNV', 'GNV');
+  (2, 'Gasolina Extra', 'EXTR'),
+  (3, 'Diesel', 'DIES');
 
 INSERT INTO NivelPrecio (IdNivelPrecio, NivelPrecio) VALUES (1, 1), (2, 2), (3, 3);
 

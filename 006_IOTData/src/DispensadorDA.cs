@@ -74,5 +74,12 @@ namespace IOTData
             return Conexion.Ejecutar("INSERT INTO SolicitudConfiguracionDispensador (IdDispensador, FechaSolicitud) VALUES (@idDispensador, NOW())",
                 "@idDispensador", pIdDispensador);
         }
+
+        /// <summary>Mayor estado registrado de las posiciones activas del dispensador (0 sin posiciones).</summary>
+        public int TraerEstadoPosiciones(string pIdDispensador)
+        {
+            return Convert.ToInt32(Conexion.Escalar("SELECT IFNULL(MAX(IdEstadoPosicion), 0) FROM Posicion WHERE IdDispensador = @idDispensador AND Activo = 1",
+                "@idDispensador", pIdDispensador));
+        }
     }
 }

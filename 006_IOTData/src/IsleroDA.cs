@@ -46,6 +46,14 @@ namespace IOTData
                 "@direccion", pDireccion, "@telefono", pTelefono, "@activo", pActivo, "@esAdmin", pEsAdmin, "@idIslero", pIdIslero, "@idEstacion", pIdEstacion);
         }
 
+        /// <summary>El islero activo con esa cedula y esa clave (la clave distingue mayusculas).</summary>
+        public DataTable AutenticarIslero(string pCedula, string pClave)
+        {
+            string sql = "SELECT IdIslero, IdEstacion, Cedula, Nombres, Apellidos, Clave, Direccion, Telefono, Activo, EsAdmin FROM Islero "
+                + "WHERE Cedula = @cedula AND BINARY Clave = @clave AND Activo = 1 LIMIT 1";
+            return Conexion.TraerTabla(sql, "@cedula", pCedula, "@clave", pClave);
+        }
+
         private int ContarCedula(int pIdEstacion, string pCedula, int pIdIsleroExcluido)
         {
             string sql = "SELECT COUNT(*) FROM Islero WHERE IdEstacion = @idEstacion AND Cedula = @cedula AND IdIslero <> @idIslero";

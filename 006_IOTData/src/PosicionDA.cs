@@ -48,5 +48,15 @@ namespace IOTData
         {
             return Conexion.Ejecutar("UPDATE Posicion SET Activo = @activo WHERE IdPosicion = @idPosicion", "@idPosicion", pIdPosicion, "@activo", pActivo);
         }
+
+        /// <summary>Grados activos de la posicion con la familia del producto de su tanque.</summary>
+        public DataTable traerProductosPosicion(int pIdPosicion)
+        {
+            string sql = "SELECT g.IdGrado, g.NumeroGradoLocal, IFNULL(f.FamiliaProducto, pr.NombreProducto) AS FamiliaProducto FROM Grado g "
+                + "JOIN Tanque t ON t.IdTanque = g.IdTanque JOIN Producto pr ON pr.IdProducto = t.IdProducto "
+                + "LEFT JOIN FamiliaProducto f ON f.IdFamiliaProducto = pr.IdFamiliaProducto "
+                + "WHERE g.IdPosicion = @idPosicion AND g.Activo = 1 ORDER BY g.NumeroGradoLocal";
+            return Conexion.TraerTabla(sql, "@idPosicion", pIdPosicion);
+        }
     }
 }

@@ -274,5 +274,244 @@ namespace IOTData
                 + "GROUP BY vc.IdIslero ORDER BY Dinero DESC LIMIT 10;",
                 "@idEstacion", pIdEstacion, "@dia", pFecha.Date);
         }
+
+        /// <summary>Tanques activos con su ultima medida hasta @fechaFinal: volumen (o el de la tabla de aforo) y altura de agua.</summary>
+        private const string SqlEstadoTanques =
+            "SELECT t.NumeroTanqueLocal AS Tanque, pr.NombreProducto AS Producto, COALESCE(a.Volumen, (SELECT ta.Volumen FROM TablaAforo ta "
+            + "WHERE ta.IdTanque = t.IdTanque AND ta.Altura <= a.Altura ORDER BY ta.Altura DESC LIMIT 1), 0) AS VolumenCombustible, t.VolumenTanque, "
+            + "COALESCE(a.AlturaAgua, 0) AS AlturaAgua FROM Tanque t JOIN Producto pr ON pr.IdProducto = t.IdProducto "
+            + "LEFT JOIN AlturaTanque a ON a.IdAlturaTanque = (SELECT a2.IdAlturaTanque FROM AlturaTanque a2 WHERE a2.IdTanque = t.IdTanque "
+            + "AND a2.FechaMedicion <= @fechaFinal ORDER BY a2.FechaMedicion DESC, a2.IdAlturaTanque DESC LIMIT 1) "
+            + "WHERE t.IdEstacion = @idEstacion AND t.Activo = 1";
+
+        /// <summary>
+        /// KPIs del dashboard. "Inventario Combustible": T0 tanques (Producto, VolumenCombustible, VolumenTanque), T1 agua
+        /// (Tanque, AlturaAgua). "Ventas Combustible" (ventas entre las fechas): T0 productos, T1 por producto (Producto,
+        /// Transacciones, Dinero, Volumen), T2 FormaPago, T3 Islero, T4 Posicion, T5 Cliente (credito) con su Dinero, T6 promedio
+        /// mensual de volumen de los tres meses anteriores de cada producto vendido (Producto, Volumen).
+        /// </summary>
+        public DataSet TraerKPIsDashboardEDS(int pIdEstacion, DateTime pFechaInicial, DateTime pFechaFinal, string pSeccion)
+        {
+            if (pSeccion == "Inventario Combustible")
+            {
+                return Conexion.TraerDataSet(SqlEstadoTanques + " ORDER BY t.NumeroTanqueLocal; "
+                    + "SELECT CONCAT('T', x.Tanque) AS Tanque, x.AlturaAgua FROM (" + SqlEstadoTanques + ") x ORDER BY x.Tanque;",
+                    "@idEstacion", pIdEstacion, "@fechaFinal", pFechaFinal);
+            }
+            const string rango = "v.IdEstacion = @idEstacion AND v.FechaFinal BETWEEN @fechaInicial AND @fechaFinal ";
+            const string ventas = "FROM Venta v LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto WHERE " + rango;
+            return Conexion.TraerDataSet(
+                "SELECT DISTINCT COALESCE(pr.NombreProducto, '') AS Producto " + ventas + "ORDER BY 1; "
+                + "SELECT COALESCE(pr.NombreProducto, '') AS Producto, COUNT(*) AS Transacciones, SUM(v.Dinero) AS Dinero, SUM(v.Volumen) AS Volumen "
+                + ventas + "GROUP BY 1 ORDER BY 1; "
+                + "SELECT COALESCE(fp.FormaPago, pv.IdFormaPago) AS FormaPago, SUM(pv.Valor) AS Dinero FROM PagoVenta pv JOIN Venta v ON v.IdVenta = pv.IdVenta "
+                + "LEFT JOIN FormaPago fp ON fp.IdFormaPago = pv.IdFormaPago WHERE " + rango + "AND pv.Anulado = 0 GROUP BY 1 ORDER BY 2 DESC; "
+                + "SELECT COALESCE(CONCAT_WS(' ', i.Nombres, i.Apellidos), '') AS Islero, SUM(v.Dinero) AS Dinero FROM Venta v "
+                + "LEFT JOIN Islero i ON i.IdIslero = v.IdIslero WHERE " + rango + "GROUP BY v.IdIslero ORDER BY 2 DESC; "
+                + "SELECT CONCAT('P', v.NumeroPosicionLocal) AS Posicion, SUM(v.Dinero) AS Dinero FROM Venta v WHERE " + rango
+                + "GROUP BY v.NumeroPosicionLocal ORDER BY v.NumeroPosicionLocal; "
+                + "SELECT cl.Nombre AS Cliente, SUM(v.Dinero) AS Dinero FROM Venta v JOIN AutorizacionOnLine a ON a.IdAutorizacionOnLine = v.IdAutorizacionOnLine "
+                + "JOIN CuentaClienteEDS cu ON cu.IdCuentaClienteEDS = a.IdCuentaClienteEDS JOIN ClienteEDS cl ON cl.IdClienteEDS = cu.IdClienteEDS "
+                + "WHERE " + rango + "GROUP BY cl.IdClienteEDS ORDER BY 2 DESC; "
+                + "SELECT COALESCE(pr.NombreProducto, '') AS Producto, COALESCE((SELECT SUM(h.Volumen) FROM Venta h WHERE h.IdEstacion = @idEstacion "
+                + "AND h.IdProducto = v.IdProducto AND h.FechaFinal >= @fechaInicial - INTERVAL 3 MONTH AND h.FechaFinal < @fechaInicial), 0) / 3 AS Volumen "
+                + ventas + "GROUP BY v.IdProducto ORDER BY 1;",
+                "@idEstacion", pIdEstacion, "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal);
+        }
+
+        /// <summary>
+        /// KPIs de las ventas de combustible del dia: T0 productos, T1 por producto (Producto, Cantidad, Dinero, Volumen),
+        /// T2 volumen por hora y producto (Hora, Producto, Volumen), T3 los 10 isleros que mas vendieron, T4 las 10 posiciones
+        /// con mas volumen, T5 por forma de pago, T6 estado de los tanques al final del dia.
+        /// </summary>
+        public DataSet TraerKPIsDashboardDiario(int pIdEstacion, DateTime pFecha)
+        {
+            const string dia = "v.IdEstacion = @idEstacion AND v.FechaFinal >= @dia AND v.FechaFinal < @fechaFinal ";
+            const string ventas = "FROM Venta v LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto WHERE " + dia;
+            return Conexion.TraerDataSet(
+                "SELECT DISTINCT COALESCE(pr.NombreProducto, '') AS Producto " + ventas + "ORDER BY 1; "
+                + "SELECT COALESCE(pr.NombreProducto, '') AS Producto, COUNT(*) AS Cantidad, SUM(v.Dinero) AS Dinero, SUM(v.Volumen) AS Volumen "
+                + ventas + "GROUP BY 1 ORDER BY 1; "
+                + "SELECT HOUR(v.FechaFinal) AS Hora, COALESCE(pr.NombreProducto, '') AS Producto, SUM(v.Volumen) AS Volumen " + ventas + "GROUP BY 1, 2 ORDER BY 1; "
+                + "SELECT COALESCE(CONCAT_WS(' ', i.Nombres, i.Apellidos), '') AS Islero, SUM(v.Dinero) AS Dinero FROM Venta v "
+                + "LEFT JOIN Islero i ON i.IdIslero = v.IdIslero WHERE " + dia + "GROUP BY v.IdIslero ORDER BY 2 DESC LIMIT 10; "
+                + "SELECT CONCAT('P', v.NumeroPosicionLocal) AS Posicion, SUM(v.Volumen) AS Volumen FROM Venta v WHERE " + dia
+                + "GROUP BY v.NumeroPosicionLocal ORDER BY 2 DESC LIMIT 10; "
+                + "SELECT COALESCE(fp.FormaPago, pv.IdFormaPago) AS FormaPago, SUM(pv.Valor) AS Dinero FROM PagoVenta pv JOIN Venta v ON v.IdVenta = pv.IdVenta "
+                + "LEFT JOIN FormaPago fp ON fp.IdFormaPago = pv.IdFormaPago WHERE " + dia + "AND pv.Anulado = 0 GROUP BY 1 ORDER BY 2 DESC; "
+                + SqlEstadoTanques + " ORDER BY t.NumeroTanqueLocal;",
+                "@idEstacion", pIdEstacion, "@dia", pFecha.Date, "@fechaFinal", pFecha.Date.AddDays(1));
+        }
+        // ------------------------------------------------------------ facturas, tienda, flota, tanques (W35-W38)
+
+        /// <summary>
+        /// Facturas de combustible de la estacion: ventas (Venta) con recibo en el rango de una resolucion
+        /// de combustible, con su nota debito y su anulacion. pElectronica: resoluciones electronicas o de
+        /// contingencia, si no POS; pAnuladas: solo las anuladas. pFactura -1 = por fecha de la venta.
+        /// </summary>
+        public DataSet TraerFacturasCombustible(int pIdEstacion, bool pElectronica, bool pAnuladas, int pFactura, DateTime pFechaInicial, DateTime pFechaFinal)
+        {
+            return Conexion.TraerDataSet(
+                "SELECT COALESCE(r.Prefijo, '') AS Prefijo, v.IdVentaLocal AS Factura, v.FechaFinal AS Fecha, r.NumeroDocumento AS Resolucion, "
+                + "COALESCE(v.Placa, '') AS Placa, COALESCE(pr.NombreProducto, '') AS NombreProducto, v.Volumen, v.DineroNeto AS Valor, "
+                + "COALESCE(nd.Monto, 0) AS NotaDebito, IF(fa.IdFacturaAnulada IS NULL, 'No', 'Si') AS Anulada, COALESCE(fa.Motivo, '') AS Motivo, "
+                + "fa.Fecha AS FechaAnulacion, COALESCE(u.Usuario, '') AS UsuarioAnulacion "
+                + "FROM ResolucionFacturacion r JOIN Venta v ON v.IdEstacion = r.IdEstacion AND v.IdVentaLocal BETWEEN r.RangoInicial AND r.RangoFinal "
+                + "LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto "
+                + "LEFT JOIN FacturaAnulada fa ON fa.IdResolucionFacturacion = r.IdResolucionFacturacion AND fa.Factura = v.IdVentaLocal "
+                + "LEFT JOIN Usuario u ON u.IdUsuario = fa.IdUsuario "
+                + "LEFT JOIN (SELECT IdResolucionFacturacion, Factura, SUM(Monto) AS Monto FROM NotaDebito GROUP BY IdResolucionFacturacion, Factura) nd "
+                + "ON nd.IdResolucionFacturacion = r.IdResolucionFacturacion AND nd.Factura = v.IdVentaLocal "
+                + "WHERE r.IdEstacion = @idEstacion AND r.TipoResolucion <> 'Canasta' AND (r.TipoFactura <> 'Facturacion POS') = @electronica "
+                + "AND (@anuladas = 0 OR fa.IdFacturaAnulada IS NOT NULL) "
+                + "AND IF(@factura = -1, v.FechaFinal BETWEEN @fechaInicial AND @fechaFinal, v.IdVentaLocal = @factura) "
+                + "ORDER BY v.FechaFinal, v.IdVentaLocal, r.IdResolucionFacturacion",
+                "@idEstacion", pIdEstacion, "@electronica", pElectronica, "@anuladas", pAnuladas, "@factura", pFactura,
+                "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal);
+        }
+
+        /// <summary>Ventas de tienda no anuladas entre las dos fechas; pIslas: numeros de isla separados por coma, null = todas.</summary>
+        public DataSet TraerReporteVentasCanastillaTurnos(int pIdEstacion, DateTime pFechaInicial, DateTime pFechaFinal, string pIslas)
+        {
+            return Conexion.TraerDataSet(
+                "SELECT vc.Recibo, vc.Fecha, vc.NumeroIslaLocal, CONCAT_WS(' ', i.Nombres, i.Apellidos) AS Islero, vc.FechaInicioTurno, "
+                + "vc.ValorBruto, vc.Descuento, vc.Impuesto, vc.ValorNeto FROM VentaCanastilla vc LEFT JOIN Islero i ON i.IdIslero = vc.IdIslero "
+                + "WHERE vc.IdEstacion = @idEstacion AND vc.Anulada = 0 AND vc.Fecha BETWEEN @fechaInicial AND @fechaFinal "
+                + "AND (@islas IS NULL OR FIND_IN_SET(vc.NumeroIslaLocal, @islas) > 0) ORDER BY vc.Fecha, vc.Recibo",
+                "@idEstacion", pIdEstacion, "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal, "@islas", pIslas);
+        }
+
+        /// <summary>
+        /// Comprobante diario de la tienda (ventas no anuladas): T0 estacion, T1 por terminal, T2 transacciones y
+        /// recibos, T3 por producto, T4 por forma de pago, T5 lineas gravadas (con impuesto), T6 exentas por producto.
+        /// </summary>
+        public DataSet TraerReporteComprobanteDiarioVentasCanasta(int pIdEstacion, DateTime pFechaInicial, DateTime pFechaFinal)
+        {
+            const string rango = "vc.IdEstacion = @idEstacion AND vc.Anulada = 0 AND vc.Fecha BETWEEN @fechaInicial AND @fechaFinal ";
+            const string lineas = "FROM VentaCanastilla vc JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
+                + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla WHERE " + rango;
+            const string producto = "COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS NombreProducto";
+            return Conexion.TraerDataSet(
+                "SELECT NombreEstacion, COALESCE(Nit, '') AS Nit, COALESCE(Direccion, '') AS Direccion, COALESCE(Telefono, '') AS Telefono "
+                + "FROM Estacion WHERE IdEstacion = @idEstacion; "
+                + "SELECT vc.NumeroTerminalLocal, COUNT(*) AS Transacciones, SUM(vc.ValorNeto) AS Dinero FROM VentaCanastilla vc WHERE " + rango
+                + "GROUP BY vc.NumeroTerminalLocal ORDER BY 1; "
+                + "SELECT COUNT(*) AS Transacciones, MIN(vc.Recibo) AS ReciboInicial, MAX(vc.Recibo) AS ReciboFinal FROM VentaCanastilla vc WHERE " + rango + "; "
+                + "SELECT " + producto + ", SUM(d.Cantidad) AS Cantidad, SUM(d.Total) AS Dinero " + lineas + "GROUP BY 1 ORDER BY 1; "
+                + "SELECT COALESCE(fp.FormaPago, pv.IdFormaPago) AS FormaPago, SUM(pv.Valor) AS Valor FROM PagoVentaCanastilla pv "
+                + "JOIN VentaCanastilla vc ON vc.IdVentaCanastilla = pv.IdVentaCanastilla LEFT JOIN FormaPago fp ON fp.IdFormaPago = pv.IdFormaPago "
+                + "WHERE " + rango + "AND pv.Anulado = 0 GROUP BY pv.IdFormaPago, fp.FormaPago ORDER BY 1; "
+                + "SELECT COALESCE(SUM(d.Total - d.Impuesto), 0) AS Base, COALESCE(SUM(d.Impuesto), 0) AS Impuesto, COALESCE(SUM(d.Total), 0) AS Total "
+                + lineas + "AND d.Impuesto > 0; "
+                + "SELECT " + producto + ", SUM(d.Total) AS Total " + lineas + "AND d.Impuesto = 0 GROUP BY 1 ORDER BY 1;",
+                "@idEstacion", pIdEstacion, "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal);
+        }
+
+        /// <summary>Copia del recibo de la venta de tienda pIdVenta: T0 la estacion, T1 la venta, T2 su detalle, T3 sus pagos.</summary>
+        public DataSet TraerReporteCopiaReciboCanastilla(int pIdEstacion, int pIdVenta)
+        {
+            const string venta = "vc.IdVentaCanastilla = @idVenta AND vc.IdEstacion = @idEstacion ";
+            return Conexion.TraerDataSet(
+                "SELECT NombreEstacion, COALESCE(Nit, '') AS Nit, COALESCE(Direccion, '') AS Direccion, COALESCE(Telefono, '') AS Telefono "
+                + "FROM Estacion WHERE IdEstacion = @idEstacion; "
+                + "SELECT COALESCE(vc.Prefijo, '') AS Prefijo, vc.Recibo, vc.Fecha, COALESCE(vc.Cliente, '') AS Cliente, COALESCE(vc.Nit, '') AS Nit, "
+                + "CONCAT_WS(' ', i.Nombres, i.Apellidos) AS Islero, vc.ValorBruto, vc.Descuento, vc.Impuesto, vc.ValorNeto, vc.Anulada "
+                + "FROM VentaCanastilla vc LEFT JOIN Islero i ON i.IdIslero = vc.IdIslero WHERE " + venta + "; "
+                + "SELECT COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
+                + "FROM VentaCanastilla vc JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
+                + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla WHERE " + venta + "ORDER BY d.IdDetalleVentaCanastilla; "
+                + "SELECT COALESCE(fp.FormaPago, pv.IdFormaPago) AS FormaPago, pv.Valor FROM VentaCanastilla vc "
+                + "JOIN PagoVentaCanastilla pv ON pv.IdVentaCanastilla = vc.IdVentaCanastilla LEFT JOIN FormaPago fp ON fp.IdFormaPago = pv.IdFormaPago "
+                + "WHERE " + venta + "AND pv.Anulado = 0 ORDER BY pv.IdPagoVentaCanastilla;",
+                "@idEstacion", pIdEstacion, "@idVenta", pIdVenta);
+        }
+
+        /// <summary>
+        /// Ventas de combustible cargadas a cuentas de flota (por su autorizacion o su movimiento VENTA en la
+        /// cuenta) entre las dos fechas. pPlaca "Todas" o "-1" = todas; -1 en los ids = sin ese filtro.
+        /// </summary>
+        public DataSet TraerReporteVentasCombustibleFlota(int pIdClienteEDS, int pIdEstacion, int pIdPropietarioEDS, string pPlaca, DateTime pFechaInicial, DateTime pFechaFinal)
+        {
+            return Conexion.TraerDataSet(
+                "SELECT cl.Nombre AS Cliente, cu.Nombre AS Cuenta, COALESCE(v.Placa, '') AS Placa, e.NombreEstacion, v.IdVentaLocal, v.FechaFinal, "
+                + "v.NumeroPosicionLocal, COALESCE(pr.NombreProducto, '') AS NombreProducto, v.Precio, v.Volumen, v.Dinero, v.Descuento, v.DineroNeto, v.Kilometraje "
+                + "FROM Venta v LEFT JOIN AutorizacionOnLine a ON a.IdAutorizacionOnLine = v.IdAutorizacionOnLine "
+                + "LEFT JOIN MovimientoSaldoCuenta m ON m.IdVenta = v.IdVenta AND m.IdTipoMovimiento = 'VENTA' "
+                + "JOIN CuentaClienteEDS cu ON cu.IdCuentaClienteEDS = COALESCE(a.IdCuentaClienteEDS, m.IdCuentaClienteEDS) "
+                + "JOIN ClienteEDS cl ON cl.IdClienteEDS = cu.IdClienteEDS JOIN Estacion e ON e.IdEstacion = v.IdEstacion "
+                + "LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto "
+                + "WHERE v.FechaFinal BETWEEN @fechaInicial AND @fechaFinal AND (@placa IN ('Todas', '-1') OR v.Placa = @placa) "
+                + "AND (@idCliente = -1 OR cl.IdClienteEDS = @idCliente) AND (@idEstacion = -1 OR v.IdEstacion = @idEstacion) "
+                + "AND (@idPropietario = -1 OR cl.IdPropietarioEDS = @idPropietario) ORDER BY cl.Nombre, v.FechaFinal, v.IdVentaLocal",
+                "@idCliente", pIdClienteEDS, "@idEstacion", pIdEstacion, "@idPropietario", pIdPropietarioEDS, "@placa", pPlaca,
+                "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal);
+        }
+
+        /// <summary>Movimientos de saldo de la cuenta (apertura, recargas, ajustes, ventas a credito) entre las dos fechas.</summary>
+        public DataSet TraerReporteDetalleMovimientoSaldoCuentaCliente(int pIdCuentaCliente, DateTime pFechaInicial, DateTime pFechaFinal)
+        {
+            return Conexion.TraerDataSet(
+                "SELECT m.Fecha, m.IdTipoMovimiento AS TipoMovimiento, m.Valor, m.Saldo, COALESCE(m.Observacion, '') AS Observacion, "
+                + "COALESCE(e.NombreEstacion, '') AS Estacion, v.IdVentaLocal AS Recibo, COALESCE(v.Placa, '') AS Placa, COALESCE(u.Usuario, '') AS Usuario "
+                + "FROM MovimientoSaldoCuenta m LEFT JOIN Venta v ON v.IdVenta = m.IdVenta LEFT JOIN Estacion e ON e.IdEstacion = m.IdEstacion "
+                + "LEFT JOIN Usuario u ON u.IdUsuario = m.IdUsuario "
+                + "WHERE m.IdCuentaClienteEDS = @idCuenta AND m.Fecha BETWEEN @fechaInicial AND @fechaFinal ORDER BY m.Fecha, m.IdMovimientoSaldoCuenta",
+                "@idCuenta", pIdCuentaCliente, "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal);
+        }
+
+        /// <summary>
+        /// Conciliacion diaria del tanque: inventario medido al empezar el dia (ultima altura antes, su volumen o el
+        /// de la tabla de aforo), descargues, ventas de sus grados, movimientos manuales (el traslado sale del
+        /// tanque), inventario teorico, medido al final del dia, diferencia y su porcentaje sobre lo vendido.
+        /// </summary>
+        public DataSet TraerReporteConciliacionInventarioCombustible(int pIdTanque, DateTime pFechaInicial, DateTime pFechaFinal)
+        {
+            const string lectura = "COALESCE((SELECT COALESCE(a.Volumen, (SELECT ta.Volumen FROM TablaAforo ta WHERE ta.IdTanque = a.IdTanque "
+                + "AND ta.Altura <= a.Altura ORDER BY ta.Altura DESC LIMIT 1), 0) FROM AlturaTanque a WHERE a.IdTanque = @idTanque AND a.FechaMedicion < {0} "
+                + "ORDER BY a.FechaMedicion DESC, a.IdAlturaTanque DESC LIMIT 1), 0)";
+            const string dia = "{0} >= d.Dia AND {0} < d.Dia + INTERVAL 1 DAY";
+            return Conexion.TraerDataSet(
+                "WITH RECURSIVE dias AS (SELECT DATE(@fechaInicial) AS Dia UNION ALL SELECT Dia + INTERVAL 1 DAY FROM dias WHERE Dia < DATE(@fechaFinal)) "
+                + "SELECT c.*, c.InventarioInicial + c.Descargues - c.Ventas + c.Movimientos AS InventarioTeorico, "
+                + "c.InventarioFinal - (c.InventarioInicial + c.Descargues - c.Ventas + c.Movimientos) AS Diferencia, "
+                + "ROUND(IF(c.Ventas > 0, (c.InventarioFinal - (c.InventarioInicial + c.Descargues - c.Ventas + c.Movimientos)) * 100 / c.Ventas, 0), 2) AS PorcentajeVariacion "
+                + "FROM (SELECT d.Dia AS Fecha, " + string.Format(lectura, "d.Dia") + " AS InventarioInicial, "
+                + "(SELECT COALESCE(SUM(dt.VolumenFinal - dt.VolumenInicial), 0) FROM DescargueTanque dt WHERE dt.IdTanque = @idTanque AND "
+                + string.Format(dia, "dt.FechaFinal") + ") AS Descargues, "
+                + "(SELECT COALESCE(SUM(v.Volumen), 0) FROM Venta v JOIN Grado g ON g.IdGrado = v.IdGrado WHERE g.IdTanque = @idTanque AND "
+                + string.Format(dia, "v.FechaFinal") + ") AS Ventas, "
+                + "(SELECT COALESCE(SUM(IF(mt.IdTipoMovimientoTanque = 2, -mt.Volumen, mt.Volumen)), 0) FROM MovimientoTanque mt WHERE mt.IdTanque = @idTanque AND "
+                + string.Format(dia, "mt.FechaMovimiento") + ") AS Movimientos, "
+                + string.Format(lectura, "d.Dia + INTERVAL 1 DAY") + " AS InventarioFinal FROM dias d) c ORDER BY c.Fecha",
+                "@idTanque", pIdTanque, "@fechaInicial", pFechaInicial, "@fechaFinal", pFechaFinal);
+        }
+
+        public DataSet TraerReporteTablaAforo(int pIdTanque)
+        {
+            return Conexion.TraerDataSet("SELECT Altura, Volumen FROM TablaAforo WHERE IdTanque = @idTanque ORDER BY Altura", "@idTanque", pIdTanque);
+        }
+
+        /// <summary>Calibraciones (movimientos de tanque tipo 1, retorno al tanque) de los dias pFechaInicial a pFechaFinal incluido.</summary>
+        public DataSet TraerReporteCalibraciones(int pIdEstacion, DateTime pFechaInicial, DateTime pFechaFinal)
+        {
+            return Conexion.TraerDataSet(
+                "SELECT m.FechaMovimiento, t.NumeroTanqueLocal, COALESCE(pr.NombreProducto, '') AS NombreProducto, m.Volumen, "
+                + "COALESCE(m.Comentario, '') AS Comentario, COALESCE(u.Usuario, '') AS Usuario FROM MovimientoTanque m JOIN Tanque t ON t.IdTanque = m.IdTanque "
+                + "LEFT JOIN Producto pr ON pr.IdProducto = t.IdProducto LEFT JOIN Usuario u ON u.IdUsuario = m.IdUsuario AND m.TipoUsuario = 'USUARIO' "
+                + "WHERE t.IdEstacion = @idEstacion AND m.IdTipoMovimientoTanque = 1 AND m.FechaMovimiento >= @fechaInicial "
+                + "AND m.FechaMovimiento < @fechaFinal + INTERVAL 1 DAY ORDER BY m.FechaMovimiento, m.IdMovimientoTanque",
+                "@idEstacion", pIdEstacion, "@fechaInicial", pFechaInicial.Date, "@fechaFinal", pFechaFinal.Date);
+        }
+
+        /// <summary>Dispensadores activos: volumen de su proximo servicio y volumen vendido por sus posiciones.</summary>
+        public DataSet TraerReporteProximosServiciosDispensadores(int pIdEstacion)
+        {
+            return Conexion.TraerDataSet(
+                "SELECT d.NumeroDispensadorLocal, d.ProximoServicio, COALESCE(SUM(v.Volumen), 0) AS VolumenVendido FROM Dispensador d "
+                + "LEFT JOIN Posicion p ON p.IdDispensador = d.IdDispensador LEFT JOIN Venta v ON v.IdPosicion = p.IdPosicion AND v.IdEstacion = d.IdEstacion "
+                + "WHERE d.IdEstacion = @idEstacion AND d.Activo = 1 GROUP BY d.IdDispensador, d.NumeroDispensadorLocal, d.ProximoServicio "
+                + "ORDER BY d.NumeroDispensadorLocal",
+                "@idEstacion", pIdEstacion);
+        }
     }
 }

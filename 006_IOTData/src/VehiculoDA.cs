@@ -21,6 +21,11 @@ namespace IOTData
             return Conexion.TraerTabla(Columnas + "WHERE v.IdCuentaClienteEDS = @idCuenta ORDER BY v.Placa", "@idCuenta", pIdCuentaClienteEDS);
         }
 
+        public DataTable TraerVehiculosPorClienteEDS(int pIdClienteEDS)
+        {
+            return Conexion.TraerTabla(Columnas + "WHERE v.IdClienteEDS = @idCliente ORDER BY v.Placa", "@idCliente", pIdClienteEDS);
+        }
+
         /// <summary>Vehiculos del propietario cuya placa contiene pPlaca; pIdClienteEDS 0 = de todos los clientes.</summary>
         public DataTable TraerVehiculosPorPlaca(int pIdPropietarioEDS, int pIdClienteEDS, string pPlaca)
         {

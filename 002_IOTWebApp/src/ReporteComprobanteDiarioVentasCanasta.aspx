@@ -1,0 +1,10 @@
+<%@ Page Title="Comprobante diario ventas canasta" Language="C#" MasterPageFile="~/Principal.master" AutoEventWireup="true" CodeBehind="ReporteComprobanteDiarioVentasCanasta.aspx.cs" Inherits="IOTWebApp.ReporteComprobanteDiarioVentasCanasta" %>
+
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <h3>Comprobante diario ventas canasta</h3>
+    <p>Desde (aaaa-mm-dd hh:mm:ss) <input type="text" id="TexBoxFechaIni" runat="server" />
+        Hasta <input type="text" id="TexBoxFechaFin" runat="server" /></p>
+    <p><asp:LinkButton ID="LinkButtonConsultar" runat="server" CssClass="btn btn-info" OnClick="LinkButtonConsultar_Click">Consultar</asp:LinkButton>
+        <asp:Label ID="LabelMensaje" runat="server"></asp:Label></p>
+    <rsweb:ReportViewer ID="ReportViewerPrincipal" runat="server" Width="100%"></rsweb:ReportViewer>
+</asp:Content>

@@ -3,8 +3,8 @@
 #   ./run.sh install   Debian packages a clean machine lacks (mono, fastcgi-mono-server4, nginx, MariaDB)
 #   ./run.sh db        start MariaDB, create database "iot" and its user, load 006_IOTData/sql/*.sql (drops what was there)
 #   ./run.sh build     dotnet build of the solution
-#   ./run.sh start     db + build + fastcgi-mono-server4 behind nginx on http://127.0.0.1:8080/Default.aspx
-#   ./run.sh stop      stop the web server
+#   ./run.sh start     db + build + the outside-systems stand-in (stubs/OutsideSystems) + fastcgi-mono-server4 behind nginx on http://127.0.0.1:8080/Default.aspx
+#   ./run.sh stop      stop the web server and the stand-in
 #   ./run.sh test      install, start, then dotnet test; prints "N passed, N failed"
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -40,6 +40,7 @@ build() {
 stop() {
   [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
   pkill -f 'fastcgi-mono-server4.*tcp:127.0.0.1:9000' 2>/dev/null || true
+  [ -f "$RUN/outside.pid" ] && kill "$(cat "$RUN/outside.pid")" 2>/dev/null || true
   sleep 1
 }
 
@@ -49,6 +50,7 @@ start() {
   stop
   local ROOT=$TOP/002_IOTWebApp/src
   mkdir -p "$RUN/tmp"
+  setsid mono stubs/OutsideSystems/bin/Debug/net48/OutsideSystems.exe stubs/OutsideSystems/datos.json </dev/null >"$RUN/outside.log" 2>&1 & echo $! >"$RUN/outside.pid"
   cat > "$RUN/nginx.conf" <<NGINX
 daemon off;
 pid $RUN/nginx.pid;

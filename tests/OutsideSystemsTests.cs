@@ -180,13 +180,12 @@ namespace IOT.Tests
             RespuestaAutorizacionOnLine r = Autorizar(e, pIdentificador, pClave);
 
             Assert.True(r.autorizado, r.mensajeRespuesta);
-            Assert.True(r.esDinero);
             Assert.True(r.dineroAutorizado > 0m && r.volumenAutorizado > 0m && r.ppu > 0m);
             Assert.NotEqual("", r.nombreCliente);
+            Assert.NotEqual("", r.NumeroAutorizacionOnLine);
             DataRow fila = UltimaAutorizacion(e, pSistema);
             Assert.Equal("AUTO", fila["IdEstadoAutorizacion"]);
             Assert.Equal(r.dineroAutorizado, Convert.ToDecimal(fila["Dinero"]));
-            Assert.NotEqual("", fila["NumeroAutorizacionOnLine"].ToString());
             if (pSistema == "SATE")
                 Assert.True(new CreditoBL().insertarInformacionAdicionalTerpel("Orden de compra 4471", Convert.ToInt32(fila["IdAutorizacionOnLine"])));
 

@@ -145,6 +145,7 @@ namespace IOT.Tests
         public void W36_VentasCanastillaPorIslasComprobanteYCopiaDelRecibo()
         {
             Equipo e = CrearEquipo();
+            CrearEquipo(); // another island for the island filter to leave out
             int recibo = new Random().Next(100000000, 999999999);
             new VentaBL().insertarVentaCanastilla(new VentaCanastilla
             {
@@ -166,22 +167,21 @@ namespace IOT.Tests
                 c.PostBack(P + "LinkButtonConsultar", P + "TextBoxFechaInicial", e.Fecha + " 23:59:59", P + "TextBoxFechaFinal", e.Fecha + " 00:00:00");
                 Assert.Equal("La fecha inicial debe ser inferior a la final", c.Texto("ErrorMsg"));
 
-                // Only this test's island checked, then only another island: the sale is in the first report only.
-                List<string> islas = new List<string>(dia);
-                string otra = null;
-                foreach (Match m in Regex.Matches(c.Html, "name=\"([^\"]*IslasList\\$\\d+)\"[^>]*/><label[^>]*>(\\d+)</label>"))
+                // Only this test's island checked (a checked box sends its value), then only another island.
+                MatchCollection cajas = Regex.Matches(c.Html, "name=\"([^\"]*IslasList\\$\\d+)\"[^>]*value=\"(\\d+)\"[^>]*/><label[^>]*>(\\d+)</label>");
+                Assert.True(cajas.Count > 1);
+                List<string> mia = new List<string>(dia), otra = new List<string>(dia);
+                bool marcada = false;
+                foreach (Match m in cajas)
                 {
-                    bool mia = m.Groups[2].Value == e.Isla.ToString();
-                    islas.AddRange(new[] { m.Groups[1].Value, mia ? "on" : null });
-                    if (!mia) otra = m.Groups[1].Value;
+                    bool esMia = m.Groups[3].Value == e.Isla.ToString(), marcar = !esMia && !marcada;
+                    marcada |= marcar;
+                    mia.AddRange(new[] { m.Groups[1].Value, esMia ? m.Groups[2].Value : null });
+                    otra.AddRange(new[] { m.Groups[1].Value, marcar ? m.Groups[2].Value : null });
                 }
-                c.PostBack(P + "LinkButtonConsultar", islas.ToArray());
+                c.PostBack(P + "LinkButtonConsultar", mia.ToArray());
                 Assert.Contains(Fila(recibo, e.Fecha + " 10:00:00", e.Isla, "Luz Mora", e.Fecha + " 06:00:00", "10000.000", "0.000", "1900.000", "13900.000"), c.Html);
-                Assert.NotNull(otra);
-                islas = new List<string>(dia);
-                foreach (Match m in Regex.Matches(c.Html, "name=\"([^\"]*IslasList\\$\\d+)\""))
-                    islas.AddRange(new[] { m.Groups[1].Value, m.Groups[1].Value == otra ? "on" : null });
-                c.PostBack(P + "LinkButtonConsultar", islas.ToArray());
+                c.PostBack(P + "LinkButtonConsultar", otra.ToArray());
                 Assert.Equal("No se han encontrado resultados para su consulta", c.Texto("ErrorMsg"));
 
                 c.Get("ReporteComprobanteDiarioVentasCanasta.aspx");

@@ -246,10 +246,10 @@ namespace IOTControl
 					OperacionTexacoModel operacionTexacoModel = new OperacionTexacoModel();
 					TurnoBL turnoBL = new TurnoBL();
 					Turno turno = turnoBL.traerTurnoByFechaAperturaIdIslero(ventaTexaco.IdIslero, ventaTexaco.FechaInicioTurno, venta.idEstacion);
-					// Without a matching shift for the attendant and shift start, the row is
-					// skipped entirely: it is not sent, not logged and not marked as synchronized,
-					// so it is tried again next run.
-					if (turno == null)
+					// A sale without a matching shift for the attendant and shift start is skipped
+					// entirely: it is not sent, not logged and not marked as synchronized, so it is
+					// tried again next run. A release needs no shift.
+					if (turno == null && !ventaZero)
 					{
 						break;
 					}

@@ -157,6 +157,41 @@ namespace IOTControl
         {
             return new ReporteDA().TraerKPIsDashboardCanastillaDiario(idEstacion, fecha);
         }
+
+        /// <summary>KPIs del dashboard del mes por seccion ("Inventario Combustible" o "Ventas Combustible").</summary>
+        public DataSet TraerKPIsDashboardEDS(int idEstacion, DateTime fechaInicial, DateTime fechaFinal, string seccion)
+        {
+            return new ReporteDA().TraerKPIsDashboardEDS(idEstacion, fechaInicial, fechaFinal, seccion);
+        }
+
+        /// <summary>KPIs de combustible del dia (ReporteDA); T2 queda como matriz: Hora y una columna de volumen por producto de T0.</summary>
+        public DataSet TraerKPIsDashboardDiario(int idEstacion, DateTime fecha)
+        {
+            DataSet dsDatos = new ReporteDA().TraerKPIsDashboardDiario(idEstacion, fecha);
+            DataTable dtHoras = new DataTable(dsDatos.Tables[2].TableName);
+            dtHoras.Columns.Add("Hora", typeof(int));
+            foreach (DataRow drProducto in dsDatos.Tables[0].Rows)
+            {
+                dtHoras.Columns.Add(drProducto["Producto"].ToString(), typeof(decimal)).DefaultValue = 0m;
+            }
+            DataRow drHora = null;
+            foreach (DataRow dr in dsDatos.Tables[2].Rows)
+            {
+                if (drHora == null || Convert.ToInt32(drHora["Hora"]) != Convert.ToInt32(dr["Hora"]))
+                {
+                    drHora = dtHoras.NewRow();
+                    drHora["Hora"] = Convert.ToInt32(dr["Hora"]);
+                    dtHoras.Rows.Add(drHora);
+                }
+                drHora[dr["Producto"].ToString()] = dr["Volumen"];
+            }
+            DataTable[] vlTablas = new DataTable[dsDatos.Tables.Count];
+            dsDatos.Tables.CopyTo(vlTablas, 0);
+            vlTablas[2] = dtHoras;
+            dsDatos.Tables.Clear();
+            dsDatos.Tables.AddRange(vlTablas);
+            return dsDatos;
+        }
         /// <summary>Facturas POS de combustible (una por numero, o las de las ventas entre las dos fechas).</summary>
         public DataSet TraerFacturasCombustible(int idEstacion, int numeroFactura)
         {

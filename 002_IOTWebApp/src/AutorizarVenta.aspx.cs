@@ -40,6 +40,14 @@ namespace IOTWebApp
 
         protected void LinkButtonConfirmar_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
+            int vlIdPosicion = int.Parse(RadioButtonListPosicion.SelectedValue);
+            Grado vlGrado = new PosicionBL().traerProductosPosicion(vlIdPosicion).Find(g => g.familiaProducto == RadioButtonListProducto.SelectedItem.Text);
+            bool vlEnviado = vlGrado != null && new DispensadorBL().enviarPreset(new ProgramacionVenta { IdEstacion = sessionSky.IdEstacion, IdPosicion = vlIdPosicion,
+                IdGrado = vlGrado.idGrado, IdTipoProgramacion = RadioButtonListTipoPreset.SelectedValue, ValorProgramado = decimal.Parse(TextBoxValor.Text) });
+            LabelMensaje.Text = vlEnviado ? "Preset enviado a la posición" : "La posición no tiene ese producto";
+            LabelMensaje.CssClass = vlEnviado ? "alert alert-success" : "alert alert-danger";
         }
 
         protected void RadioButtonListPosicion_SelectedIndexChanged(object sender, EventArgs e)

@@ -42,6 +42,7 @@
             </div>
             <asp:LinkButton ID="LinkButtonIngresar" runat="server" CssClass="btn" OnClick="LinkButtonIngresar_Click">Ingresar</asp:LinkButton>
             <asp:Label ID="LabelMensaje" runat="server" CssClass="alert alert-danger" Visible="false"></asp:Label>
+            <p><a href="IngresoIslero.aspx">Ingreso de isleros</a></p>
         </div>
     </form>
 </body>

@@ -106,14 +106,19 @@ namespace IOTWebApp
                         vlCantidad = decimal.Parse(TextBoxCandidad.Text);
                     }
                 }
-                // The quantity is written back to the session before the send step, so later pages
-                // see it even though the send reports an error.
+                // The quantity is written back to the session before the send step, so InfoPreset
+                // shows it.
                 vlSessionIslero.cantidad = vlCantidad;
                 Session["Islero"] = vlSessionIslero;
                 PosicionBL posicionBL = new PosicionBL();
                 int vlIdGrado = vlSessionIslero.idGrado;
                 posicionBL.traerProductoGrado(vlIdGrado);
                 DispensadorBL dispensadorBL = new DispensadorBL();
+                if (dispensadorBL.enviarPreset(new ProgramacionVenta { IdEstacion = vlSessionIslero.idEstacion, IdPosicion = vlSessionIslero.idPosicion, IdGrado = vlIdGrado,
+                    IdTipoProgramacion = vlSessionIslero.idTipoProgramacion, ValorProgramado = vlCantidad, IdTipoTransaccion = "EFEC", IdIslero = vlSessionIslero.idIslero }))
+                {
+                    Response.Redirect("InfoPreset.aspx");
+                }
                 LabelMensaje.Text = "Ocurrio un error en el envio de preset";
                 LabelMensaje.Visible = true;
                 // Disabling the button stops the same preset from being submitted again from this

@@ -6,4 +6,5 @@
     <p><a id="VentasRecuperadas" runat="server" href="VentasRecuperadas.aspx">Ventas recuperadas</a></p>
     <p><a id="Facturas" runat="server" href="Facturas.aspx">Facturas POS</a></p>
     <p><a id="FacturasElectronicas" runat="server" href="FacturasElectronicas.aspx">Facturas electrónicas</a></p>
+    <p><a href="AutorizarVenta.aspx">Autorizar venta</a></p>
 </asp:Content>

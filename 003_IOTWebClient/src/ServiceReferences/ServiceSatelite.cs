@@ -6,28 +6,30 @@
 // el JSON cifrado con DesEncryptor.EncryptAES256 y la respuesta es un TarjetaMEResponse.
 // Url por defecto: appSettings "IOTWebClient.ServiceSatelite.Integrator" o
 // http://127.0.0.1:8093/secureservice/integrator.asmx (SateliteService la reemplaza al llamar).
+// Deriva de ProtocoloSoap (ver alli por que no de SoapHttpClientProtocol).
 using System.Configuration;
-using System.Web.Services;
-using System.Web.Services.Description;
-using System.Web.Services.Protocols;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace IOTWebClient.ServiceSatelite
 {
-    [WebServiceBinding(Name = "IntegratorSoap", Namespace = "http://GNC.CDC/ServiciosVentaGasSL")]
-    public class Integrator : SoapHttpClientProtocol
+    public class Integrator : ProtocoloSoap
     {
+        private const string Ns = "http://GNC.CDC/ServiciosVentaGasSL";
+
         public Integrator()
         {
             string url = ConfigurationManager.AppSettings["IOTWebClient.ServiceSatelite.Integrator"];
             Url = string.IsNullOrEmpty(url) ? "http://127.0.0.1:8093/secureservice/integrator.asmx" : url;
         }
 
-        [SoapDocumentMethod("http://GNC.CDC/ServiciosVentaGasSL/ConsultaSaldoME", RequestNamespace = "http://GNC.CDC/ServiciosVentaGasSL", ResponseNamespace = "http://GNC.CDC/ServiciosVentaGasSL", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public TarjetaMEResponse ConsultaSaldoME(string solicitud)
         {
-            object[] resultados = Invoke("ConsultaSaldoME", new object[] { solicitud });
-            return (TarjetaMEResponse)resultados[0];
+            XmlElement resultado = Invocar(Ns + "/ConsultaSaldoME", Ns, "ConsultaSaldoME", "solicitud", solicitud);
+            if (resultado == null)
+                return null;
+            XmlSerializer serializador = new XmlSerializer(typeof(TarjetaMEResponse), new XmlRootAttribute("ConsultaSaldoMEResult") { Namespace = Ns });
+            return (TarjetaMEResponse)serializador.Deserialize(new XmlNodeReader(resultado));
         }
     }
 

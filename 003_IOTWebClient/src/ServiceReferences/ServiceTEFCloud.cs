@@ -5,50 +5,51 @@
 // "http://tempuri.org/<Operacion>", parametros con los nombres de abajo.
 // Url por defecto: appSettings "IOTWebClient.ServiceTEFCloud.TEFCloud" o
 // http://127.0.0.1:8094/TEFCloud.asmx.
+// Deriva de ProtocoloSoap (ver alli por que no de SoapHttpClientProtocol).
 using System.Configuration;
-using System.Web.Services;
-using System.Web.Services.Description;
-using System.Web.Services.Protocols;
+using System.Xml;
 
 namespace IOTWebClient.ServiceTEFCloud
 {
-    [WebServiceBinding(Name = "TEFCloudSoap", Namespace = "http://tempuri.org/")]
-    public class TEFCloud : SoapHttpClientProtocol
+    public class TEFCloud : ProtocoloSoap
     {
+        private const string Ns = "http://tempuri.org/";
+
         public TEFCloud()
         {
             string url = ConfigurationManager.AppSettings["IOTWebClient.ServiceTEFCloud.TEFCloud"];
             Url = string.IsNullOrEmpty(url) ? "http://127.0.0.1:8094/TEFCloud.asmx" : url;
         }
 
-        [SoapDocumentMethod("http://tempuri.org/Token", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        private string Texto(string pOperacion, params string[] pParametros)
+        {
+            XmlElement resultado = Invocar(Ns + pOperacion, Ns, pOperacion, pParametros);
+            return resultado == null ? null : resultado.InnerText;
+        }
+
         public string Token(string codigoUnico, string usuario, string pass)
         {
-            return (string)Invoke("Token", new object[] { codigoUnico, usuario, pass })[0];
+            return Texto("Token", "codigoUnico", codigoUnico, "usuario", usuario, "pass", pass);
         }
 
-        [SoapDocumentMethod("http://tempuri.org/DatosCompra", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public string DatosCompra(string codigoUnico, string idTransaccion, string data, string token, string sobreescribir)
         {
-            return (string)Invoke("DatosCompra", new object[] { codigoUnico, idTransaccion, data, token, sobreescribir })[0];
+            return Texto("DatosCompra", "codigoUnico", codigoUnico, "idTransaccion", idTransaccion, "data", data, "token", token, "sobreescribir", sobreescribir);
         }
 
-        [SoapDocumentMethod("http://tempuri.org/DatosAnulacion", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public string DatosAnulacion(string codigoUnico, string idTransaccion, string data, string token, string numFactura)
         {
-            return (string)Invoke("DatosAnulacion", new object[] { codigoUnico, idTransaccion, data, token, numFactura })[0];
+            return Texto("DatosAnulacion", "codigoUnico", codigoUnico, "idTransaccion", idTransaccion, "data", data, "token", token, "numFactura", numFactura);
         }
 
-        [SoapDocumentMethod("http://tempuri.org/Respuesta", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public string Respuesta(string codigoUnico, string idTransaccion, string token)
         {
-            return (string)Invoke("Respuesta", new object[] { codigoUnico, idTransaccion, token })[0];
+            return Texto("Respuesta", "codigoUnico", codigoUnico, "idTransaccion", idTransaccion, "token", token);
         }
 
-        [SoapDocumentMethod("http://tempuri.org/BorrarTransaccion", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public string BorrarTransaccion(string codigoUnico, string idTransaccion, string token)
         {
-            return (string)Invoke("BorrarTransaccion", new object[] { codigoUnico, idTransaccion, token })[0];
+            return Texto("BorrarTransaccion", "codigoUnico", codigoUnico, "idTransaccion", idTransaccion, "token", token);
         }
     }
 }

@@ -30,24 +30,25 @@ namespace OutsideSystems
 
         public override Respuesta Atender(Solicitud pSolicitud)
         {
-            Dictionary<string, string> p;
-            string operacion = Soap.Leer(pSolicitud.Cuerpo, out p);
-            JObject comercio = Buscar("Comercios", "CodigoUnico", p["codigoUnico"]);
+            Dictionary<string, string> parametros;
+            string operacion = Soap.Leer(pSolicitud.Cuerpo, out parametros);
+            Func<string, string> p = nombre => parametros.ContainsKey(nombre) ? parametros[nombre] : null;
+            JObject comercio = Buscar("Comercios", "CodigoUnico", p("codigoUnico"));
             string resultado;
             if (comercio == null)
                 resultado = "ERROR: Comercio no registrado";
             else if (operacion == "Token")
-                resultado = (string)comercio["Usuario"] == p["usuario"] && (string)comercio["Clave"] == p["pass"] ? EmitirToken(comercio) : "ERROR: Usuario o clave invalidos";
-            else if (!TokenValido(comercio, p["token"]))
+                resultado = (string)comercio["Usuario"] == p("usuario") && (string)comercio["Clave"] == p("pass") ? EmitirToken(comercio) : "ERROR: Usuario o clave invalidos";
+            else if (!TokenValido(comercio, p("token")))
                 resultado = "ERROR: Token invalido o vencido";
             else if (operacion == "DatosCompra")
-                resultado = Comprar(comercio, p["idTransaccion"], p["data"], p["sobreescribir"]);
+                resultado = Comprar(comercio, p("idTransaccion"), p("data"), p("sobreescribir"));
             else if (operacion == "DatosAnulacion")
-                resultado = Anular(comercio, p["idTransaccion"], p["numFactura"]);
+                resultado = Anular(comercio, p("idTransaccion"), p("numFactura"));
             else if (operacion == "Respuesta")
-                resultado = (string)Transaccion(comercio, p["idTransaccion"])?["Respuesta"] ?? "ERROR: Transaccion no existe";
+                resultado = (string)Transaccion(comercio, p("idTransaccion"))?["Respuesta"] ?? "ERROR: Transaccion no existe";
             else if (operacion == "BorrarTransaccion")
-                resultado = Borrar(comercio, p["idTransaccion"]);
+                resultado = Borrar(comercio, p("idTransaccion"));
             else
                 return Soap.Falla("Operacion no soportada: " + operacion);
             return Soap.Responder("http://tempuri.org/", operacion, resultado);

@@ -1,0 +1,222 @@
+using System;
+using Entidades;
+using IOTControl;
+using IOTData;
+using Xunit;
+
+namespace IOT.Tests
+{
+    /// <summary>
+    /// W32 dashboards and station status, W39 attendant area and W40 support pages against the served app.
+    /// Each test adds its own island, dispenser, position, tank, grade and attendant to station 1.
+    /// </summary>
+    public class WebIsleroTests
+    {
+        private const string P = "ctl00$ContentPlaceHolder1$";
+
+        private class Equipo
+        {
+            public int IdIsla, IslaLocal, IdPosicion, PosicionLocal, IdGrado, IdTanque, IdIslero;
+            public string Sufijo, IdDispensador, Cedula, Islero;
+        }
+
+        /// <summary>Island, dispenser, position with grade 1 on a Gasolina Corriente tank, and an attendant (clave "Clave-1").</summary>
+        private static Equipo CrearEquipo(bool esAdmin = false)
+        {
+            Equipo e = new Equipo { Sufijo = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper() };
+            e.IdIsla = Convert.ToInt32(Conexion.Escalar(
+                "INSERT INTO Isla (IdEstacion, NumeroIslaLocal) SELECT 1, COALESCE(MAX(NumeroIslaLocal), 0) + 1 FROM Isla WHERE IdEstacion = 1; SELECT LAST_INSERT_ID();"));
+            e.IslaLocal = Convert.ToInt32(Conexion.Escalar("SELECT NumeroIslaLocal FROM Isla WHERE IdIsla = @i", "@i", e.IdIsla));
+            e.IdDispensador = "I-" + e.Sufijo;
+            Conexion.Ejecutar("INSERT INTO Dispensador (IdDispensador, IdEstacion, IdIsla, NumeroDispensadorLocal) "
+                + "SELECT @d, 1, @isla, COALESCE(MAX(NumeroDispensadorLocal), 0) + 1 FROM Dispensador WHERE IdEstacion = 1", "@d", e.IdDispensador, "@isla", e.IdIsla);
+            e.PosicionLocal = Convert.ToInt32(Conexion.Escalar(
+                "SELECT COALESCE(MAX(p.NumeroPosicionLocal), 0) + 1 FROM Posicion p JOIN Dispensador d ON d.IdDispensador = p.IdDispensador WHERE d.IdEstacion = 1"));
+            e.IdPosicion = Convert.ToInt32(Conexion.Escalar(
+                "INSERT INTO Posicion (IdDispensador, NumeroPosicionLocal) VALUES (@d, @n); SELECT LAST_INSERT_ID();", "@d", e.IdDispensador, "@n", e.PosicionLocal));
+            e.IdTanque = Convert.ToInt32(Conexion.Escalar(
+                "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto, VolumenTanque, AlturaTanque) "
+                + "SELECT 1, COALESCE(MAX(NumeroTanqueLocal), 0) + 1, 1, 10000, 200 FROM Tanque WHERE IdEstacion = 1; SELECT LAST_INSERT_ID();"));
+            e.IdGrado = Convert.ToInt32(Conexion.Escalar(
+                "INSERT INTO Grado (IdPosicion, NumeroGradoLocal, IdTanque, IdNivelPrecio) VALUES (@p, 1, @t, 1); SELECT LAST_INSERT_ID();", "@p", e.IdPosicion, "@t", e.IdTanque));
+            e.Cedula = "9" + Math.Abs(e.Sufijo.GetHashCode());
+            e.IdIslero = Convert.ToInt32(Conexion.Escalar(
+                "INSERT INTO Islero (IdEstacion, Cedula, Nombres, Apellidos, Clave, EsAdmin) VALUES (1, @cedula, 'Lucia', @apellido, 'Clave-1', @admin); SELECT LAST_INSERT_ID();",
+                "@cedula", e.Cedula, "@apellido", "Mora" + e.Sufijo, "@admin", esAdmin));
+            e.Islero = "Lucia Mora" + e.Sufijo;
+            return e;
+        }
+
+        private static string IngresarIslero(WebClient c, Equipo e, string clave = "Clave-1")
+        {
+            c.Get("Default.aspx");
+            Assert.Contains("IngresoIslero.aspx", c.Html);
+            c.Get("IngresoIslero.aspx");
+            return c.PostBack(P + "LinkButtonIngresar", P + "TextBoxCedula", e.Cedula, P + "TextBoxClave", clave);
+        }
+
+        [Fact]
+        public void IsleroAbreTurnoProgramaVentaYCierraTurno()
+        {
+            Equipo e = CrearEquipo();
+            using (WebClient c = new WebClient())
+            {
+                IngresarIslero(c, e);
+                Assert.EndsWith("/Islas.aspx", c.Url.AbsolutePath);
+                Assert.True(c.Contiene(e.Islero));
+                Assert.True(c.Contiene("Isla " + e.IslaLocal));
+
+                c.Post(P + "ButtonAbrirTurno", "Abrir turno", P + "RadioButtonListIslas", e.IdIsla.ToString());
+                int idTurno = Convert.ToInt32(Conexion.Escalar("SELECT IdTurno FROM Turno WHERE IdIslero = @i AND IdIsla = @isla AND FechaCierre IS NULL",
+                    "@i", e.IdIslero, "@isla", e.IdIsla));
+                Assert.False(c.Contiene("Isla " + e.IslaLocal + "<"), "the island leaves the list once its shift is open");
+
+                c.Get("MenuTurno.aspx");
+                c.Post(P + "ButtonVentaEfectivo", "Venta efectivo", P + "RadioButtonListDispensadores", e.IdDispensador);
+                Assert.EndsWith("/MenuDispensador.aspx", c.Url.AbsolutePath);
+                c.PostBack(P + "RadioButtonListPosicion$0", P + "RadioButtonListPosicion", e.IdPosicion.ToString());
+                Assert.True(c.Contiene("Gasolina Corriente"));
+                c.Post(P + "ButtonDinero", "Dinero", P + "RadioButtonListFamiliaProducto", e.IdGrado.ToString());
+                Assert.EndsWith("/MenuCantidadPreset.aspx", c.Url.AbsolutePath);
+                c.Post(P + "ButtonEnviarPreset", "Enviar preset", P + "RadioButtonListValor", "20000");
+                Assert.EndsWith("/InfoPreset.aspx", c.Url.AbsolutePath);
+                Assert.True(c.Contiene("20000"));
+                Assert.Equal(1, Convert.ToInt32(Conexion.Escalar(
+                    "SELECT COUNT(*) FROM ProgramacionVenta WHERE IdIslero = @i AND IdPosicion = @p AND IdGrado = @g AND NumeroGradoLocal = 1 "
+                    + "AND IdDispensador = @d AND IdTipoProgramacion = 'D' AND ValorProgramado = 20000 AND IdTipoTransaccion = 'EFEC'",
+                    "@i", e.IdIslero, "@p", e.IdPosicion, "@g", e.IdGrado, "@d", e.IdDispensador)));
+
+                c.Get("Islas.aspx");
+                c.PostBack(P + "GridViewTurnosAbiertos", "__EVENTARGUMENT", "CerrarTurno$0");
+                Assert.True(c.Contiene("No tiene turnos abiertos."));
+                Assert.Equal(1, Convert.ToInt32(Conexion.Escalar("SELECT COUNT(*) FROM Turno WHERE IdTurno = @t AND FechaCierre IS NOT NULL", "@t", idTurno)));
+            }
+        }
+
+        [Fact]
+        public void IsleroAdministradorEntraALaAdministracionYClaveErradaSeRechaza()
+        {
+            Equipo e = CrearEquipo(true);
+            using (WebClient c = new WebClient())
+            {
+                IngresarIslero(c, e, "clave-1");
+                Assert.True(c.Contiene("Cédula y/o clave incorrectos."));
+                IngresarIslero(c, e);
+                Assert.EndsWith("/DefaultAdmin.aspx", c.Url.AbsolutePath);
+                c.Get("AdminEstacion.aspx");
+                Assert.EndsWith("/AdminEstacion.aspx", c.Url.AbsolutePath);
+                Assert.True(c.Contiene("EDS Principal"));
+            }
+        }
+
+        [Fact]
+        public void AdministradorAutorizaVentaEnUnaPosicion()
+        {
+            Equipo e = CrearEquipo();
+            using (WebClient c = new WebClient())
+            {
+                c.Ingresar();
+                c.Get("MenuVentas.aspx");
+                Assert.Contains("AutorizarVenta.aspx", c.Html);
+                c.Get("AutorizarVenta.aspx");
+                c.PostBack(P + "RadioButtonListPosicion$0", P + "RadioButtonListPosicion", e.IdPosicion.ToString());
+                c.PostBack(P + "RadioButtonListTipoPreset$1", P + "RadioButtonListTipoPreset", "V");
+                c.PostBack(P + "LinkButtonConfirmar", P + "RadioButtonListProducto", "DIES", P + "TextBoxValor", "5");
+                Assert.True(c.Contiene("La posición no tiene ese producto"));
+                c.PostBack(P + "LinkButtonConfirmar", P + "RadioButtonListProducto", "CORR", P + "TextBoxValor", "5");
+                Assert.True(c.Contiene("Preset enviado a la posición"));
+                Assert.Equal(1, Convert.ToInt32(Conexion.Escalar(
+                    "SELECT COUNT(*) FROM ProgramacionVenta WHERE IdPosicion = @p AND IdGrado = @g AND IdTipoProgramacion = 'V' AND ValorProgramado = 5",
+                    "@p", e.IdPosicion, "@g", e.IdGrado)));
+            }
+        }
+
+        [Fact]
+        public void DashboardsYEstadoEDSMuestranLasVentasYLosTanques()
+        {
+            Equipo e = CrearEquipo();
+            DateTime dia = new DateTime(2041, 1, 1).AddDays(Math.Abs(e.Sufijo.GetHashCode()) % 20000);
+            Conexion.Ejecutar("INSERT INTO AlturaTanque (IdTanque, FechaMedicion, Altura, AlturaAgua, Volumen, TipoUsuario) VALUES (@t, @f, 150, 1.5, 7500, 'USUARIO')",
+                "@t", e.IdTanque, "@f", DateTime.Now.AddMinutes(-5));
+            foreach (DateTime fin in new[] { DateTime.Now.AddMinutes(-2), dia.AddHours(9), dia.AddHours(9).AddMinutes(30) })
+            {
+                new VentaBL().insertarVenta(new Venta
+                {
+                    idEstacion = 1, numeroPosicionLocal = e.PosicionLocal, numeroGradoLocal = 1, idIslero = e.IdIslero, fechaInicial = fin.AddMinutes(-1), fechaFinal = fin,
+                    precio = 10000m, dinero = 30000m, volumen = 3m, volumenInicial = 0m, volumenFinal = 3m, dineroInicial = 0m, dineroFinal = 30000m, idTipoTransaccion = "EFEC"
+                }, 0, 0);
+            }
+            using (WebClient c = new WebClient())
+            {
+                c.Ingresar();
+                c.Get("Dashboard.aspx");
+                Assert.Contains("drawChart_VentasCombustiblePorIslero", c.Html);
+                Assert.True(c.Contiene("'" + e.Islero + "', 30000"));
+                Assert.Contains("'P" + e.PosicionLocal + "'", c.Html);
+
+                c.Get("DashboardAnt.aspx");
+                c.PostBack(P + "LinkButtonConsultar", P + "TextBoxFecha", dia.ToString("yyyy-MM-dd"));
+                Assert.Equal("2", c.Texto("LabelCantidad"));
+                Assert.True(c.Contiene("['" + e.Islero + "', 60000"));
+                Assert.Contains("[9,6", c.Html.Replace(".000", ""));
+
+                c.Get("EstadoEDS.aspx");
+                Assert.Contains("EstadoPosicion1.png", c.Html);
+                Assert.Contains("EstadoTanqueCargado.png", c.Html);
+                c.PostBack(P + "LinkButtonActualizar");
+                Assert.True(c.Contiene("Disponible"));
+            }
+        }
+
+        [Fact]
+        public void SoporteEnviaMensajesALaTarjetaYLosMuestraEnElLog()
+        {
+            Equipo e = CrearEquipo();
+            using (WebClient c = new WebClient())
+            {
+                c.Ingresar();
+                Assert.Contains("InicioSoporte.aspx", c.Html);
+                c.Get("InicioSoporte.aspx");
+                c.Get("TransmisionMensajesTarjetaSky.aspx");
+                Assert.Contains(e.IdDispensador, c.Html);
+                c.PostBack(P + "DropDownListTipoMensaje", P + "DropDownListTipoMensaje", "6", P + "DropDownListTarjetaSky", e.IdDispensador);
+                c.PostBack(P + "LinkButtonConfirmar");
+                Assert.Equal("True", c.Texto("LabelMensaje"));
+                c.PostBack(P + "DropDownListTipoMensaje", P + "DropDownListTipoMensaje", "9");
+                c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModoTrabajo", "1", P + "DropDownListModoEmulacion", "0");
+                Assert.Equal("Solicitud de modo de trabajo enviada", c.Texto("LabelMensaje"));
+
+                c.Get("LogPaquetes.aspx");
+                Assert.True(c.Contiene("ModoTrabajo:1;ModoEmulacion:0"));
+                c.PostBack(P + "LinkButtonExportarExcel");
+                Assert.Equal("application/vnd.ms-excel", c.TipoContenido);
+                Assert.Contains(e.IdDispensador, c.Html);
+
+                c.Get("Transacciones.aspx");
+                Assert.Contains("ListarTransacciones.aspx", c.Html);
+                c.Get("Prueba.aspx");
+                Assert.True(c.Contiene("Prueba"));
+            }
+        }
+
+        [Fact]
+        public void ReglasDeTurnoPresetYClave()
+        {
+            Equipo e = CrearEquipo();
+            Equipo otro = CrearEquipo();
+            TurnoBL turnoBL = new TurnoBL();
+            Assert.Equal(1, turnoBL.abrirTurno(new MensajeAbrirTurno { idIslero = e.IdIslero, idIsla = e.IdIsla }));
+            Assert.Equal(0, turnoBL.abrirTurno(new MensajeAbrirTurno { idIslero = otro.IdIslero, idIsla = e.IdIsla }));
+            Assert.Single(turnoBL.traerDispensadoresTurno(e.IdIslero));
+            Assert.Empty(turnoBL.traerDispensadoresTurno(otro.IdIslero));
+
+            Assert.False(new DispensadorBL().enviarPreset(new ProgramacionVenta { IdEstacion = 1, IdPosicion = e.IdPosicion, IdGrado = otro.IdGrado, IdTipoProgramacion = "F" }));
+            Assert.False(new DispensadorBL().SolicitarTotales("NO-EXISTE"));
+
+            IsleroBL isleroBL = new IsleroBL();
+            Assert.Equal(e.IdIslero, isleroBL.AutenticarIslero(e.Cedula, "Clave-1").idIslero);
+            Conexion.Ejecutar("UPDATE Islero SET Activo = 0 WHERE IdIslero = @i", "@i", e.IdIslero);
+            Assert.Equal(0, isleroBL.AutenticarIslero(e.Cedula, "Clave-1").idIslero);
+        }
+    }
+}

@@ -84,7 +84,7 @@ namespace IOT.Tests
                 + "INSERT INTO Dispensador (IdDispensador, IdEstacion, IdIsla, NumeroDispensadorLocal) VALUES (@d, @e, LAST_INSERT_ID(), 1);"
                 + "INSERT INTO Posicion (IdDispensador, NumeroPosicionLocal, NumeroGrados) VALUES (@d, 1, 2); SELECT LAST_INSERT_ID();",
                 "@e", vlIdEstacion, "@d", vlIdDispensador));
-            // Tanque de Gasolina Extra (producto 2, familia EXTRA); grado 1 en nivel 2, grado 2 en nivel 1 (sin precio).
+            // Tanque de Gasolina Extra (producto 2, familia EXTR); grado 1 en nivel 2, grado 2 en nivel 1 (sin precio).
             Conexion.Ejecutar("INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto) VALUES (@e, 1, 2);"
                 + "INSERT INTO Grado (IdPosicion, NumeroGradoLocal, IdTanque, IdNivelPrecio) VALUES (@p, 1, LAST_INSERT_ID(), 2), (@p, 2, LAST_INSERT_ID(), 1);",
                 "@e", vlIdEstacion, "@p", vlIdPosicion);

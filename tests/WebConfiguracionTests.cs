@@ -255,7 +255,7 @@ namespace IOT.Tests
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxVolumenTanque", "38000");
                 Assert.StartsWith("Actividad ejecutada exitosamente. ID: ", c.Texto("LabelMensaje"));
                 c.Get("MapeoTanques.aspx");
-                Assert.Contains("<td>" + numero + "</td><td>ACPM</td><td>38000</td><td>250</td><td>Si</td>", Buscar(c, "GridViewTanques", numero.ToString()));
+                Assert.Contains("<td>" + numero + "</td><td>Diesel</td><td>38000</td><td>250</td><td>Si</td>", Buscar(c, "GridViewTanques", numero.ToString()));
             }
         }
 

@@ -20,26 +20,26 @@ namespace IOT.Tests
             public string Sufijo, IdDispensador, Cedula, Islero;
         }
 
-        /// <summary>Island, dispenser, position with grade 1 on a Gasolina Corriente tank, and an attendant (clave "Clave-1").</summary>
+        /// <summary>
+        /// Island, dispenser, position with grade 1 on a Gasolina Corriente tank, and an attendant (clave "Clave-1"),
+        /// all numbered with one random number far above what other tests use.
+        /// </summary>
         private static Equipo CrearEquipo(bool esAdmin = false)
         {
             Equipo e = new Equipo { Sufijo = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper() };
-            e.IdIsla = Convert.ToInt32(Conexion.Escalar(
-                "INSERT INTO Isla (IdEstacion, NumeroIslaLocal) SELECT 1, COALESCE(MAX(NumeroIslaLocal), 0) + 1 FROM Isla WHERE IdEstacion = 1; SELECT LAST_INSERT_ID();"));
-            e.IslaLocal = Convert.ToInt32(Conexion.Escalar("SELECT NumeroIslaLocal FROM Isla WHERE IdIsla = @i", "@i", e.IdIsla));
+            int n = 100000 + Math.Abs(e.Sufijo.GetHashCode()) % 800000;
+            e.IslaLocal = e.PosicionLocal = n;
+            e.IdIsla = Convert.ToInt32(Conexion.Escalar("INSERT INTO Isla (IdEstacion, NumeroIslaLocal) VALUES (1, @n); SELECT LAST_INSERT_ID();", "@n", n));
             e.IdDispensador = "I-" + e.Sufijo;
-            Conexion.Ejecutar("INSERT INTO Dispensador (IdDispensador, IdEstacion, IdIsla, NumeroDispensadorLocal) "
-                + "SELECT @d, 1, @isla, COALESCE(MAX(NumeroDispensadorLocal), 0) + 1 FROM Dispensador WHERE IdEstacion = 1", "@d", e.IdDispensador, "@isla", e.IdIsla);
-            e.PosicionLocal = Convert.ToInt32(Conexion.Escalar(
-                "SELECT COALESCE(MAX(p.NumeroPosicionLocal), 0) + 1 FROM Posicion p JOIN Dispensador d ON d.IdDispensador = p.IdDispensador WHERE d.IdEstacion = 1"));
+            Conexion.Ejecutar("INSERT INTO Dispensador (IdDispensador, IdEstacion, IdIsla, NumeroDispensadorLocal) VALUES (@d, 1, @isla, @n)",
+                "@d", e.IdDispensador, "@isla", e.IdIsla, "@n", n);
             e.IdPosicion = Convert.ToInt32(Conexion.Escalar(
-                "INSERT INTO Posicion (IdDispensador, NumeroPosicionLocal) VALUES (@d, @n); SELECT LAST_INSERT_ID();", "@d", e.IdDispensador, "@n", e.PosicionLocal));
+                "INSERT INTO Posicion (IdDispensador, NumeroPosicionLocal) VALUES (@d, @n); SELECT LAST_INSERT_ID();", "@d", e.IdDispensador, "@n", n));
             e.IdTanque = Convert.ToInt32(Conexion.Escalar(
-                "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto, VolumenTanque, AlturaTanque) "
-                + "SELECT 1, COALESCE(MAX(NumeroTanqueLocal), 0) + 1, 1, 10000, 200 FROM Tanque WHERE IdEstacion = 1; SELECT LAST_INSERT_ID();"));
+                "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto, VolumenTanque, AlturaTanque) VALUES (1, @n, 1, 10000, 200); SELECT LAST_INSERT_ID();", "@n", n));
             e.IdGrado = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Grado (IdPosicion, NumeroGradoLocal, IdTanque, IdNivelPrecio) VALUES (@p, 1, @t, 1); SELECT LAST_INSERT_ID();", "@p", e.IdPosicion, "@t", e.IdTanque));
-            e.Cedula = "9" + Math.Abs(e.Sufijo.GetHashCode());
+            e.Cedula = "9" + n + e.Sufijo.Substring(0, 3);
             e.IdIslero = Convert.ToInt32(Conexion.Escalar(
                 "INSERT INTO Islero (IdEstacion, Cedula, Nombres, Apellidos, Clave, EsAdmin) VALUES (1, @cedula, 'Lucia', @apellido, 'Clave-1', @admin); SELECT LAST_INSERT_ID();",
                 "@cedula", e.Cedula, "@apellido", "Mora" + e.Sufijo, "@admin", esAdmin));

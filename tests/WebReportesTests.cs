@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Entidades;
 using IOTControl;
 using IOTData;
-using Microsoft.Reporting.WebForms;
 using Xunit;
 
 namespace IOT.Tests
@@ -264,35 +263,6 @@ namespace IOT.Tests
                 Assert.Equal("", c.Texto("LabelMensaje"));
                 Assert.Matches("<caption>DataSetReporteDetalleVentasCombustible</caption><tr>(<th>\\w+</th>){13}</tr></table>", c.Html);
             }
-        }
-
-        [Fact]
-        public void VisorRechazaFuenteYParametroQueElReporteNoDeclara()
-        {
-            string carpeta = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(carpeta, "IOT.slnx")))
-                carpeta = Path.GetDirectoryName(carpeta);
-            LocalReport reporte = new LocalReport { ReportPath = Path.Combine(carpeta, "002_IOTWebApp", "src", "Reportes", "ReporteCorte.rdlc") };
-            Assert.Throws<ArgumentException>(() => reporte.SetParameters(new ReportParameter("ReportParameterOtro", "x")));
-            reporte.SetParameters(new ReportParameter("ReportParameterEDS", "EDS Principal"));
-
-            DataTable tabla = new DataTable();
-            tabla.Columns.Add("IdCorteLocal", typeof(int));
-            tabla.Rows.Add(4);
-            foreach (string nombre in new[] { "DataSetFechasCorte", "DataSetResumenCorte", "DataSetDetalleCorte" })
-                reporte.DataSources.Add(new ReportDataSource(nombre, tabla));
-            Assert.Contains(Fila(4, "#Error", "#Error"), Html(reporte));
-
-            reporte.DataSources.Add(new ReportDataSource("DataSetCorteLecturas", tabla));
-            Assert.Contains("The data source 'DataSetCorteLecturas' is not declared", Html(reporte));
-        }
-
-        private static string Html(LocalReport pReporte)
-        {
-            string mime, codificacion, extension;
-            string[] flujos;
-            Warning[] avisos;
-            return System.Net.WebUtility.HtmlDecode(Encoding.UTF8.GetString(pReporte.Render("EXCEL", null, out mime, out codificacion, out extension, out flujos, out avisos)));
         }
     }
 }

@@ -5,9 +5,13 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using Encripcion;
 using Entidades;
 using IOTControl;
 using IOTMensajes;
+using IOTWebClient.Credibanco;
+using IOTWebClient.Leal;
+using Newtonsoft.Json;
 
 namespace IOTControlExample
 {
@@ -15,18 +19,83 @@ namespace IOTControlExample
     /// Llama un trabajo de IOTControl con los argumentos de la linea de comandos e imprime lo que devuelve:
     ///   mono IOTControlExample.exe &lt;trabajo&gt; &lt;argumentos...&gt;
     /// Los objetos de entrada van como campo=valor (nombres de sus propiedades); fechas "yyyy-MM-dd HH:mm:ss",
-    /// decimales con punto. detalle=idProducto:cantidad:precio y pago=formaPago:valor se repiten.
-    /// La base de datos es la cadena "IOT" de App.config.
+    /// decimales con punto. detalle=idProducto:cantidad:precio y pago=formaPago:valor[:referencia] se repiten.
+    /// La base de datos es la cadena "IOT" de App.config; los sistemas externos, sus appSettings y endpoints.
     /// </summary>
     public class Program
     {
         private static readonly CreditoBL Credito = new CreditoBL();
         private static readonly EstacionBL Estacion = new EstacionBL();
         private static readonly VentaBL Venta = new VentaBL();
+        private static readonly RijndaelSKY Rijndael = new RijndaelSKY();
+        private static readonly IOTWebClient.Satelite.FidelidadService Miles = new IOTWebClient.Satelite.FidelidadService();
+        private static readonly FidelizacionLealService Leal = new FidelizacionLealService();
+        private static readonly CredibancoService Tef = new CredibancoService();
 
         private static readonly Dictionary<string, (string Argumentos, Func<string[], object> Llamar)> Trabajos =
             new Dictionary<string, (string, Func<string[], object>)>
         {
+            // L01 autorizacion de credito en la bomba (identificador y clave en claro; se cifran como los manda la terminal)
+            ["autorizar-credito"] = ("<idEstacion> <idGrado> <kilometraje> <identificador> <idIslero> <inicioTurno> <tipoIdentificador> <clave> <idDispensador> <precioLocal> [placa]",
+                a => Credito.AutorizacionOnLineMultiple(I(a[0]), I(a[1]), I(a[2]), Rijndael.Encriptar(a[3]), I(a[4]), F(a[5]), a[6], Rijndael.Encriptar(a[7]), a[8], D(a[9]), a.Length > 10 ? a[10] : "")),
+            ["info-terpel"] = ("<informacion> <idAutorizacionOnLine>", a => Credito.insertarInformacionAdicionalTerpel(a[0], I(a[1]))),
+            // L02 sincronizacion de creditos y precio
+            ["sincronizar-creditos"] = ("<ambiente>", a => { Credito.SincronizarVentasCreditoOnLine(a[0]); return "(sin valor de retorno)"; }),
+            ["sincronizar-precio"] = ("<idEstacion> <idGrado> <precio> <nivelPrecio>", a => Credito.SincronizarPrecioOnLine(I(a[0]), I(a[1]), D(a[2]), I(a[3]))),
+            // L04 saldo (Satelite), L05 reenvio de ventas de contado (FSSL; la solicitud se cifra como la manda Terpel)
+            ["saldo"] = ("<idEstacion> <identificador> <tipoIdentificador> <clave>", a => Credito.SolicitaSaldo(I(a[0]), Rijndael.Encriptar(a[1]), a[2], Rijndael.Encriptar(a[3]))),
+            ["reenviar-fssl"] = ("<codigoEDS> <recibo>", a => Credito.EnvioVentaFSSL(new DesEncryptor().EncryptAES256("{\"Recibos\":[{\"CODEDS\":" + I(a[0]) + ",\"R\":" + I(a[1]) + "}]}"))),
+            // L07 ventas de contado a Autogas, L08 acumulacion de fidelizacion
+            ["sincronizar-efectivo-autogas"] = ("<ambiente>", a => { Venta.SincronizarVentasEfectivoAutogas(a[0]); return "(sin valor de retorno)"; }),
+            ["sincronizar-fidelizacion"] = ("<satelite|campeon|leal> <ambiente>", a => { if (a[0] == "satelite") Venta.SincronizarFidelizacionVentas(a[1]);
+                else if (a[0] == "campeon") Venta.SincronizarFidelizacionVentasCampeo(a[1]); else Venta.SincronizarFidelizacionVentasLeal(a[1]); return "(sin valor de retorno)"; }),
+            ["venta-puntos-colombia"] = ("<idProgramacionTerminal> <numeroTerminal> <ambiente> campo=valor... pago=... (Venta)",
+                a => { Venta v = Llenar<Venta>(a); v.pagosVenta = Pagos(a); return Venta.insertarVentaFidelizadaPuntosColombia(v, I(a[0]), I(a[1]), a[2]); }),
+            // L09 fidelizacion: Satelite Miles, Campeon, Leal y el registro local de redenciones
+            ["satelite-cliente"] = ("<codigoEstacion> <tipoDocumento> <documento>",
+                a => new { resultado = Miles.validarCliente(I(a[0]), a[1], a[2], "", "", "", out string mensaje, out bool errorComunicacion), mensaje, errorComunicacion }),
+            ["satelite-redimir"] = ("<codigoEstacion> <codigoProducto> <tipoDocumento> <documento> <pin> <pesosPorMilla> campo=valor... (Venta)",
+                a => new { resultado = Miles.RedimirVenta(I(a[0]), a[1], a[2], a[3], "", "", "", Llenar<Venta>(a), a[4], D(a[5]), out string mensaje, out _, out _, out string respuesta), mensaje, respuesta }),
+            ["satelite-voucher"] = ("<codigoEstacion> <voucher> <valor>", a => new { resultado = Miles.ValidarVoucher(I(a[0]), a[1], D(a[2]), "", "", "", out string mensaje, out _, out _, out string respuesta), mensaje, respuesta }),
+            ["satelite-reclamar"] = ("<codigoEstacion> <codigoProducto> <tipoDocumento> <documento> campo=valor... pago=VOULM:valor:voucher (Venta)",
+                a => { Venta v = Llenar<Venta>(a); v.pagosVenta = Pagos(a); return new { resultado = Miles.ReclamarVoucher(v, I(a[0]), a[1], a[2], a[3], "", "", "", out string mensaje, out _, out _, out string respuesta), mensaje, respuesta }; }),
+            ["campeon-cliente"] = ("<codigoEstacion> <tipoDocumento> <documento> <usuario> <clave>", a => new IOTWebClient.Campeon.FidelidadService().validarCliente(I(a[0]), a[1], a[2], a[3], a[4], out _, out _)),
+            ["leal-login"] = ("<email> <clave>", a => Respuesta(Leal.Login(a[0], a[1], out object r), r)),
+            ["leal-me"] = ("<token>", a => Respuesta(Leal.InfoUsuarioMe(a[0], out object r), r)),
+            ["leal-sucursal"] = ("<idComercio> <token>", a => Respuesta(Leal.InfoSucursal(I(a[0]), a[1], out object r), r)),
+            ["leal-cliente"] = ("<idComercio> <cedula> <pais> <token>", a => Respuesta(Leal.InfoUsuarioCliente(I(a[0]), a[1], a[2], a[3], out object r), r)),
+            ["leal-cliente-sin-pais"] = ("<idComercio> <cedula> <token>", a => Respuesta(Leal.InfoUsuarioClienteSinPais(I(a[0]), a[1], a[2], out object r), r)),
+            ["leal-premios"] = ("<idComercio> <idUsuario> <token>", a => Respuesta(Leal.ConsultaPremios(I(a[0]), a[1], a[2], out object r), r)),
+            ["leal-premios-comercio"] = ("<idComercio> <token>", a => Respuesta(Leal.ConsultaPremiosGeneral(I(a[0]), a[1], out object r), r)),
+            ["leal-cargar-puntos"] = ("<idComercio> <idSucursal> <idCajero> <idUsuario> <valor> <token>", a => Respuesta(Leal.CargarPuntos(I(a[0]), I(a[1]), a[2], a[3], D(a[4]), a[5], out object r), r)),
+            ["leal-generar-otp"] = ("<idComercio> <idSucursal> <idCajero> <idUsuario> <idPremio> <token>", a => Respuesta(Leal.GenerarOTPPoints(I(a[0]), I(a[1]), a[2], a[3], I(a[4]), a[5], out object r), r)),
+            ["leal-redimir"] = ("<idComercio> <idSucursal> <idCajero> <idUsuario> <idPremio> <token> <otp>", a => Respuesta(Leal.RedimirPuntos(I(a[0]), I(a[1]), a[2], a[3], I(a[4]), a[5], a[6], out object r), r)),
+            ["leal-factura"] = ("<idComercio> <idTransaccion> <idCajero> <idSucursal> <token> campo=valor... (DetalleFacturaLealModel)",
+                a => Respuesta(Leal.DetalleFactura(I(a[0]), a[1], a[2], I(a[3]), Llenar<Entidades.Leal.DetalleFacturaLealModel>(a), a[4], out object r), r)),
+            ["leal-coins-login"] = ("<email> <clave>", a => Respuesta(Leal.LoginLealCoins(a[0], a[1], out object r), r)),
+            ["leal-coins-usuario"] = ("<cedula> <idComercio> <token>", a => Respuesta(Leal.BuscarUsuarioLealCoins(a[0], a[1], a[2], out object r), r)),
+            ["leal-coins-uid"] = ("<uid> <idComercio> <tokenCoins>", a => Respuesta(Leal.ConsultarUIDLealCoins(a[0], a[1], a[2], out object r), r)),
+            ["leal-coins-saldo"] = ("<uid> <idComercio> <valor> <tokenCoins>", a => Respuesta(Leal.ValidarSaldoLealCoins(a[0], I(a[1]), (double)D(a[2]), a[3], out object r), r)),
+            ["leal-coins-codigo"] = ("<uid> <valor> <idComercio> <idSucursal> <tipo> <tokenCoins>", a => Respuesta(Leal.GenerarCodigoLealCoins(a[0], (double)D(a[1]), I(a[2]), a[3], a[4], a[5], out object r), r)),
+            ["leal-coins-pagar"] = ("<uid> <valor> <idComercio> <idSucursal> <codigo> <necesitaOtp true|false> <tokenCoins>",
+                a => Respuesta(Leal.PagarFacturaLealCoins(a[0], (double)D(a[1]), a[2], a[3], a[4], bool.Parse(a[5]), a[6], out object r), r)),
+            ["leal-coins-acumular"] = ("<uid> <valor> <idComercio> <idSucursal> <uidCms> <tokenCoins> <factura>", a => Respuesta(Leal.AcumularLealCoins(a[0], (double)D(a[1]), I(a[2]), a[3], a[4], a[5], a[6], out object r), r)),
+            ["redencion"] = ("<recibo> <idEstacion> <formaPagoAutorizada> <documento> <idTipoSistema> <numeroAutorizacion> <puntosRedimidos> pago=...",
+                a => Venta.insertarRedencionVenta(I(a[0]), I(a[1]), Pagos(a), a[2], a[3], a[4], a[5], I(a[6]))),
+            ["redencion-leal"] = ("<recibo> <idEstacion> <idFormaPago> <referencia> pago=...", a => Venta.insertarRedencionVentaLeal(I(a[0]), I(a[1]), Pagos(a), a[2], a[3])),
+            ["cancelar-redencion"] = ("<recibo> <idEstacion>", a => Venta.insertarCancelacionRedencionVenta(I(a[0]), I(a[1]))),
+            ["cancelar-acumulacion"] = ("<recibo> <idEstacion>", a => Venta.insertarCancelacionAcumulacion(I(a[0]), I(a[1]))),
+            // L10 datafonos Redeban y Credibanco, TEF Cloud
+            ["redeban-pendiente"] = ("<operacion 0=pago|1=anulacion> <codigoRedeban,posicion>", a => Venta.traerVentaPendienteOperacionRedeban(I(a[0]), a[1])),
+            ["redeban-pago"] = ("<codigoRedeban,posicion> <datos del datafono>", a => Venta.insertarPagoRedeban(a[0], a[1])),
+            ["credibanco-pendiente"] = ("<operacion> <codigoRedeban,posicion>", a => Venta.traerVentaPendientePagoCredibanco(I(a[0]), a[1])),
+            ["credibanco-pago"] = ("<codigoRedeban,posicion> <respuesta de TEF Cloud>", a => Venta.insertarPagoCredibanco(a[0], a[1])),
+            ["anular-pago"] = ("<idVenta>", a => Venta.AnularPagoRedBancaria(I(a[0]))),
+            ["tef-token"] = ("<codigoUnico> <usuario> <clave>", a => Tef.solicitarToken(a[0], a[1], a[2])),
+            ["tef-compra"] = ("<codigoUnico> <idTransaccion> <idVenta,valor> <token> <sobreescribir S|N>", a => Tef.datosCompra(a[0], a[1], a[2], a[3], a[4])),
+            ["tef-anulacion"] = ("<codigoUnico> <idTransaccion> <datos> <token> <numeroFactura>", a => Tef.datosAnulacion(a[0], a[1], a[2], a[3], a[4])),
+            ["tef-respuesta"] = ("<codigoUnico> <idTransaccion> <token>", a => Tef.respuesta(a[0], a[1], a[2])),
+            ["tef-borrar"] = ("<codigoUnico> <idTransaccion> <token>", a => Tef.borrarTransaccion(a[0], a[1], a[2])),
             // L03 compra a credito en la tienda
             ["autorizar-canastilla"] = ("<idEstacion> <identificador> <idIslero> <inicioTurno> <tipoIdentificador> <clave> <valor>",
                 a => Credito.SolicitarAutorizacionCanastillaOnLine(I(a[0]), a[1], I(a[2]), F(a[3]), a[4], a[5], D(a[6]))),
@@ -148,7 +217,13 @@ namespace IOTControlExample
 
         private static List<PagoVenta> Pagos(string[] a)
         {
-            return Valores(a, "pago").Select(v => new PagoVenta { idFormaPago = v[0], valor = D(v[1]) }).ToList();
+            return Valores(a, "pago").Select(v => new PagoVenta { idFormaPago = v[0], valor = D(v[1]), referenciaPago = v.Length > 2 ? v[2] : null }).ToList();
+        }
+
+        /// <summary>Lo que devuelve una llamada de Leal: su resultado y la respuesta del servicio como JSON.</summary>
+        private static object Respuesta(bool resultado, object respuesta)
+        {
+            return new { resultado, respuesta = JsonConvert.SerializeObject(respuesta) };
         }
 
         private static VentaCanastilla Canastilla(string[] a)

@@ -1,16 +1,20 @@
 using Entidades;
 using IOTData;
+using MqttCliente;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Net.Sockets;
 
 namespace IOTControl
 {
     /// <summary>
     /// Dispensadores de la estacion.
-    /// enviarSolicitudMedidasVeederRoot no habla con ningun equipo: el canal hacia el controlador
-    /// (MQTT/Beagle) no esta en este repositorio, asi que la solicitud solo queda registrada en la
-    /// tabla SolicitudVeederRoot (y en VeederRoot.FechaUltimaSolicitud) para quien la despache.
+    /// Los comandos a la tarjeta del dispensador y al equipo Veeder-Root quedan registrados en sus tablas y
+    /// ademas se publican por MQTT en el broker de la estacion (Estacion.mqttURL/mqttUser/mqttPass), en
+    /// sky/IdEstacion/IdDispensador/Comando (respuesta en .../respuesta) y sky/IdEstacion/veederroot/IdVeederRoot/medidas.
+    /// Sin mqttURL, o con mqttSSL (stubs/MqttCliente no hace TLS), solo se registran, como antes.
     /// </summary>
     public class DispensadorBL
     {
@@ -68,11 +72,47 @@ namespace IOTControl
             return vlPosicionList;
         }
 
-        /// <summary>Pide lecturas de tanques al equipo Veeder-Root (stand-in: solo registra la solicitud).</summary>
+        /// <summary>Pide lecturas de tanques al equipo Veeder-Root: registra la solicitud y la publica con pClientId como cliente MQTT.</summary>
         public bool enviarSolicitudMedidasVeederRoot(string pMacVeederRoot, int pIdEstacion, string pClientId)
         {
             DispensadorDA vlDispensadorDA = new DispensadorDA();
-            return vlDispensadorDA.insertarSolicitudMedidasVeederRoot(pMacVeederRoot, pIdEstacion, pClientId);
+            bool vlRegistrada = vlDispensadorDA.insertarSolicitudMedidasVeederRoot(pMacVeederRoot, pIdEstacion, pClientId);
+            EnviarMqtt(pIdEstacion, "veederroot/" + pMacVeederRoot + "/medidas", "Medidas", false, pClientId);
+            return vlRegistrada;
+        }
+
+        /// <summary>
+        /// Publica pMensaje en sky/pIdEstacion/pTopico por el broker de la estacion. Con pEsperarRespuesta se
+        /// suscribe antes a pTopico/respuesta y devuelve lo que conteste el equipo en 3 s. null si no publica
+        /// (sin mqttURL, con mqttSSL, broker caido) o si no llega respuesta.
+        /// </summary>
+        private string EnviarMqtt(int pIdEstacion, string pTopico, string pMensaje, bool pEsperarRespuesta, string pClientId = null)
+        {
+            Estacion vlEstacion = new EstacionBL().traerEstacion(pIdEstacion);
+            if (string.IsNullOrEmpty(vlEstacion.mqttURL) || vlEstacion.mqttSSL)
+            {
+                return null;
+            }
+            string vlTopico = "sky/" + pIdEstacion + "/" + pTopico;
+            try
+            {
+                using (ClienteMqtt vlCliente = new ClienteMqtt())
+                {
+                    vlCliente.Conectar(vlEstacion.mqttURL, string.IsNullOrEmpty(pClientId) ? "iot-" + Guid.NewGuid().ToString("N").Substring(0, 16) : pClientId,
+                        vlEstacion.mqttUser, vlEstacion.mqttPass);
+                    if (pEsperarRespuesta)
+                    {
+                        vlCliente.Suscribir(vlTopico + "/respuesta");
+                    }
+                    vlCliente.Publicar(vlTopico, pMensaje);
+                    string[] vlRespuesta = pEsperarRespuesta ? vlCliente.Esperar(3000) : null;
+                    return vlRespuesta == null ? null : vlRespuesta[1];
+                }
+            }
+            catch (Exception e) when (e is IOException || e is SocketException)
+            {
+                return null;
+            }
         }
 
         /// <summary>Dispensadores de la estacion (EstacionBL.traerDispensadores).</summary>
@@ -109,16 +149,20 @@ namespace IOTControl
 
         public int cambiarEstadoDispensador(string pIdDispensador, bool pActivo)
         {
-            return new DispensadorDA().cambiarEstadoDispensador(pIdDispensador, pActivo);
+            int vlFilas = new DispensadorDA().cambiarEstadoDispensador(pIdDispensador, pActivo);
+            EnviarMqtt(TraerDispensador(pIdDispensador).idEstacion, pIdDispensador + "/CambiarEstado", "Activo:" + (pActivo ? 1 : 0), false);
+            return vlFilas;
         }
 
         /// <summary>
-        /// Pide al dispensador su configuracion (stand-in, como enviarSolicitudMedidasVeederRoot: solo la
-        /// registra en SolicitudConfiguracionDispensador para quien la despache).
+        /// Pide al dispensador su configuracion: la registra en SolicitudConfiguracionDispensador y la publica
+        /// a su tarjeta (la tarjeta contesta en .../respuesta; nada aqui la espera).
         /// </summary>
         public bool solicitarConfiguracion(string pIdDispensador)
         {
-            return new DispensadorDA().solicitarConfiguracion(pIdDispensador) > 0;
+            int vlFilas = new DispensadorDA().solicitarConfiguracion(pIdDispensador);
+            EnviarMqtt(TraerDispensador(pIdDispensador).idEstacion, pIdDispensador + "/Configuracion", "Configuracion", false);
+            return vlFilas > 0;
         }
 
         /// <summary>Agrega una posicion al dispensador (PosicionBL.InsertarPosicion).</summary>
@@ -146,25 +190,34 @@ namespace IOTControl
             return new VentaBL().insertarProgramacionVenta(pProgramacion);
         }
 
-        // Mensajes a la tarjeta SKY (TransmisionMensajesTarjetaSky). Stand-in como los de arriba: el paquete
-        // queda en LogPaquete (LogDA) para quien lo despache; false/0 si la tarjeta no existe.
+        // Mensajes a la tarjeta SKY (TransmisionMensajesTarjetaSky; la tarjeta es el IdDispensador). El paquete
+        // queda en LogPaquete (LogDA) y, si la tarjeta existe, se publica a ella por MQTT; false/0 si no existe.
 
-        /// <summary>Pide el estado actual; devuelve el ultimo estado registrado de sus posiciones (0..3).</summary>
+        /// <summary>Pide el estado actual: el que conteste la tarjeta, o sin respuesta el ultimo estado registrado de sus posiciones (0..3).</summary>
         public int TraerEstadoActual(int pIdEstacion, string pTarjeta)
         {
-            new LogDA().InsertarLogPaquete(pTarjeta, "0", "EstadoActual");
+            if (new LogDA().InsertarLogPaquete(pTarjeta, "0", "EstadoActual") > 0
+                && int.TryParse(EnviarMqtt(pIdEstacion, pTarjeta + "/EstadoActual", "EstadoActual", true), out int vlEstado))
+            {
+                return vlEstado;
+            }
             return new DispensadorDA().TraerEstadoPosiciones(pTarjeta);
         }
 
         public bool SolicitarTotales(string pTarjeta)
         {
-            return new LogDA().InsertarLogPaquete(pTarjeta, "6", "Totales") > 0;
+            int vlFilas = new LogDA().InsertarLogPaquete(pTarjeta, "6", "Totales");
+            EnviarMqtt(TraerDispensador(pTarjeta).idEstacion, pTarjeta + "/Totales", "Totales", false);
+            return vlFilas > 0;
         }
 
+        /// <summary>La respuesta de la tarjeta; sin respuesta, si la solicitud quedo registrada.</summary>
         public string SeleccionarModoTrabajo(int pIdEstacion, string pTarjeta, int pModoTrabajo, int pModoEmulacion)
         {
-            int vlFilas = new LogDA().InsertarLogPaquete(pTarjeta, "9", "ModoTrabajo:" + pModoTrabajo + ";ModoEmulacion:" + pModoEmulacion);
-            return vlFilas > 0 ? "Solicitud de modo de trabajo enviada" : "No se pudo enviar la solicitud";
+            string vlPaquete = "ModoTrabajo:" + pModoTrabajo + ";ModoEmulacion:" + pModoEmulacion;
+            int vlFilas = new LogDA().InsertarLogPaquete(pTarjeta, "9", vlPaquete);
+            string vlRespuesta = vlFilas > 0 ? EnviarMqtt(pIdEstacion, pTarjeta + "/ModoTrabajo", vlPaquete, true) : null;
+            return vlRespuesta ?? (vlFilas > 0 ? "Solicitud de modo de trabajo enviada" : "No se pudo enviar la solicitud");
         }
     }
 }

@@ -33,12 +33,7 @@ namespace IOT.Tests
         {
             WebClient c = new WebClient();
             c.Ingresar();
-            c.Get("InsertarModuloEstacion.aspx");
-            c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", "CANAS", P + "TextBoxPrecio", "0",
-                P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2030-01-01",
-                P + "TextBoxFechaRenovacionContrato", "2030-01-01", P + "DropDownListActivo", "True");
-            Assert.Matches("Actividad ejecutada exitosamente|Módulo ya existe", c.Texto("LabelMensaje"));
-            c.Get("Home.aspx");
+            c.HabilitarModulo("CANAS");
             Assert.Contains("href=\"MenuCanastilla.aspx\"", c.Html);
             return c;
         }

@@ -95,6 +95,18 @@ namespace IOT.Tests
         }
 
         /// <summary>Calls a [WebMethod] of a page as the browser script does; returns the JSON ({"d": ...}).</summary>
+        /// <summary>Enables a station module on the station modules page as a user would (already there is fine), then opens Home so the session and menu see it.</summary>
+        public void HabilitarModulo(string modulo)
+        {
+            const string P = "ctl00$ContentPlaceHolder1$";
+            Get("InsertarModuloEstacion.aspx");
+            PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", modulo, P + "TextBoxPrecio", "0",
+                P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2030-01-01",
+                P + "TextBoxFechaRenovacionContrato", "2030-01-01", P + "DropDownListActivo", "True");
+            Xunit.Assert.Matches("Actividad ejecutada exitosamente|Módulo ya existe", Texto("LabelMensaje"));
+            Get("Home.aspx");
+        }
+
         public string PageMethod(string pagina, string metodo, string json)
         {
             StringContent contenido = new StringContent(json, Encoding.UTF8, "application/json");

@@ -183,12 +183,7 @@ namespace IOT.Tests
             {
                 c.Ingresar();
                 // The fleet pages need the FLOTL module: enabled on the station modules page (already there is fine).
-                c.Get("InsertarModuloEstacion.aspx");
-                c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", "FLOTL", P + "TextBoxPrecio", "0",
-                    P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2030-01-01",
-                    P + "TextBoxFechaRenovacionContrato", "2030-01-01", P + "DropDownListActivo", "True");
-                Assert.Matches("Actividad ejecutada exitosamente|Módulo ya existe", c.Texto("LabelMensaje"));
-                c.Get("Home.aspx");
+                c.HabilitarModulo("FLOTL");
                 Assert.Contains("href=\"MenuClientes.aspx\"", c.Html);
                 c.Get("InsertarClienteEDS.aspx");
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxNombre", cliente, P + "TextBoxNit", Unico("9"), P + "TextBoxDireccion", "Av 1",

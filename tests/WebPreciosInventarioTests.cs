@@ -22,11 +22,7 @@ namespace IOT.Tests
         {
             WebClient c = new WebClient();
             c.Ingresar();
-            c.Get("InsertarModuloEstacion.aspx");
-            c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", pModulo, P + "TextBoxPrecio", "0", P + "DropDownListActivo", "True",
-                P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2099-01-01", P + "TextBoxFechaRenovacionContrato", "2099-01-01");
-            Assert.Contains(c.Texto("LabelMensaje"), new[] { "Actividad ejecutada exitosamente.", "Módulo ya existe. No se adiciono registro." });
-            c.Get("Home.aspx");
+            c.HabilitarModulo(pModulo);
             return c;
         }
 

@@ -64,16 +64,6 @@ namespace IOT.Tests
             }, 0, 0);
         }
 
-        /// <summary>Enables a station module on the station modules page (already there is fine).</summary>
-        private static void Habilitar(WebClient c, string modulo)
-        {
-            c.Get("InsertarModuloEstacion.aspx");
-            c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", modulo, P + "TextBoxPrecio", "0",
-                P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2030-01-01",
-                P + "TextBoxFechaRenovacionContrato", "2030-01-01", P + "DropDownListActivo", "True");
-            Assert.Matches("Actividad ejecutada exitosamente|Módulo ya existe", c.Texto("LabelMensaje"));
-            c.Get("Home.aspx");
-        }
 
         /// <summary>A report row that starts with these cells.</summary>
         private static string Fila(params object[] celdas)
@@ -160,7 +150,7 @@ namespace IOT.Tests
             using (WebClient c = new WebClient())
             {
                 c.Ingresar();
-                Habilitar(c, "CANAS");
+                c.HabilitarModulo("CANAS");
                 c.Get("MenuReportes.aspx");
                 Assert.Contains("href=\"ReporteVentasCanastillaFechas.aspx\"", c.Html);
                 c.Get("ReporteVentasCanastillaFechas.aspx");
@@ -225,7 +215,7 @@ namespace IOT.Tests
             using (WebClient c = new WebClient())
             {
                 c.Ingresar();
-                Habilitar(c, "FLOTL");
+                c.HabilitarModulo("FLOTL");
                 c.Get("MenuReportes.aspx");
                 Assert.Contains("href=\"ReporteDetalleMovimientoSaldoCuentaCliente.aspx\"", c.Html);
                 c.Get("ReporteDetalleMovimientoSaldoCuentaCliente.aspx");
@@ -283,7 +273,7 @@ namespace IOT.Tests
             using (WebClient c = new WebClient())
             {
                 c.Ingresar();
-                Habilitar(c, "INVCO");
+                c.HabilitarModulo("INVCO");
                 Assert.Contains("href=\"MenuReportes.aspx\"", c.Html);
                 c.Get("MenuReportes.aspx");
                 foreach (string pagina in new[] { "ReporteConciliacionInventarioCombustible", "ReporteTablaAforo", "ReporteCalibraciones", "ReporteProximosServiciosDispensadores" })

@@ -83,15 +83,6 @@ namespace IOT.Tests
             });
         }
 
-        /// <summary>The reports need the RFULL module: enabled on the station modules page (already there is fine).</summary>
-        private static void HabilitarRFULL(WebClient c)
-        {
-            c.Get("InsertarModuloEstacion.aspx");
-            c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModuloSky", "RFULL", P + "TextBoxPrecio", "0",
-                P + "TextBoxFechaInicioOperacion", "2024-01-01", P + "TextBoxFechaVencimientoLicencia", "2030-01-01",
-                P + "TextBoxFechaRenovacionContrato", "2030-01-01", P + "DropDownListActivo", "True");
-            Assert.Matches("Actividad ejecutada exitosamente|Módulo ya existe", c.Texto("LabelMensaje"));
-        }
 
         /// <summary>A report row that starts with these cells.</summary>
         private static string Fila(params object[] celdas)
@@ -114,7 +105,7 @@ namespace IOT.Tests
             using (WebClient c = new WebClient())
             {
                 c.Ingresar();
-                HabilitarRFULL(c);
+                c.HabilitarModulo("RFULL");
 
                 c.Get("ReporteDetalleVentasCombustible.aspx");
                 c.PostBack(P + "LinkButtonConsultar", horas);
@@ -208,7 +199,7 @@ namespace IOT.Tests
             using (WebClient c = new WebClient())
             {
                 c.Ingresar();
-                HabilitarRFULL(c);
+                c.HabilitarModulo("RFULL");
 
                 c.Get("ReporteConsolidadoTurno.aspx");
                 c.PostBack(P + "LinkButtonObtenerTurnos", P + "TextBoxFecha", dia);

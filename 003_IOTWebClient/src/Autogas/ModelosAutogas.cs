@@ -69,35 +69,4 @@ namespace IOTWebClient.Autogas
         [DataMember]
         public DetalleVentaMOLModel DetalleVentaVentaMasterOnline { get; set; }
     }
-
-    /// <summary>
-    /// Los mismos codigos de rechazo de IOTWebClient.MasterOnline.CodigoRespuestaEnum (el
-    /// servicio de Autogas replica el de Master Online).
-    /// </summary>
-    public enum CodigoRespuestaEnum
-    {
-        VehiculoSerial = 1,
-        EstacionExiste = 2,
-        EmpresaExiste = 3,
-        CuentaExiste = 4,
-        CuentaBloqueo = 5,
-        CuentaFechaVigencia = 6,
-        VehiculoExiste = 7,
-        VehiculoBloqueo = 8,
-        VehiculoMapa = 9,
-        VehiculoKm = 10,
-        VehiculoRangoKm = 11,
-        VehiculoVisitaDia = 12,
-        VehiculoVisitaSem = 13,
-        VehiculoVisitaMes = 14,
-        VehiculoModoControlDia = 15,
-        VehiculoModoControlSem = 16,
-        VehiculoModoControlMes = 17,
-        VehiculoProducto = 18,
-        VehiculoCupo = 19,
-        VehiculoTanqueando = 20,
-        DineroDia = 21,
-        DineroSem = 22,
-        DineroMes = 23
-    }
 }

@@ -5,47 +5,7 @@ namespace IOTWebClient.MasterOnline
 {
     // Modelos de la trama JSON de Master Online que MasterOnlineService usa y que no estaban en
     // el codigo. Los nombres de los miembros son las llaves JSON (JsonService, DataContract).
-
-    [DataContract]
-    public class CredencialModel
-    {
-        [DataMember]
-        public string UsuarioBd { get; set; }
-
-        [DataMember]
-        public string PasswordBd { get; set; }
-
-        [DataMember]
-        public string IdEstacion { get; set; }
-    }
-
-    [DataContract]
-    public class DetalleVentaMasterOnlineModel
-    {
-        [DataMember]
-        public int IdDetalle { get; set; }
-
-        [DataMember]
-        public double Cantidad { get; set; }
-
-        [DataMember]
-        public double Ppu { get; set; }
-
-        [DataMember]
-        public double Kilometraje { get; set; }
-
-        [DataMember]
-        public double ValorTotal { get; set; }
-
-        [DataMember]
-        public double? VolIni { get; set; }
-
-        [DataMember]
-        public double? VolFin { get; set; }
-
-        [DataMember]
-        public int IdProducto { get; set; }
-    }
+    // CredencialModel y DetalleVentaMasterOnlineModel son los de IOTWebClient.Autogas (alias en el csproj).
 
     [DataContract]
     public class CodigoProductoSistemaModel

@@ -1,10 +1,11 @@
 #!/usr/bin/env bash
 # Station back office: install, database, build, start and test.
-#   ./run.sh install   Debian packages a clean machine lacks (mono, fastcgi-mono-server4, nginx, MariaDB)
+#   ./run.sh install   Debian packages a clean machine lacks (mono, fastcgi-mono-server4, nginx, MariaDB, mosquitto)
 #   ./run.sh db        start MariaDB, create database "iot" and its user, load 006_IOTData/sql/*.sql (drops what was there)
 #   ./run.sh build     dotnet build of the solution
-#   ./run.sh start     db + build + the outside-systems stand-in (stubs/OutsideSystems) + fastcgi-mono-server4 behind nginx on http://127.0.0.1:8080/Default.aspx
-#   ./run.sh stop      stop the web server and the stand-in
+#   ./run.sh start     db + build + the outside-systems stand-in (stubs/OutsideSystems) + MQTT broker (mosquitto, 127.0.0.1:1883) and
+#                      station device stand-in (stubs/DispositivoEstacion) + fastcgi-mono-server4 behind nginx on http://127.0.0.1:8080/Default.aspx
+#   ./run.sh stop      stop the web server and the stand-ins
 #   ./run.sh test      install, start, then dotnet test; prints "N passed, N failed"
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -18,6 +19,7 @@ install() {
   command -v fastcgi-mono-server4 >/dev/null || need+=(mono-fastcgi-server4)
   command -v nginx >/dev/null || need+=(nginx-light)
   command -v mariadbd >/dev/null || need+=(mariadb-server)
+  command -v mosquitto >/dev/null || need+=(mosquitto)
   if [ ${#need[@]} -gt 0 ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
@@ -41,6 +43,8 @@ stop() {
   [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
   pkill -f 'fastcgi-mono-server4.*tcp:127.0.0.1:9000' 2>/dev/null || true
   [ -f "$RUN/outside.pid" ] && kill "$(cat "$RUN/outside.pid")" 2>/dev/null || true
+  [ -f "$RUN/dispositivo.pid" ] && kill "$(cat "$RUN/dispositivo.pid")" 2>/dev/null || true
+  [ -f "$RUN/mosquitto.pid" ] && kill "$(cat "$RUN/mosquitto.pid")" 2>/dev/null || true
   sleep 1
 }
 
@@ -51,6 +55,11 @@ start() {
   local ROOT=$TOP/002_IOTWebApp/src
   mkdir -p "$RUN/tmp"
   setsid mono stubs/OutsideSystems/bin/Debug/net48/OutsideSystems.exe stubs/OutsideSystems/datos.json </dev/null >"$RUN/outside.log" 2>&1 & echo $! >"$RUN/outside.pid"
+  # MQTT broker of the station (Estacion.MQTTURL tcp://127.0.0.1:1883) and the stand-in dispenser cards / tank gauge.
+  printf 'listener 1883 127.0.0.1\nallow_anonymous true\n' >"$RUN/mosquitto.conf"
+  setsid mosquitto -c "$RUN/mosquitto.conf" </dev/null >"$RUN/mosquitto.log" 2>&1 & echo $! >"$RUN/mosquitto.pid"
+  for i in $(seq 1 20); do (exec 3<>/dev/tcp/127.0.0.1/1883) 2>/dev/null && break; sleep 0.5; done
+  setsid mono stubs/DispositivoEstacion/bin/Debug/net48/DispositivoEstacion.exe 127.0.0.1:1883 </dev/null >"$RUN/dispositivo.log" 2>&1 & echo $! >"$RUN/dispositivo.pid"
   cat > "$RUN/nginx.conf" <<NGINX
 daemon off;
 pid $RUN/nginx.pid;

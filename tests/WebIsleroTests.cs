@@ -184,7 +184,7 @@ namespace IOT.Tests
                 Assert.Equal("True", c.Texto("LabelMensaje"));
                 c.PostBack(P + "DropDownListTipoMensaje", P + "DropDownListTipoMensaje", "9");
                 c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListModoTrabajo", "1", P + "DropDownListModoEmulacion", "0");
-                Assert.Equal("Solicitud de modo de trabajo enviada", c.Texto("LabelMensaje"));
+                Assert.Equal("Tarjeta " + e.IdDispensador + " en modo de trabajo 1, modo de emulacion 0", c.Texto("LabelMensaje"));  // contesta stubs/DispositivoEstacion
 
                 c.Get("LogPaquetes.aspx");
                 Assert.True(c.Contiene("ModoTrabajo:1;ModoEmulacion:0"));

@@ -431,9 +431,10 @@ INSERT INTO PropietarioEDS (IdPropietarioEDS, NombrePropietario, Nit, Activo) VA
 INSERT INTO Bandera (IdBandera, NombreBandera) VALUES (1, 'Independiente');
 
 -- IdTipoSistema1 = SKY: credito de flota local (CreditoBL.AutorizacionOnLine).
+-- MQTTURL: el broker de este equipo (mosquitto, ./run.sh start), donde atiende stubs/DispositivoEstacion.
 INSERT INTO Estacion (IdEstacion, NombreEstacion, Activo, IdPropietarioEDS, IdBandera, Direccion, Telefono, Nit,
-  IdTipoSistema1, CerrarTurnoEnCorte, MQTTSSL, ResolucionComun) VALUES
-  (1, 'EDS Principal', 1, 1, 1, 'Calle 1 # 1-01', '6010000000', '900000001', 'SKY', 0, 0, 1);
+  IdTipoSistema1, CerrarTurnoEnCorte, MQTTURL, MQTTUser, MQTTPass, MQTTSSL, ResolucionComun) VALUES
+  (1, 'EDS Principal', 1, 1, 1, 'Calle 1 # 1-01', '6010000000', '900000001', 'SKY', 0, 'tcp://127.0.0.1:1883', '', '', 0, 1);
 
 INSERT INTO TipoSistema (IdTipoSistema, TipoSistema) VALUES
   ('SKY', 'SKY local'),

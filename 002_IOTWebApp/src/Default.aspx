@@ -5,7 +5,7 @@
 <head runat="server">
     <meta charset="utf-8" />
     <meta name="viewport" content="width=device-width, initial-scale=1" />
-    <title>SKY - Ingreso</title>
+    <title>EDS - Ingreso</title>
     <style>
         body { font-family: Arial, Helvetica, sans-serif; background: #eef1f5; margin: 0; }
         .login { max-width: 340px; margin: 8% auto; background: #fff; padding: 24px 28px; border-radius: 6px; box-shadow: 0 2px 8px rgba(0,0,0,.15); }
@@ -23,7 +23,7 @@
 <body>
     <form id="formLogin" runat="server">
         <div class="login">
-            <h1>SKY Estaciones</h1>
+            <h1>Estaciones EDS</h1>
             <asp:Label ID="LabelFecha" runat="server" CssClass="fecha"></asp:Label>
             <div class="campo">
                 <label for="TextBoxUsuario">Usuario</label>

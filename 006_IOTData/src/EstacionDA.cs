@@ -178,8 +178,7 @@ namespace IOTData
 
         public bool insertarIsla(Isla pIsla)
         {
-            string sql = "INSERT INTO Isla (IdEstacion, NumeroIslaLocal, Activo, FechaActualizacion) VALUES (@idEstacion, @numero, @activo, NOW())";
-            return Conexion.Ejecutar(sql, "@idEstacion", pIsla.IdEstacion, "@numero", pIsla.numeroLocal, "@activo", pIsla.activo) > 0;
+            return new IslaDA().InsertarIsla(pIsla.IdEstacion, pIsla.numeroLocal, pIsla.activo) > 0;
         }
 
         public DataTable traerDispensadores(int pIdEstacion)

@@ -346,7 +346,7 @@ namespace IOT.Tests
             Conexion.Ejecutar("INSERT INTO Islero (IdEstacion, Cedula, Nombres, EsAdmin) VALUES (@e, @cedula, 'Carlos', 1);"
                 + "INSERT INTO ResolucionFacturacion (IdEstacion, NumeroDocumento, FechaInicio, FechaFin, RangoInicial, RangoFinal, TipoResolucion) "
                 + "VALUES (@e, 'R-COMB', '2025-01-01', '2030-01-01', 1, 9000, 'Combustible'), (@e, 'R-CANA', '2025-01-01', '2030-01-01', 1, 500, 'Canasta');"
-                + "INSERT INTO CodigoProductoSistema (IdProducto, IdTipoSistema, CodigoProductoSistema) VALUES (4, 'TEXA', 404) "
+                + "INSERT INTO CodigoProductoSistema (IdProducto, IdTipoSistema, CodigoProductoSistema) VALUES (3, 'TEXA', 404) "
                 + "ON DUPLICATE KEY UPDATE CodigoProductoSistema = 404",
                 "@e", e.IdEstacion, "@cedula", Sufijo());
 
@@ -364,8 +364,8 @@ namespace IOT.Tests
             Assert.Equal(e.IdIsla, estacionBL.traerIslasTurno(e.IdEstacion, "1").Single().idIsla);
             Assert.Empty(estacionBL.traerIslasTurno(e.IdEstacion, "2"));
             Assert.Contains(estacionBL.TraerEstaciones(), x => x.IdEstacion == e.IdEstacion);
-            Assert.Equal(404, estacionBL.traerCodigoProductoSistema(4, "TEXA"));
-            Assert.Equal(0, estacionBL.traerCodigoProductoSistema(4, "NADA"));
+            Assert.Equal(404, estacionBL.traerCodigoProductoSistema(3, "TEXA"));
+            Assert.Equal(0, estacionBL.traerCodigoProductoSistema(3, "NADA"));
             Assert.Equal(0, estacionBL.traerIdVenta(e.IdEstacion));
         }
 

@@ -5,42 +5,7 @@ namespace IOTWebClient.Autogas
 {
     // Modelos de la trama JSON de Autogas que AutogasOnlineService usa y que no estaban en el
     // codigo. Los nombres de los miembros son las llaves JSON (JsonService, DataContract).
-
-    [DataContract]
-    public class VentaMasterOnlineModel
-    {
-        public VentaMasterOnlineModel()
-        {
-            DetalleVentaVentaMasterOnline = new DetalleVentaMasterOnlineModel();
-        }
-
-        [DataMember]
-        public int? IdVentaEstacion { get; set; }
-
-        [DataMember]
-        public DateTime FechaIni { get; set; }
-
-        [DataMember]
-        public DateTime FechaFin { get; set; }
-
-        [DataMember]
-        public int Posicion { get; set; }
-
-        [DataMember]
-        public int Manguera { get; set; }
-
-        [DataMember]
-        public Guid ReferenciaVenta { get; set; }
-
-        [DataMember]
-        public int? IdEstacion { get; set; }
-
-        [DataMember]
-        public string SerialIdentificador { get; set; }
-
-        [DataMember]
-        public DetalleVentaMasterOnlineModel DetalleVentaVentaMasterOnline { get; set; }
-    }
+    // VentaMasterOnlineModel es el de IOTWebClient.MasterOnline (alias en el csproj).
 
     [DataContract]
     public class VentaMOLModel

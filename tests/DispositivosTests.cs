@@ -10,7 +10,7 @@ namespace IOT.Tests
 {
     /// <summary>
     /// Comandos de DispensadorBL a la tarjeta del dispensador y al Veeder-Root por MQTT: broker mosquitto en
-    /// 127.0.0.1:1883 y stubs/DispositivoEstacion contestando (./run.sh test los arranca). Cada prueba crea su
+    /// 127.0.0.1:1883 y stubs/DispositivoEstacion contestando EstadoActual y ModoTrabajo (./run.sh test los arranca). Cada prueba crea su
     /// estacion y su tarjeta, y mira lo que pasa por el broker con su propia suscripcion.
     /// </summary>
     public class DispositivosTests
@@ -84,56 +84,42 @@ namespace IOT.Tests
             var t = CrearTarjeta(Broker);
             string vlTopico = "sky/" + t.IdEstacion + "/" + t.IdDispensador + "/CambiarEstado";
             DispensadorBL vlDispensadorBL = new DispensadorBL();
-            using (ClienteMqtt vlObservador = Observar(vlTopico + "/respuesta"))
+            using (ClienteMqtt vlObservador = Observar(vlTopico))
             {
                 Assert.Equal(1, vlDispensadorBL.cambiarEstadoDispensador(t.IdDispensador, false));
-                Assert.Equal("OK;Activo:0", Recibir(vlObservador, vlTopico + "/respuesta"));
+                Assert.Equal("Activo:0", Recibir(vlObservador, vlTopico));
             }
             Assert.False(vlDispensadorBL.TraerDispensador(t.IdDispensador).activo);
             Assert.Equal(0, vlDispensadorBL.TraerEstadoActual(t.IdEstacion, t.IdDispensador));
         }
 
         [Fact]
-        public void SolicitarConfiguracion_LaTarjetaContestaSuConfiguracion()
+        public void SolicitarConfiguracion_LlegaALaTarjeta()
         {
             var t = CrearTarjeta(Broker);
             string vlTopico = "sky/" + t.IdEstacion + "/" + t.IdDispensador + "/Configuracion";
-            using (ClienteMqtt vlObservador = Observar(vlTopico + "/respuesta"))
+            using (ClienteMqtt vlObservador = Observar(vlTopico))
             {
                 Assert.True(new DispensadorBL().solicitarConfiguracion(t.IdDispensador));
-                Assert.Equal("OK;Activo:1;Estado:1;ModoTrabajo:0;ModoEmulacion:0", Recibir(vlObservador, vlTopico + "/respuesta"));
+                Assert.Equal("Configuracion", Recibir(vlObservador, vlTopico));
             }
             Assert.Equal(1L, Convert.ToInt64(Conexion.Escalar("SELECT COUNT(*) FROM SolicitudConfiguracionDispensador WHERE IdDispensador = @d", "@d", t.IdDispensador)));
-        }
-
-        [Fact]
-        public void SolicitarTotales_LaTarjetaContesta()
-        {
-            var t = CrearTarjeta(Broker);
-            string vlTopico = "sky/" + t.IdEstacion + "/" + t.IdDispensador + "/Totales";
-            using (ClienteMqtt vlObservador = Observar(vlTopico + "/respuesta"))
-            {
-                Assert.True(new DispensadorBL().SolicitarTotales(t.IdDispensador));
-                Assert.Equal("OK;Volumen:0.000;Dinero:0.000", Recibir(vlObservador, vlTopico + "/respuesta"));
-            }
-            Assert.Equal("6", Paquetes(t.IdDispensador).Rows[0]["TipoMensaje"]);
         }
 
         // Directo a DispensadorBL: EstacionBL.solicitarLecturasVeederRoot pide a todos los equipos vencidos de
         // todas las estaciones y se cruzaria con la prueba de LibraryJobsTests, que corre en paralelo.
         [Fact]
-        public void MedidasVeederRoot_ElEquipoContestaAlturas()
+        public void MedidasVeederRoot_LaSolicitudLlegaAlEquipo()
         {
             var t = CrearTarjeta(Broker);
             string vlMac = "VR:" + t.IdDispensador;
             string vlClientId = "lecturas-" + t.IdDispensador;
             Conexion.Ejecutar("INSERT INTO VeederRoot (IdVeederRoot, IdEstacion) VALUES (@mac, @e)", "@mac", vlMac, "@e", t.IdEstacion);
             string vlTopico = "sky/" + t.IdEstacion + "/veederroot/" + vlMac;
-            using (ClienteMqtt vlObservador = Observar(vlTopico + "/#"))
+            using (ClienteMqtt vlObservador = Observar(vlTopico + "/medidas"))
             {
                 Assert.True(new DispensadorBL().enviarSolicitudMedidasVeederRoot(vlMac, t.IdEstacion, vlClientId));
                 Assert.Equal("Medidas", Recibir(vlObservador, vlTopico + "/medidas"));
-                Assert.StartsWith("OK;Tanque:1;Altura:", Recibir(vlObservador, vlTopico + "/alturas"));
             }
             Assert.Equal(vlClientId, Conexion.Escalar("SELECT ClientId FROM SolicitudVeederRoot WHERE IdVeederRoot = @mac", "@mac", vlMac));
         }

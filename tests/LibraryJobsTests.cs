@@ -72,15 +72,6 @@ namespace IOT.Tests
             Assert.Equal("Valor no valido", new CreditoBL().SolicitarAutorizacionCanastillaOnLine(estacion, identificador, 1, DateTime.Now, "BANDA", "4321", 0m).Mensaje);
         }
 
-        [Fact]
-        public void PreciosDeLosGrados_SeSincronizan()
-        {
-            VentaTests.Escenario e = VentaTests.CrearEstacion();
-            new EstacionBL().insertarPrecioProducto(new PrecioProducto { idEstacion = e.IdEstacion, idFamiliaProducto = "CORR", idNivelPrecio = 1, precio = 15000 });
-
-            Assert.True(new EstacionBL().sincronizarPreciosProductoProgramadosLocal());
-        }
-
         // ------------------------------------------------------------ L11
 
         [Fact]

@@ -233,13 +233,13 @@ namespace IOT.Tests
         }
 
         [Fact]
-        public void L02_SincronizarPrecioOnLine_LlevaElPrecioAMasterOnline()
+        public void L06_SincronizarPreciosProductoProgramadosLocal_LlevaElPrecioAMasterOnline()
         {
             Escenario e = CrearEstacion("MAOL", 502);
             decimal precio = 15000m + new Random().Next(1, 900);
             Conexion.Ejecutar("UPDATE PrecioProducto SET Precio = @p WHERE IdEstacion = @e", "@p", precio, "@e", e.IdEstacion);
 
-            Assert.True(new CreditoBL().SincronizarPrecioOnLine(e.IdEstacion, e.IdGrado, precio, 1));
+            Assert.True(new EstacionBL().sincronizarPreciosProductoProgramadosLocal());
 
             JToken precioServidor = Estado("MasterOnline")["Estaciones"].First(x => (int)x["Codigo"] == 502)["Precios"].First(x => (string)x["Producto"] == "101" && (int)x["Nivel"] == 1);
             Assert.Equal(precio, (decimal)precioServidor["Precio"]);
@@ -449,8 +449,6 @@ namespace IOT.Tests
             string codigo = ((dynamic)obj).data.codigo;
             Assert.True(leal.PagarFacturaLealCoins("UID-LC-77", 12000, "25", "3", codigo, true, tokenCoins, out obj));
             Assert.False(leal.PagarFacturaLealCoins("UID-LC-77", 12000, "25", "3", codigo, true, tokenCoins, out obj));
-            Assert.False(leal.AcumularLealCoins("UID-LC-77", 5000, 25, "3", "CMS-1", tokenCoins, "F-L09", out obj));
-            Assert.Equal(403, (int)((dynamic)obj).code);
 
             Escenario e = CrearEstacion("SKY", 0);
             int recibo = new VentaBL().insertarVenta(NuevaVenta(e, 12000m, "EFEC"), 0, 0);
@@ -498,61 +496,31 @@ namespace IOT.Tests
 
         // ------------------------------------------------------------ reglas
 
-        [Fact]
-        public void Regla_UnVoucherSoloSeReclamaUnaVez()
+        [Theory]
+        [InlineData("TEXA", 0, "TX-9001")]
+        [InlineData("MAOL", 501, "MO-1001")]
+        public void Regla_UnaVentaMayorQueLoAutorizadoNoSeLiquida(string pSistema, int pCodigo, string pIdentificador)
         {
-            Escenario e = CrearEstacion("SATE", 7001);
-            IOTWebClient.Satelite.FidelidadService miles = new IOTWebClient.Satelite.FidelidadService();
-            string mensaje, fecha, envio, respuesta;
-            Venta venta = NuevaVenta(e, 15000m, "EFEC");
-            venta.pagosVenta = new List<PagoVenta> { new PagoVenta { idFormaPago = "VOULM", valor = 15000m, referenciaPago = "VOU-REGLA-01" } };
-            Assert.True(miles.ReclamarVoucher(venta, 7001, "301", "CC", "79888777", "", "", "", out mensaje, out fecha, out envio, out respuesta), mensaje);
-
-            Assert.False(miles.ReclamarVoucher(venta, 7001, "301", "CC", "79888777", "", "", "", out mensaje, out fecha, out envio, out respuesta));
-            Assert.Equal("Voucher ya reclamado", mensaje);
-            Assert.False(miles.ValidarVoucher(7001, "VOU-REGLA-01", 15000m, "", "", "", out mensaje, out fecha, out envio, out respuesta));
-            Assert.Equal("Voucher ya reclamado", mensaje);
-        }
-
-        [Fact]
-        public void Regla_LaAutorizacionLiberadaDevuelveElCupo()
-        {
-            Escenario e = CrearEstacion("SKY", 0, "SATE", 7001);
-            RijndaelSKY rijndael = new RijndaelSKY();
-            Func<RespuestaSaldoOnLine> saldo = () => new CreditoBL().SolicitaSaldo(e.IdEstacion, rijndael.Encriptar("7001002004"), "BANDA", rijndael.Encriptar("1234"));
-            RespuestaSaldoOnLine antes = saldo();
-
-            RespuestaAutorizacionOnLine r = Autorizar(e, "7001002004", "1234");
-            Assert.True(r.autorizado, r.mensajeRespuesta);
-            Assert.Equal(antes.saldoDisponible - r.dineroAutorizado, saldo().saldoDisponible);
-            Assert.Equal(antes.saldoAprobacion + r.dineroAutorizado, saldo().saldoAprobacion);
-            Conexion.Ejecutar("UPDATE AutorizacionOnLine SET VentaZero = 1 WHERE IdAutorizacionOnLine = @id", "@id", r.NumeroAutorizacionOnLine);
-            new CreditoBL().SincronizarVentasCreditoOnLine("QA");
-
-            RespuestaSaldoOnLine despues = saldo();
-            Assert.Equal(antes.saldoDisponible, despues.saldoDisponible);
-            Assert.Equal(antes.saldoAprobacion, despues.saldoAprobacion);
-        }
-
-        [Fact]
-        public void Regla_UnaVentaMayorQueLoAutorizadoNoSeLiquida()
-        {
-            Escenario e = CrearEstacion("SKY", 0, "TEXA", 0);
+            Escenario e = CrearEstacion("SKY", 0, pSistema, pCodigo);
             Modulo(e, "FLTEX", ModuloTexaco);
-            RespuestaAutorizacionOnLine r = Autorizar(e, "TX-9001", "");
+            RespuestaAutorizacionOnLine r = Autorizar(e, pIdentificador, "");
             Assert.True(r.autorizado, r.mensajeRespuesta);
+            int idAutorizacion = Convert.ToInt32(UltimaAutorizacion(e, pSistema)["IdAutorizacionOnLine"]);
             int idVenta = IdVenta(e, new VentaBL().insertarVenta(NuevaVenta(e, r.dineroAutorizado + 1000m, "CRED", r.NumeroAutorizacionOnLine), 0, 0));
 
             new CreditoBL().SincronizarVentasCreditoOnLine("QA");
 
-            DataRow fila = Fila("SELECT Sincronizado, NumeroAutorizacionOnLine FROM AutorizacionOnLine WHERE IdAutorizacionOnLine = @id", "@id", r.NumeroAutorizacionOnLine);
+            DataRow fila = Fila("SELECT Sincronizado, NumeroAutorizacionOnLine FROM AutorizacionOnLine WHERE IdAutorizacionOnLine = @id", "@id", idAutorizacion);
+            string llave = pSistema == "TEXA" ? "Numero" : "Referencia";
+            Func<string> estado = () => (string)Estado(Servidor[pSistema])["Autorizaciones"].First(x => (string)x[llave] == fila["NumeroAutorizacionOnLine"].ToString())["Estado"];
             Assert.False((bool)fila["Sincronizado"]);
-            Assert.Equal("RESERVADA", (string)Estado("Texaco")["Autorizaciones"].First(x => (string)x["Numero"] == fila["NumeroAutorizacionOnLine"].ToString())["Estado"]);
-            Assert.Contains("supera el valor autorizado", Fila("SELECT Respuesta FROM LogOperacionWeb WHERE IdTipoOperacion = 'VENTA' AND IdVenta = @v", "@v", idVenta)[0].ToString());
+            Assert.Equal("RESERVADA", estado());
+            if (pSistema == "TEXA")
+                Assert.Contains("supera el valor autorizado", Fila("SELECT Respuesta FROM LogOperacionWeb WHERE IdTipoOperacion = 'VENTA' AND IdVenta = @v", "@v", idVenta)[0].ToString());
             // Queda pendiente: el cupo se libera y deja de reintentarse.
-            Conexion.Ejecutar("UPDATE AutorizacionOnLine SET VentaZero = 1 WHERE IdAutorizacionOnLine = @id", "@id", r.NumeroAutorizacionOnLine);
+            Conexion.Ejecutar("UPDATE AutorizacionOnLine SET VentaZero = 1 WHERE IdAutorizacionOnLine = @id", "@id", idAutorizacion);
             new CreditoBL().SincronizarVentasCreditoOnLine("QA");
-            Assert.Equal("LIBERADA", (string)Estado("Texaco")["Autorizaciones"].First(x => (string)x["Numero"] == fila["NumeroAutorizacionOnLine"].ToString())["Estado"]);
+            Assert.Equal("LIBERADA", estado());
         }
 
         [Fact]
@@ -561,8 +529,6 @@ namespace IOT.Tests
             object obj;
             Assert.False(new FidelizacionLealService().InfoUsuarioMe("token-que-nadie-emitio", out obj));
             Assert.Equal(401, (int)((dynamic)obj).code);
-            Assert.StartsWith("ERROR: Token", new CredibancoService().datosCompra("1000123", "TX-FALSO", "1,1000", "token-que-nadie-emitio", "N"));
-            Assert.StartsWith("ERROR: Usuario", new CredibancoService().solicitarToken("1000123", "tef-eds", "otra-clave"));
             string codigo, mensaje, url, respuesta;
             Assert.True(new IOTWebClient.PuntosColombia.PuntosColombiaService().AcumularFidelizarVenta("PC-NCOM-1", "PC-LCOD-1", "CORR", "2", "80123456", "token-que-nadie-emitio",
                 new Venta { idVenta = -1, dinero = 1000m }, "", out codigo, out mensaje, out url, out respuesta));

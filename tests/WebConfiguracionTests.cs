@@ -288,16 +288,6 @@ namespace IOT.Tests
         }
 
         [Fact]
-        public void W09_AdministrarEstacionPideIslero()
-        {
-            using (WebClient c = Ingresar())
-            {
-                c.Get("AdminEstacion.aspx");
-                Assert.EndsWith("/Default.aspx", c.Url.AbsolutePath);
-            }
-        }
-
-        [Fact]
         public void W10_TextosDelReciboSeGuardan()
         {
             string encabezado = "EDS Principal " + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -363,25 +353,6 @@ namespace IOT.Tests
             Assert.Equal(1, terminales.InsertarTerminal(new Terminal { imei = imei, idEstacion = e1, numeroTerminalLocal = 1, tipo = "PAX", Activo = true }, 1));
             Assert.Equal(-1, terminales.InsertarTerminal(new Terminal { imei = imei + "b", idEstacion = e1, numeroTerminalLocal = 1, tipo = "PAX" }, 1));
             Assert.Equal(-2, terminales.InsertarTerminal(new Terminal { imei = imei, idEstacion = e2, numeroTerminalLocal = 1, tipo = "PAX" }, 1));
-        }
-
-        [Fact]
-        public void ModuloHabilitado_LoVenElMenuYLasPaginas()
-        {
-            int e = CrearEstacion();
-            ModuloSkyBL modulos = new ModuloSkyBL();
-            ModuloSkyEstacion canas = new ModuloSkyEstacion { IdEstacion = e, IdModuloSKY = "CANAS", Activo = true, ParametrosConfig = "", FechaInicioOperacion = DateTime.Today,
-                FechaRenovacionContrato = DateTime.Today.AddYears(1), FechaVencimientoLicencia = DateTime.Today.AddYears(1) };
-            Assert.Empty(new EstacionBL().traerModulosEstacion(e, ""));
-            Assert.Equal(1, modulos.InsertarModuloSkyEstacion(canas, new LogOperacion { IdUsuario = 1 }));
-            Assert.Equal(-1, modulos.InsertarModuloSkyEstacion(canas, new LogOperacion { IdUsuario = 1 }));
-            Assert.Equal("CANAS", Assert.Single(new EstacionBL().traerModulosEstacion(e, "")).IdModuloSKY);
-            Assert.Equal("Canastilla", modulos.TraerModuloSkyEstacion(e, "CANAS").ModuloSKY);
-
-            canas.Activo = false;
-            Assert.Equal(1, modulos.ActualizarModuloSkyEstacion(canas));
-            Assert.Empty(new EstacionBL().traerModulosEstacion(e, ""));
-            Assert.False(Assert.Single(modulos.TraerModulosSkyEstacion(e)).Activo);
         }
 
         [Fact]

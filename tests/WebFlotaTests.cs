@@ -218,6 +218,12 @@ namespace IOT.Tests
                     Casilla(c, "CheckBoxListRestriccionDia", "2"), "2", Casilla(c, "CheckBoxListRestriccionEstacion", "1"), "1" };
                 c.PostBack(P + "LinkButtonConfirmar", campos);
                 Assert.Equal("Actividad ejecutada exitosamente.", c.Texto("LabelMensaje"));
+                // A second vehicle of the same visit, with no identifiers.
+                string placa2 = Unico("W").Substring(0, 6);
+                c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
+                c.PostBack(P + "LinkButtonConfirmar", campos.Select(x => x == placa ? placa2 : x).ToArray());
+                Assert.Equal("Actividad ejecutada exitosamente.", c.Texto("LabelMensaje"));
+                Assert.Equal(1, Convert.ToInt32(Conexion.Escalar("SELECT COUNT(*) FROM Vehiculo WHERE Placa = @p", "@p", placa2)));
                 // The same plate again is refused.
                 c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
                 c.PostBack(P + "DropDownListTipoIdentificador", P + "DropDownListTipoIdentificador", "PLACA");

@@ -2,6 +2,7 @@ using System;
 using Entidades;
 using IOTControl;
 using IOTData;
+using MqttCliente;
 using Xunit;
 
 namespace IOT.Tests
@@ -78,7 +79,14 @@ namespace IOT.Tests
                 Assert.True(c.Contiene("Gasolina Corriente"));
                 c.Post(P + "ButtonDinero", "Dinero", P + "RadioButtonListFamiliaProducto", e.IdGrado.ToString());
                 Assert.EndsWith("/MenuCantidadPreset.aspx", c.Url.AbsolutePath);
-                c.Post(P + "ButtonEnviarPreset", "Enviar preset", P + "RadioButtonListValor", "20000");
+                using (ClienteMqtt tarjeta = new ClienteMqtt())
+                {
+                    // La tarjeta del dispensador recibe el preset por el broker de la estacion 1.
+                    tarjeta.Conectar("tcp://127.0.0.1:1883", "prueba-" + e.Sufijo);
+                    tarjeta.Suscribir("sky/1/" + e.IdDispensador + "/Preset");
+                    c.Post(P + "ButtonEnviarPreset", "Enviar preset", P + "RadioButtonListValor", "20000");
+                    Assert.Equal("Posicion:" + e.PosicionLocal + ";Grado:1;Tipo:D;Valor:20000", tarjeta.Esperar(3000)?[1]);
+                }
                 Assert.EndsWith("/InfoPreset.aspx", c.Url.AbsolutePath);
                 Assert.True(c.Contiene("20000"));
                 Assert.Equal(1, Convert.ToInt32(Conexion.Escalar(
@@ -94,11 +102,14 @@ namespace IOT.Tests
         }
 
         [Fact]
-        public void IsleroAdministradorEntraALaAdministracionYClaveErradaSeRechaza()
+        public void W09_IsleroAdministradorMontaUnaIslaYUnTanque()
         {
             Equipo e = CrearEquipo(true);
             using (WebClient c = new WebClient())
             {
+                // Sin islero en la sesion la pagina no abre.
+                c.Get("AdminEstacion.aspx");
+                Assert.EndsWith("/Default.aspx", c.Url.AbsolutePath);
                 IngresarIslero(c, e, "clave-1");
                 Assert.True(c.Contiene("Cédula y/o clave incorrectos."));
                 IngresarIslero(c, e);
@@ -106,6 +117,15 @@ namespace IOT.Tests
                 c.Get("AdminEstacion.aspx");
                 Assert.EndsWith("/AdminEstacion.aspx", c.Url.AbsolutePath);
                 Assert.True(c.Contiene("EDS Principal"));
+
+                int numero = e.IslaLocal + 1;
+                c.Post(P + "ButtonAgregarIsla", "Agregar", P + "TextBoxNumeroIslaLocal", numero.ToString());
+                c.Post(P + "ButtonAgregarTanque", "Agregar", P + "TextBoxNumeroTanque", numero.ToString(), P + "TextBoxVolumenTanque", "12000",
+                    P + "TextBoxAlturaTanque", "250", P + "DropDownListProductoTanque", "2");
+                Assert.Equal(1, Convert.ToInt32(Conexion.Escalar("SELECT COUNT(*) FROM Isla WHERE IdEstacion = 1 AND NumeroIslaLocal = @n AND Activo = 1", "@n", numero)));
+                Assert.Equal(1, Convert.ToInt32(Conexion.Escalar(
+                    "SELECT COUNT(*) FROM Tanque WHERE IdEstacion = 1 AND NumeroTanqueLocal = @n AND IdProducto = 2 AND VolumenTanque = 12000 AND AlturaTanque = 250 AND Activo = 1",
+                    "@n", numero)));
             }
         }
 
@@ -138,11 +158,12 @@ namespace IOT.Tests
             DateTime dia = new DateTime(2041, 1, 1).AddDays(Math.Abs(e.Sufijo.GetHashCode()) % 20000);
             Conexion.Ejecutar("INSERT INTO AlturaTanque (IdTanque, FechaMedicion, Altura, AlturaAgua, Volumen, TipoUsuario) VALUES (@t, @f, 150, 1.5, 7500, 'USUARIO')",
                 "@t", e.IdTanque, "@f", DateTime.Now.AddMinutes(-5));
-            foreach (DateTime fin in new[] { DateTime.Now.AddMinutes(-2), dia.AddHours(9), dia.AddHours(9).AddMinutes(30) })
+            // The day's last sale is on a grade the position lacks: no known product.
+            foreach (DateTime fin in new[] { DateTime.Now.AddMinutes(-2), dia.AddHours(9), dia.AddHours(9).AddMinutes(30), dia.AddHours(10) })
             {
                 new VentaBL().insertarVenta(new Venta
                 {
-                    idEstacion = 1, numeroPosicionLocal = e.PosicionLocal, numeroGradoLocal = 1, idIslero = e.IdIslero, fechaInicial = fin.AddMinutes(-1), fechaFinal = fin,
+                    idEstacion = 1, numeroPosicionLocal = e.PosicionLocal, numeroGradoLocal = fin == dia.AddHours(10) ? 2 : 1, idIslero = e.IdIslero, fechaInicial = fin.AddMinutes(-1), fechaFinal = fin,
                     precio = 10000m, dinero = 30000m, volumen = 3m, volumenInicial = 0m, volumenFinal = 3m, dineroInicial = 0m, dineroFinal = 30000m, idTipoTransaccion = "EFEC"
                 }, 0, 0);
             }
@@ -156,8 +177,9 @@ namespace IOT.Tests
 
                 c.Get("DashboardAnt.aspx");
                 c.PostBack(P + "LinkButtonConsultar", P + "TextBoxFecha", dia.ToString("yyyy-MM-dd"));
-                Assert.Equal("2", c.Texto("LabelCantidad"));
-                Assert.True(c.Contiene("['" + e.Islero + "', 60000"));
+                Assert.Equal("3", c.Texto("LabelCantidad"));
+                Assert.True(c.Contiene("['" + e.Islero + "', 90000"));
+                Assert.True(c.Contiene("Sin producto"));
                 Assert.Contains("[9,6", c.Html.Replace(".000", ""));
 
                 c.Get("EstadoEDS.aspx");

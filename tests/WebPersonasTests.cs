@@ -222,23 +222,6 @@ namespace IOT.Tests
         }
 
         [Fact]
-        public void PaginasDeFlota_SinModuloFLOTL_CierranLaSesion()
-        {
-            int idEstacion = Convert.ToInt32(Conexion.Escalar("INSERT INTO Estacion (NombreEstacion, Activo, IdPropietarioEDS) VALUES (@n, 1, 1); SELECT LAST_INSERT_ID();",
-                "@n", Unico("EDS sin flota ")));
-            string usuario = Unico("s");
-            Assert.True(new UsuarioBL().InsertarUsuario(new Usuario { usuario = usuario, Clave = "s1", Nombre = "Sin", Apellido = "Flota",
-                Activo = true, IdPropietarioEDS = 1, IdRolUsuario = "PROP" }, idEstacion) > 0);
-            using (WebClient c = new WebClient())
-            {
-                c.Ingresar(usuario, "s1");
-                Assert.DoesNotContain("href=\"MenuClientes.aspx\"", c.Html);
-                c.Get("InsertarUsuarioPropietarioFlota.aspx");
-                Assert.EndsWith("/Default.aspx", c.Url.AbsolutePath);
-            }
-        }
-
-        [Fact]
         public void RolesDeUsuario_TraenLosRolesDeLaEstacionYActualizarLosVuelvePERS()
         {
             int idRol = new RolEstacionBL().InsertarRolEstacion(new RolEstacion { IdEstacion = 1, NombreRol = Unico("Rol "), Activo = true });

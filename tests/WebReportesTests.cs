@@ -70,14 +70,19 @@ namespace IOT.Tests
             }, 0, 0);
         }
 
-        /// <summary>Shop sale in the shift: one item of pTotal, with pImpuesto of tax, paid in cash.</summary>
+        /// <summary>
+        /// Shop sale in the shift: one item of pTotal, with pImpuesto of tax, paid in cash. The line carries no
+        /// name of its own: the reports show the product's ("Gaseosa " + sufijo).
+        /// </summary>
         private static void VenderCanasta(Escenario e, decimal pTotal, decimal pImpuesto)
         {
+            int idProducto = Convert.ToInt32(Conexion.Escalar("INSERT INTO ProductoCanastilla (IdPropietarioEDS, IdCategoriaProductoCanastilla, NombreProducto) "
+                + "VALUES (1, 0, @n); SELECT LAST_INSERT_ID();", "@n", "Gaseosa " + e.Sufijo));
             new VentaBL().insertarVentaCanastilla(new VentaCanastilla
             {
                 idEstacion = 1, recibo = 1, fechaVenta = e.Apertura.AddHours(3), idIslero = e.IdIslero, fechaInicioTurno = e.Apertura,
                 valorBruto = pTotal - pImpuesto, impuesto = pImpuesto, valorNeto = pTotal,
-                detalleVentaCanastilla = new List<DetalleVentaCanastilla> { new DetalleVentaCanastilla { idProductoCanastilla = 1, nombreProducto = "Gaseosa " + e.Sufijo,
+                detalleVentaCanastilla = new List<DetalleVentaCanastilla> { new DetalleVentaCanastilla { idProductoCanastilla = idProducto, nombreProducto = "",
                     cantidad = 1, precioUnitario = pTotal, impuesto = pImpuesto, total = pTotal } },
                 pagosVenta = new List<PagoVenta> { new PagoVenta { idFormaPago = "EFECT", valor = pTotal } }
             });

@@ -121,8 +121,8 @@ namespace IOTControl
 				string respuesta = "";
 				switch (idTipoSistemaProducto)
 				{
-				// MAOL and AGAS mark the row as synchronized whatever the service returned, so a
-				// failed send is not retried on the next run.
+				// MAOL and AGAS, like SATE and TEXA, mark the row as synchronized only when the
+				// call succeeded, so failed rows come back on the next run.
 				case "MAOL":
 				{
 					MasterOnlineService masterOnlineService = new MasterOnlineService();
@@ -134,7 +134,10 @@ namespace IOTControl
 					{
 						flag = masterOnlineService.LiberarAutorizacion(text, numeroEDSSistemaProducto);
 					}
-					creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
+					if (flag)
+					{
+						creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
+					}
 					break;
 				}
 				case "AGAS":
@@ -148,7 +151,10 @@ namespace IOTControl
 					{
 						flag = autogasOnlineService.LiberarAutorizacion(text, numeroEDSSistemaProducto, out mensaje, out respuesta);
 					}
-					creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
+					if (flag)
+					{
+						creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
+					}
 					if (idVenta > 0 && !ventaZero)
 					{
 						LogOperacionBL logOperacionBL2 = new LogOperacionBL();

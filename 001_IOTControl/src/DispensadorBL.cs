@@ -4,6 +4,7 @@ using MqttCliente;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Net.Sockets;
 
@@ -172,9 +173,9 @@ namespace IOTControl
         }
 
         /// <summary>
-        /// Envia el preset a la tarjeta del dispensador (stand-in: solo lo registra en ProgramacionVenta con
-        /// VentaBL.insertarProgramacionVenta). Completa dispensador y numeros de posicion y grado; false si
-        /// el grado no es de la posicion.
+        /// Envia el preset a la tarjeta del dispensador: lo registra en ProgramacionVenta con
+        /// VentaBL.insertarProgramacionVenta y lo publica en IdDispensador/Preset (sin esperar respuesta).
+        /// Completa dispensador y numeros de posicion y grado; false si el grado no es de la posicion.
         /// </summary>
         public bool enviarPreset(ProgramacionVenta pProgramacion)
         {
@@ -187,7 +188,13 @@ namespace IOTControl
             pProgramacion.IdDispensador = vlPosicion.idDispensador;
             pProgramacion.NumeroPosicionLocal = vlPosicion.numeroPosicionLocal;
             pProgramacion.NumeroGradoLocal = vlGrado.numeroGradoLocal;
-            return new VentaBL().insertarProgramacionVenta(pProgramacion);
+            if (!new VentaBL().insertarProgramacionVenta(pProgramacion))
+            {
+                return false;
+            }
+            EnviarMqtt(pProgramacion.IdEstacion, pProgramacion.IdDispensador + "/Preset", "Posicion:" + pProgramacion.NumeroPosicionLocal + ";Grado:"
+                + pProgramacion.NumeroGradoLocal + ";Tipo:" + pProgramacion.IdTipoProgramacion + ";Valor:" + pProgramacion.ValorProgramado.ToString(CultureInfo.InvariantCulture), false);
+            return true;
         }
 
         // Mensajes a la tarjeta SKY (TransmisionMensajesTarjetaSky; la tarjeta es el IdDispensador). El paquete

@@ -1,5 +1,8 @@
 <%@ Page Title="Dashboard" Language="C#" MasterPageFile="~/Principal.master" AutoEventWireup="true" CodeBehind="Dashboard.aspx.cs" Inherits="IOTWebApp.Dashboard" %>
 
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+    <script src="https://www.gstatic.com/charts/loader.js"></script>
+</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Dashboard <asp:Label ID="LabelFecha" runat="server" /></h2>
     <p><asp:LinkButton ID="LinkButtonActualizar" runat="server" CssClass="btn btn-info" OnClick="LinkButtonActualizar_Click">Actualizar</asp:LinkButton>

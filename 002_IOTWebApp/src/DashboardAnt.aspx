@@ -1,5 +1,8 @@
 <%@ Page Title="Dashboard diario" Language="C#" MasterPageFile="~/Principal.master" AutoEventWireup="true" CodeBehind="DashboardAnt.aspx.cs" Inherits="IOTWebApp.DashboardAnt" %>
 
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+    <script src="https://www.gstatic.com/charts/loader.js"></script>
+</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Dashboard diario</h2>
     <p>Fecha <asp:TextBox ID="TextBoxFecha" runat="server" MaxLength="10" Columns="10" />

@@ -1,5 +1,8 @@
 <%@ Page Title="Dashboard canastilla" Language="C#" MasterPageFile="~/Principal.master" AutoEventWireup="true" CodeBehind="DashboardCanastilla.aspx.cs" Inherits="IOTWebApp.DashboardCanastilla" %>
 
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+    <script src="https://www.gstatic.com/charts/loader.js"></script>
+</asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>Dashboard canastilla</h2>
     <p>Fecha <asp:TextBox ID="TextBoxFecha" runat="server" MaxLength="10" Columns="10" />

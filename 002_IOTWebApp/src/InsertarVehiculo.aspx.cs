@@ -138,8 +138,8 @@ namespace IOTWebApp
             TextBoxVisitasMes.Text = "";
             TextBoxVisitasSemana.Text = "";
 
-            // With the session entry removed, the grid is bound to null and shows no rows.
-            Session["SessionListaIdentificadores"] = null;
+            // The next vehicle starts with an empty identifier list, so the grid shows no rows.
+            Session["SessionListaIdentificadores"] = new List<Identificador>();
             List<Identificador> identificadores = (List<Identificador>)Session["SessionListaIdentificadores"];
             GridViewIdentificadores.DataSource = identificadores;
             GridViewIdentificadores.DataBind();

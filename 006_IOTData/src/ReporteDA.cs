@@ -79,8 +79,9 @@ namespace IOTData
                 + "UNION ALL SELECT 'Canastilla', COUNT(*), COALESCE(SUM(vc.ValorNeto), 0) FROM VentaCanastilla vc WHERE " + tienda + "; "
                 + "SELECT COALESCE(pr.NombreProducto, '') AS Producto, SUM(v.Volumen) AS Cantidad, SUM(v.DineroNeto) AS Total "
                 + "FROM Venta v LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto WHERE " + SqlDias + "AND v.IdIslero = @idIslero GROUP BY pr.NombreProducto "
-                + "UNION ALL SELECT d.NombreProducto, SUM(d.Cantidad), SUM(d.Total) FROM VentaCanastilla vc "
-                + "JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla WHERE " + tienda + "GROUP BY d.NombreProducto; "
+                + "UNION ALL SELECT COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, ''), SUM(d.Cantidad), SUM(d.Total) FROM VentaCanastilla vc "
+                + "JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
+                + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla WHERE " + tienda + "GROUP BY 1; "
                 + "SELECT COALESCE(fp.FormaPago, p.IdFormaPago) AS FormaPago, SUM(p.Valor) AS Valor FROM ("
                 + "SELECT pv.IdFormaPago, pv.Valor FROM PagoVenta pv JOIN Venta v ON v.IdVenta = pv.IdVenta WHERE " + SqlDias
                 + "AND v.IdIslero = @idIslero AND pv.Anulado = 0 "
@@ -218,8 +219,9 @@ namespace IOTData
         public DataSet TraerReporteDetalleVentasCanastaTurno(int pIdEstacion, int pIdIslero, DateTime pFechaInicioTurno)
         {
             return Conexion.TraerDataSet(
-                "SELECT vc.Recibo, vc.Fecha, d.NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
+                "SELECT vc.Recibo, vc.Fecha, COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
                 + "FROM VentaCanastilla vc JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
+                + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla "
                 + "WHERE vc.IdEstacion = @idEstacion AND vc.IdIslero = @idIslero AND vc.FechaInicioTurno = @fechaInicioTurno AND vc.Anulada = 0 "
                 + "ORDER BY vc.Fecha, vc.Recibo, d.IdDetalleVentaCanastilla",
                 "@idEstacion", pIdEstacion, "@idIslero", pIdIslero, "@fechaInicioTurno", pFechaInicioTurno);
@@ -329,10 +331,10 @@ namespace IOTData
             const string dia = "v.IdEstacion = @idEstacion AND v.FechaFinal >= @dia AND v.FechaFinal < @fechaFinal ";
             const string ventas = "FROM Venta v LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto WHERE " + dia;
             return Conexion.TraerDataSet(
-                "SELECT DISTINCT COALESCE(pr.NombreProducto, '') AS Producto " + ventas + "ORDER BY 1; "
-                + "SELECT COALESCE(pr.NombreProducto, '') AS Producto, COUNT(*) AS Cantidad, SUM(v.Dinero) AS Dinero, SUM(v.Volumen) AS Volumen "
+                "SELECT DISTINCT COALESCE(pr.NombreProducto, 'Sin producto') AS Producto " + ventas + "ORDER BY 1; "
+                + "SELECT COALESCE(pr.NombreProducto, 'Sin producto') AS Producto, COUNT(*) AS Cantidad, SUM(v.Dinero) AS Dinero, SUM(v.Volumen) AS Volumen "
                 + ventas + "GROUP BY 1 ORDER BY 1; "
-                + "SELECT HOUR(v.FechaFinal) AS Hora, COALESCE(pr.NombreProducto, '') AS Producto, SUM(v.Volumen) AS Volumen " + ventas + "GROUP BY 1, 2 ORDER BY 1; "
+                + "SELECT HOUR(v.FechaFinal) AS Hora, COALESCE(pr.NombreProducto, 'Sin producto') AS Producto, SUM(v.Volumen) AS Volumen " + ventas + "GROUP BY 1, 2 ORDER BY 1; "
                 + "SELECT COALESCE(CONCAT_WS(' ', i.Nombres, i.Apellidos), '') AS Islero, SUM(v.Dinero) AS Dinero FROM Venta v "
                 + "LEFT JOIN Islero i ON i.IdIslero = v.IdIslero WHERE " + dia + "GROUP BY v.IdIslero ORDER BY 2 DESC LIMIT 10; "
                 + "SELECT CONCAT('P', v.NumeroPosicionLocal) AS Posicion, SUM(v.Volumen) AS Volumen FROM Venta v WHERE " + dia

@@ -25,17 +25,6 @@ namespace AjaxControlToolkit
                 return panes;
             }
         }
-
-        public int SelectedIndex { get; set; }
-        public string HeaderCssClass { get; set; }
-        public string HeaderSelectedCssClass { get; set; }
-        public string ContentCssClass { get; set; }
-        public bool FadeTransitions { get; set; }
-        public int TransitionDuration { get; set; }
-        public int FramesPerSecond { get; set; }
-        public bool RequireOpenedPane { get; set; }
-        public bool SuppressHeaderPostbacks { get; set; }
-        public string AutoSize { get; set; }
     }
 
     /// <summary>The panes of an Accordion; adding a pane adds it to the accordion's controls.</summary>

@@ -26,14 +26,8 @@ namespace AjaxControlToolkit
 
         protected override void CreateChildControls()
         {
-            Accordion accordion = Parent as Accordion;
             encabezado = new Panel();
             contenido = new Panel();
-            if (accordion != null)
-            {
-                encabezado.CssClass = accordion.HeaderCssClass;
-                contenido.CssClass = accordion.ContentCssClass;
-            }
             encabezado.Attributes["onclick"] = "var c=this.nextElementSibling;c.style.display=c.style.display=='none'?'':'none';";
             encabezado.Style["cursor"] = "pointer";
             if (Header != null) Header.InstantiateIn(encabezado);

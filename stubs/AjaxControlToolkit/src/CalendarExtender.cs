@@ -13,9 +13,6 @@ namespace AjaxControlToolkit
         public string TargetControlID { get; set; }
         public string Format { get; set; } = "d";
         public string PopupButtonID { get; set; }
-        public string PopupPosition { get; set; }
-        public string TodaysDateFormat { get; set; }
-        public string CssClass { get; set; }
         public bool Enabled { get; set; } = true;
 
         protected override void OnPreRender(System.EventArgs e)

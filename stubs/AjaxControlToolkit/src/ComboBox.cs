@@ -8,10 +8,5 @@ namespace AjaxControlToolkit
     /// </summary>
     public class ComboBox : DropDownList
     {
-        public string AutoCompleteMode { get; set; }
-        public string DropDownStyle { get; set; }
-        public bool CaseSensitive { get; set; }
-        public string ItemInsertLocation { get; set; }
-        public string RenderMode { get; set; }
     }
 }

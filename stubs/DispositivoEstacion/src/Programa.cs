@@ -1,11 +1,11 @@
-// Stand-in de la tarjeta SKY de cada dispensador y del equipo SKY de la consola Veeder-Root: se conecta al
-// broker MQTT (argumento host:puerto, 127.0.0.1:1883 si no va) y contesta lo que DispensadorBL manda.
+// Stand-in de la tarjeta SKY de cada dispensador: se conecta al broker MQTT (argumento host:puerto,
+// 127.0.0.1:1883 si no va) y contesta lo que DispensadorBL espera.
 //   sky/<IdEstacion>/<IdDispensador>/<comando> -> respuesta en sky/<IdEstacion>/<IdDispensador>/<comando>/respuesta
 //     EstadoActual            -> el estado de la tarjeta (0 inactiva, 1 disponible ...)
 //     ModoTrabajo  "ModoTrabajo:m;ModoEmulacion:e" -> lo guarda y contesta el texto del modo
-//     CambiarEstado "Activo:0|1" / Configuracion / Totales -> "OK;..." con lo que la tarjeta tiene
-//   sky/<IdEstacion>/veederroot/<IdVeederRoot>/medidas -> lecturas de tanques en .../alturas
-// El estado de cada tarjeta (activa, estado, modos) vive en memoria; nada se despacha, los totales son 0.
+//     CambiarEstado "Activo:0|1" -> lo guarda, sin respuesta
+//   Los demas comandos (Preset, Configuracion, Totales) y las solicitudes al Veeder-Root se toman sin respuesta.
+// El estado de cada tarjeta (activa, estado, modos) vive en memoria; nada se despacha.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -37,7 +37,6 @@ namespace DispositivoEstacion
             };
             Cliente.Conectar(vlBroker, "dispositivo-estacion", null, null, 60);
             Cliente.Suscribir("sky/+/+/+");
-            Cliente.Suscribir("sky/+/veederroot/+/medidas");
             Console.WriteLine("Dispositivo de estacion conectado a " + vlBroker);
             while (true)
             {
@@ -50,12 +49,6 @@ namespace DispositivoEstacion
         {
             Console.WriteLine(DateTime.Now.ToString("s") + " " + pTopico + " " + pMensaje);
             string[] vlPartes = pTopico.Split('/');
-            if (vlPartes.Length == 5 && vlPartes[2] == "veederroot")
-            {
-                Cliente.Publicar(string.Join("/", vlPartes, 0, 4) + "/alturas",
-                    "OK;Tanque:1;Altura:1520.400;Agua:0.000;Temperatura:24.5|Tanque:2;Altura:980.250;Agua:3.100;Temperatura:24.1");
-                return;
-            }
             if (vlPartes.Length != 4)
                 return;
             Dictionary<string, string> vlValores = new Dictionary<string, string>();
@@ -71,32 +64,20 @@ namespace DispositivoEstacion
                 if (!Tarjetas.TryGetValue(vlClave, out t))
                     Tarjetas[vlClave] = t = new Tarjeta();
             }
-            string vlRespuesta;
             switch (vlPartes[3])
             {
                 case "EstadoActual":
-                    vlRespuesta = (t.Activo ? t.Estado : 0).ToString();
+                    Cliente.Publicar(pTopico + "/respuesta", (t.Activo ? t.Estado : 0).ToString());
                     break;
                 case "ModoTrabajo":
                     t.ModoTrabajo = int.Parse(vlValores["ModoTrabajo"]);
                     t.ModoEmulacion = int.Parse(vlValores["ModoEmulacion"]);
-                    vlRespuesta = "Tarjeta " + vlPartes[2] + " en modo de trabajo " + t.ModoTrabajo + ", modo de emulacion " + t.ModoEmulacion;
+                    Cliente.Publicar(pTopico + "/respuesta", "Tarjeta " + vlPartes[2] + " en modo de trabajo " + t.ModoTrabajo + ", modo de emulacion " + t.ModoEmulacion);
                     break;
                 case "CambiarEstado":
                     t.Activo = vlValores["Activo"] == "1";
-                    vlRespuesta = "OK;Activo:" + (t.Activo ? 1 : 0);
-                    break;
-                case "Configuracion":
-                    vlRespuesta = "OK;Activo:" + (t.Activo ? 1 : 0) + ";Estado:" + t.Estado + ";ModoTrabajo:" + t.ModoTrabajo + ";ModoEmulacion:" + t.ModoEmulacion;
-                    break;
-                case "Totales":
-                    vlRespuesta = "OK;Volumen:0.000;Dinero:0.000";
-                    break;
-                default:
-                    vlRespuesta = "ERROR;Comando desconocido";
                     break;
             }
-            Cliente.Publicar(pTopico + "/respuesta", vlRespuesta);
         }
     }
 }

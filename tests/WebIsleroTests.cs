@@ -172,6 +172,7 @@ namespace IOT.Tests
                 c.Ingresar();
                 c.Get("Dashboard.aspx");
                 Assert.Contains("drawChart_VentasCombustiblePorIslero", c.Html);
+                Assert.Contains("<script src=\"https://www.gstatic.com/charts/loader.js\"></script>", c.Html);
                 Assert.True(c.Contiene("'" + e.Islero + "', 30000"));
                 Assert.Contains("'P" + e.PosicionLocal + "'", c.Html);
 

@@ -307,10 +307,8 @@ namespace IOTData
 
         public bool insertarTanque(Tanque pTanque)
         {
-            string sql = "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto, VolumenTanque, AlturaTanque, Activo, NumeroTanqueVeederRoot) "
-                + "VALUES (@idEstacion, @numero, @idProducto, @volumen, @altura, @activo, @numeroVR)";
-            return Conexion.Ejecutar(sql, "@idEstacion", pTanque.idEstacion, "@numero", pTanque.numeroTanqueLocal, "@idProducto", pTanque.idProducto,
-                "@volumen", pTanque.volumenTanque, "@altura", pTanque.alturaTanque, "@activo", pTanque.activo, "@numeroVR", pTanque.numeroTanqueVeederRoot) > 0;
+            return new TanqueDA().InsertarTanque(pTanque.idEstacion, pTanque.numeroTanqueLocal, pTanque.idProducto, pTanque.volumenTanque,
+                pTanque.alturaTanque, pTanque.activo, pTanque.numeroTanqueVeederRoot) > 0;
         }
 
         public bool insertarAlturaTanque(int pIdTanque, DateTime pFechaMedicion, decimal pAltura, decimal pAlturaAgua, int pIdUsuario, string pTipoUsuario)

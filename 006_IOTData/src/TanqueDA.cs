@@ -22,12 +22,12 @@ namespace IOTData
         }
 
         /// <summary>Id del tanque nuevo.</summary>
-        public int InsertarTanque(int pIdEstacion, int pNumeroLocal, int pIdProducto, double pVolumen, double pAltura, bool pActivo)
+        public int InsertarTanque(int pIdEstacion, int pNumeroLocal, int pIdProducto, double pVolumen, double pAltura, bool pActivo, int pNumeroVeederRoot = 0)
         {
-            string sql = "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto, VolumenTanque, AlturaTanque, Activo) "
-                + "VALUES (@idEstacion, @numero, @idProducto, @volumen, @altura, @activo); SELECT LAST_INSERT_ID();";
+            string sql = "INSERT INTO Tanque (IdEstacion, NumeroTanqueLocal, IdProducto, VolumenTanque, AlturaTanque, Activo, NumeroTanqueVeederRoot) "
+                + "VALUES (@idEstacion, @numero, @idProducto, @volumen, @altura, @activo, @numeroVR); SELECT LAST_INSERT_ID();";
             return Convert.ToInt32(Conexion.Escalar(sql, "@idEstacion", pIdEstacion, "@numero", pNumeroLocal, "@idProducto", pIdProducto,
-                "@volumen", pVolumen, "@altura", pAltura, "@activo", pActivo));
+                "@volumen", pVolumen, "@altura", pAltura, "@activo", pActivo, "@numeroVR", pNumeroVeederRoot));
         }
 
         public int ActualizarTanque(int pIdTanque, int pNumeroLocal, int pIdProducto, double pVolumen, double pAltura, bool pActivo)

@@ -25,6 +25,8 @@ namespace IOTData
             + "FROM Venta v LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto LEFT JOIN Islero i ON i.IdIslero = v.IdIslero ";
 
         /// <summary>Ventas de los dias @fechaInicial a @fechaFinal (incluido) de la estacion.</summary>
+        /// <summary>Nombre de una linea de tienda (d): el suyo o, si no trae, el del producto (p, ProductoCanastilla).</summary>
+        private const string SqlNombreLineaCanastilla = "COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '')";
         private const string SqlDias = "v.IdEstacion = @idEstacion AND v.FechaFinal >= @fechaInicial AND v.FechaFinal < @fechaFinal + INTERVAL 1 DAY ";
 
         /// <summary>Turnos abiertos el dia de pFecha.</summary>
@@ -79,7 +81,7 @@ namespace IOTData
                 + "UNION ALL SELECT 'Canastilla', COUNT(*), COALESCE(SUM(vc.ValorNeto), 0) FROM VentaCanastilla vc WHERE " + tienda + "; "
                 + "SELECT COALESCE(pr.NombreProducto, '') AS Producto, SUM(v.Volumen) AS Cantidad, SUM(v.DineroNeto) AS Total "
                 + "FROM Venta v LEFT JOIN Producto pr ON pr.IdProducto = v.IdProducto WHERE " + SqlDias + "AND v.IdIslero = @idIslero GROUP BY pr.NombreProducto "
-                + "UNION ALL SELECT COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, ''), SUM(d.Cantidad), SUM(d.Total) FROM VentaCanastilla vc "
+                + "UNION ALL SELECT " + SqlNombreLineaCanastilla + ", SUM(d.Cantidad), SUM(d.Total) FROM VentaCanastilla vc "
                 + "JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
                 + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla WHERE " + tienda + "GROUP BY 1; "
                 + "SELECT COALESCE(fp.FormaPago, p.IdFormaPago) AS FormaPago, SUM(p.Valor) AS Valor FROM ("
@@ -219,7 +221,7 @@ namespace IOTData
         public DataSet TraerReporteDetalleVentasCanastaTurno(int pIdEstacion, int pIdIslero, DateTime pFechaInicioTurno)
         {
             return Conexion.TraerDataSet(
-                "SELECT vc.Recibo, vc.Fecha, COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
+                "SELECT vc.Recibo, vc.Fecha, " + SqlNombreLineaCanastilla + " AS NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
                 + "FROM VentaCanastilla vc JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
                 + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla "
                 + "WHERE vc.IdEstacion = @idEstacion AND vc.IdIslero = @idIslero AND vc.FechaInicioTurno = @fechaInicioTurno AND vc.Anulada = 0 "
@@ -267,7 +269,7 @@ namespace IOTData
         {
             const string ventasDia = "FROM VentaCanastilla vc {0} WHERE vc.IdEstacion = @idEstacion AND vc.Anulada = 0 AND vc.Fecha >= @dia AND vc.Fecha < @dia + INTERVAL 1 DAY ";
             return Conexion.TraerDataSet(
-                "SELECT COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS Producto, SUM(d.Cantidad) AS Cantidad, SUM(d.Total) AS Dinero "
+                "SELECT " + SqlNombreLineaCanastilla + " AS Producto, SUM(d.Cantidad) AS Cantidad, SUM(d.Total) AS Dinero "
                 + string.Format(ventasDia, "JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
                     + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla")
                 + "GROUP BY 1 ORDER BY Dinero DESC; "
@@ -392,7 +394,7 @@ namespace IOTData
             const string rango = "vc.IdEstacion = @idEstacion AND vc.Anulada = 0 AND vc.Fecha BETWEEN @fechaInicial AND @fechaFinal ";
             const string lineas = "FROM VentaCanastilla vc JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
                 + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla WHERE " + rango;
-            const string producto = "COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS NombreProducto";
+            const string producto = SqlNombreLineaCanastilla + " AS NombreProducto";
             return Conexion.TraerDataSet(
                 "SELECT NombreEstacion, COALESCE(Nit, '') AS Nit, COALESCE(Direccion, '') AS Direccion, COALESCE(Telefono, '') AS Telefono "
                 + "FROM Estacion WHERE IdEstacion = @idEstacion; "
@@ -419,7 +421,7 @@ namespace IOTData
                 + "SELECT COALESCE(vc.Prefijo, '') AS Prefijo, vc.Recibo, vc.Fecha, COALESCE(vc.Cliente, '') AS Cliente, COALESCE(vc.Nit, '') AS Nit, "
                 + "CONCAT_WS(' ', i.Nombres, i.Apellidos) AS Islero, vc.ValorBruto, vc.Descuento, vc.Impuesto, vc.ValorNeto, vc.Anulada "
                 + "FROM VentaCanastilla vc LEFT JOIN Islero i ON i.IdIslero = vc.IdIslero WHERE " + venta + "; "
-                + "SELECT COALESCE(NULLIF(d.NombreProducto, ''), p.NombreProducto, '') AS NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
+                + "SELECT " + SqlNombreLineaCanastilla + " AS NombreProducto, d.Cantidad, d.PrecioUnitario, d.Impuesto, d.Total "
                 + "FROM VentaCanastilla vc JOIN DetalleVentaCanastilla d ON d.IdVentaCanastilla = vc.IdVentaCanastilla "
                 + "LEFT JOIN ProductoCanastilla p ON p.IdProductoCanastilla = d.IdProductoCanastilla WHERE " + venta + "ORDER BY d.IdDetalleVentaCanastilla; "
                 + "SELECT COALESCE(fp.FormaPago, pv.IdFormaPago) AS FormaPago, pv.Valor FROM VentaCanastilla vc "

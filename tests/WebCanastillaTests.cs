@@ -11,6 +11,7 @@ using IOTControl;
 using IOTData;
 using Wrapper.OpenXml;
 using Xunit;
+using static IOT.Tests.WebClient;
 
 namespace IOT.Tests
 {
@@ -22,11 +23,6 @@ namespace IOT.Tests
     public class WebCanastillaTests
     {
         private const string P = "ctl00$ContentPlaceHolder1$";
-
-        private static string Unico(string prefijo)
-        {
-            return prefijo + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
-        }
 
         /// <summary>Signed in as admin on station 1 with CANAS enabled (already there is fine).</summary>
         private static WebClient Entrar()

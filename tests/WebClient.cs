@@ -114,6 +114,12 @@ namespace IOT.Tests
             return respuesta.Content.ReadAsStringAsync().GetAwaiter().GetResult();
         }
 
+        /// <summary>prefijo followed by 8 random characters: names, codes and plates no other test uses.</summary>
+        public static string Unico(string prefijo)
+        {
+            return prefijo + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+        }
+
         /// <summary>True when the page, with entities decoded, contains the text.</summary>
         public bool Contiene(string texto)
         {

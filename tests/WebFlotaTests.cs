@@ -10,6 +10,7 @@ using IOTControl;
 using IOTData;
 using Wrapper.OpenXml;
 using Xunit;
+using static IOT.Tests.WebClient;
 
 namespace IOT.Tests
 {
@@ -22,11 +23,6 @@ namespace IOT.Tests
     public class WebFlotaTests
     {
         private const string P = "ctl00$ContentPlaceHolder1$";
-
-        private static string Unico(string prefijo)
-        {
-            return prefijo + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
-        }
 
         private static WebClient Entrar()
         {
@@ -64,13 +60,6 @@ namespace IOT.Tests
                     RestriccionesEstacion = { new RestriccionEstacion { IdEstacion = 1 } } }));
         }
 
-        /// <summary>The value of the input with that id (a text box).</summary>
-        private static string Valor(WebClient c, string id)
-        {
-            string input = Regex.Match(c.Html, "<input[^>]*name=\"" + Regex.Escape(P + id) + "\"[^>]*>").Value;
-            return System.Net.WebUtility.HtmlDecode(Regex.Match(input, "value=\"([^\"]*)\"").Groups[1].Value);
-        }
-
         /// <summary>The name of the CheckBoxList box with that value (a browser sends the value when it is checked).</summary>
         private static string Casilla(WebClient c, string lista, string valor)
         {
@@ -101,7 +90,7 @@ namespace IOT.Tests
                 Assert.Contains("<td>" + nit + "</td>", c.Html);
                 Seleccionar(c, "GridViewClientesEDS", nombre);
                 Assert.EndsWith("/ActualizarClienteEDS.aspx", c.Url.AbsolutePath);
-                Assert.Equal(nit, Valor(c, "TextBoxNIT"));
+                Assert.Equal(nit, WebClient.CamposFormulario(c.Html)[P + "TextBoxNIT"]);
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxTelefono", "6015550000");
                 Assert.StartsWith("Actividad ejecutada exitosamente.", c.Texto("LabelMensaje"));
 
@@ -148,12 +137,12 @@ namespace IOT.Tests
                 c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
                 Assert.Contains(">Buses urbanos</option>", c.Html);
                 c.PostBack(P + "DropDownListCuentaClienteEDS", P + "DropDownListCuentaClienteEDS", idCuenta.ToString());
-                Assert.StartsWith("100000", Regex.Replace(Valor(c, "TextBoxSaldoActual"), "\\D", ""));
+                Assert.StartsWith("100000", Regex.Replace(WebClient.CamposFormulario(c.Html)[P + "TextBoxSaldoActual"], "\\D", ""));
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxAdicionSaldo", "50000", P + "TextBoxObservacion", "Recarga de prueba");
                 Assert.Equal("Actividad ejecutada exitosamente.", c.Texto("LabelMensaje"));
                 c.PostBack(P + "DropDownListClienteEDS", P + "DropDownListClienteEDS", idCliente.ToString());
                 c.PostBack(P + "DropDownListCuentaClienteEDS", P + "DropDownListCuentaClienteEDS", idCuenta.ToString());
-                Assert.StartsWith("150000", Regex.Replace(Valor(c, "TextBoxSaldoActual"), "\\D", ""));
+                Assert.StartsWith("150000", Regex.Replace(WebClient.CamposFormulario(c.Html)[P + "TextBoxSaldoActual"], "\\D", ""));
             }
             Assert.Equal(150000m, new CuentaClienteEDSBL().TraerCuentaClienteEDS(idCuenta).SaldoActual);
             Assert.Equal("RECAR 50000.000 150000.000 Recarga de prueba 1", Conexion.Escalar("SELECT CONCAT_WS(' ', IdTipoMovimiento, Valor, Saldo, Observacion, IdUsuario) "
@@ -236,7 +225,7 @@ namespace IOT.Tests
                 c.PostBack(P + "TabPanelCuenta$DropDownListCuentaClienteEDS", P + "TabPanelCuenta$DropDownListCuentaClienteEDS", idCuenta.ToString());
                 Seleccionar(c, "GridViewVehiculos", placa);
                 Assert.EndsWith("/ActualizarVehiculo.aspx", c.Url.AbsolutePath);
-                Assert.Equal("2", Valor(c, "TextBoxVisitasDia"));
+                Assert.Equal("2", WebClient.CamposFormulario(c.Html)[P + "TextBoxVisitasDia"]);
                 Assert.Matches("name=\"" + Regex.Escape(Casilla(c, "CheckBoxListRestriccionDia", "2")) + "\"[^>]*checked", c.Html);
                 Seleccionar(c, "GridViewIdentificadores", placa, "Quitar");
                 Assert.DoesNotContain("<td>" + placa + "</td>", c.Html);

@@ -115,13 +115,6 @@ namespace IOT.Tests
             return null;
         }
 
-        private static string Valor(WebClient c, string pId)
-        {
-            Match m = Regex.Match(c.Html, "<input[^>]*id=\"ctl00_ContentPlaceHolder1_" + pId + "\"[^>]*>");
-            Match v = Regex.Match(m.Value, "value=\"([^\"]*)\"");
-            return v.Success ? System.Net.WebUtility.HtmlDecode(v.Groups[1].Value) : "";
-        }
-
         [Fact]
         public void W23_ResolucionSeAdicionaSeListaYSeEdita()
         {
@@ -148,8 +141,8 @@ namespace IOT.Tests
                 c.Get("ResolucionFacturacionCanasta.aspx");
                 Fila(c, "GridViewResolucionFacturacion", "Select", numero);
                 Assert.EndsWith("/ActualizarResolucionFacturacion.aspx", c.Url.AbsolutePath);
-                Assert.Equal("PW", Valor(c, "TextBoxPrefijo"));
-                Assert.Equal("NO APLICA", Valor(c, "TextBoxClaveTecnica"));
+                Assert.Equal("PW", WebClient.CamposFormulario(c.Html)[P + "TextBoxPrefijo"]);
+                Assert.Equal("NO APLICA", WebClient.CamposFormulario(c.Html)[P + "TextBoxClaveTecnica"]);
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxPrefijo", "PX", P + "DropDownListFacturasAlertaCombustible", "200");
                 Assert.StartsWith("Actividad ejecutada exitosamente. ID:", c.Texto("LabelMensaje"));
 
@@ -179,7 +172,7 @@ namespace IOT.Tests
 
                 c.PostBack(P + "GridViewFacturas", "__EVENTARGUMENT", notaDebito);
                 Assert.EndsWith("/NotaDebito.aspx", c.Url.AbsolutePath);
-                Assert.Equal(recibo.ToString(), Valor(c, "txtFactura"));
+                Assert.Equal(recibo.ToString(), WebClient.CamposFormulario(c.Html)[P + "txtFactura"]);
                 c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListTipoNota", "1", P + "txtMonto", "");
                 Assert.Equal("Ocurrió un error al ejecutar la actividad. No fue posible crear la Nota Debito", c.Texto("LabelMensaje"));
                 c.PostBack(P + "LinkButtonConfirmar", P + "DropDownListTipoNota", "1", P + "txtMonto", "2500");
@@ -241,7 +234,7 @@ namespace IOT.Tests
                 c.PostBack(P + "LinkButtonConsultar", P + "TextBoxRecibo", recibo.ToString(), P + "TextBoxDinero", "");
                 Fila(c, "GridViewVentas", "Select", recibo.ToString());
                 Assert.EndsWith("/Venta.aspx", c.Url.AbsolutePath);
-                Assert.Equal(placa, Valor(c, "TextBoxPlaca"));
+                Assert.Equal(placa, WebClient.CamposFormulario(c.Html)[P + "TextBoxPlaca"]);
                 c.PostBack(P + "LinkButtonActualizarPlaca", P + "TextBoxPlaca", "NUE123");
                 Assert.Equal("Actividad ejecutada exitosamente. Dato Placa actualizado.", c.Texto("LabelMensaje"));
                 c.PostBack(P + "LinkButtonActualizarKilometraje", P + "TextBoxKilometraje", "123456");

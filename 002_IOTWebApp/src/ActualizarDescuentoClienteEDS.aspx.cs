@@ -18,7 +18,7 @@ namespace IOTWebApp
             sessionSky = (SessionSky)Session["SessionSky"];
 
             // Same "FLOTL" module check as on the account screen.
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

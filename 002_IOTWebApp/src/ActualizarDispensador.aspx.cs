@@ -58,9 +58,9 @@ namespace IOTWebApp
             {
                 Dispensador dispensador = new Dispensador();
                 dispensador.activo = Convert.ToBoolean(DropDownListActivo.SelectedValue);
-                // The dispenser id is taken from the editable text box, so what is sent is
-                // whatever id the form shows.
-                dispensador.idDispensador = TextBoxIdDispensador.Text;
+                // The dispenser id is taken from the session, so what is sent is
+                // the dispenser chosen before opening the form.
+                dispensador.idDispensador = sessionSky.IdDispensador;
                 dispensador.idEstacion = sessionSky.IdEstacion;
                 dispensador.idIsla = Convert.ToInt32(DropDownListIsla.SelectedValue);
                 dispensador.marca = TextBoxMarca.Text;

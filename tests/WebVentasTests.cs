@@ -152,6 +152,13 @@ namespace IOT.Tests
                 Assert.Equal("PX", guardada.Prefijo);
                 Assert.Equal(200, guardada.FacturasAlerta);
                 Assert.Equal("Combustible", guardada.TipoResolucion);
+
+                int idElectronica = Resolucion("Facturacion Electronica", 1, 10);
+                c.Get("ResolucionFacturacionCanasta.aspx");
+                Fila(c, "GridViewResolucionFacturacion", "Select", new ResolucionFacturacionBL().TraerResolucionFacturacion(idElectronica).NumeroDocumento);
+                c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxClaveTecnica", "clave nueva");
+                Assert.StartsWith("Actividad ejecutada exitosamente. ID:", c.Texto("LabelMensaje"));
+                Assert.Equal("clave nueva", new ResolucionFacturacionBL().TraerResolucionFacturacion(idElectronica).ClaveTecnica);
             }
         }
 

@@ -55,7 +55,7 @@ namespace IOTControl
             return new ResolucionFacturacionDA().ActualizarResolucionFacturacion(pResolucion, true);
         }
 
-        /// <summary>Electronica: conserva la clave tecnica guardada.</summary>
+        /// <summary>Electronica: guarda la clave tecnica que trae pResolucion; sin ella conserva la guardada.</summary>
         public int ActualizarResolucionFacturacionElectronica(ResolucionFacturacion pResolucion)
         {
             return new ResolucionFacturacionDA().ActualizarResolucionFacturacion(pResolucion, false);

@@ -40,8 +40,8 @@ namespace IOTWebApp
                     TextBoxPrefijo.Text = objResolucionFacturacion.Prefijo;
                     DropDownListActivo.SelectedValue = objResolucionFacturacion.Activa.ToString();
                     TextBoxDiasAlerta.Text = objResolucionFacturacion.DiasAlerta.ToString();
-                    // A null technical key shows "NO APLICA" and locks the box. Confirm never
-                    // reads this box, so the key is not sent back from this page.
+                    // A null technical key shows "NO APLICA" and locks the box. Confirm reads this
+                    // box only while it is enabled, and otherwise sends a null key.
                     if (objResolucionFacturacion.ClaveTecnica == null)
                     {
                         TextBoxClaveTecnica.Text = "NO APLICA";
@@ -136,6 +136,7 @@ namespace IOTWebApp
                 objResolucionFacturacion.RangoFinal = Convert.ToInt32(TextBoxNumeroFinal.Text);
                 objResolucionFacturacion.Prefijo = TextBoxPrefijo.Text;
                 objResolucionFacturacion.DiasAlerta = Convert.ToInt32(TextBoxDiasAlerta.Text);
+                objResolucionFacturacion.ClaveTecnica = TextBoxClaveTecnica.Enabled ? TextBoxClaveTecnica.Text : null;
                 // The alert count is read from the list that matches the resolution type, so the
                 // other list's value is ignored.
                 if (DropDownListTipoResolucion.SelectedValue.Equals("Canasta"))

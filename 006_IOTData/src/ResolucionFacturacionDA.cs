@@ -52,7 +52,8 @@ namespace IOTData
 
         /// <summary>
         /// Devuelve el id, -1 si el numero de documento ya existe en otra resolucion de la estacion, 0 si no
-        /// existe. pConClave: la clave tecnica se toma de pResolucion (NULL para POS); si no, se conserva.
+        /// existe. pConClave: la clave tecnica se toma de pResolucion (NULL para POS); si no, la de pResolucion
+        /// reemplaza la guardada y sin ella se conserva.
         /// </summary>
         public int ActualizarResolucionFacturacion(ResolucionFacturacion pResolucion, bool pConClave)
         {
@@ -61,7 +62,7 @@ namespace IOTData
             int filas = Conexion.Ejecutar(
                 "UPDATE ResolucionFacturacion SET NumeroDocumento = @numero, Prefijo = @prefijo, FechaInicio = @inicio, FechaFin = @fin, "
                 + "RangoInicial = @rangoInicial, RangoFinal = @rangoFinal, Activa = @activa, DiasAlerta = @diasAlerta, FacturasAlerta = @facturasAlerta, "
-                + "ClaveTecnica = IF(@conClave, @clave, ClaveTecnica), TipoResolucion = @tipoResolucion, TipoFactura = @tipoFactura "
+                + "ClaveTecnica = IF(@conClave, @clave, IFNULL(@clave, ClaveTecnica)), TipoResolucion = @tipoResolucion, TipoFactura = @tipoFactura "
                 + "WHERE IdResolucionFacturacion = @id AND IdEstacion = @idEstacion",
                 "@numero", pResolucion.NumeroDocumento, "@prefijo", pResolucion.Prefijo, "@inicio", pResolucion.FechaInicio,
                 "@fin", pResolucion.FechaFin, "@rangoInicial", pResolucion.RangoInicial, "@rangoFinal", pResolucion.RangoFinal,

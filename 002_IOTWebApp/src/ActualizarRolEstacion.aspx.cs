@@ -50,8 +50,8 @@ namespace IOTWebApp
                     }
                     else
                     {
-                        // With no resource rows, only the role name and state are filled in, and
-                        // the tree is left without nodes.
+                        // With no resource rows, the role name and state are filled in, and the
+                        // tree lists every resource unchecked.
                         RolEstacion rolEstado = new RolEstacionBL().TraerRol(sessionSky.IdEstacion, sessionSky.IdRolEstacion);
                         TextBoxNombreRol.Text = rolEstado.NombreRol;
                         DropDownListActivo.SelectedValue = rolEstado.Activo.ToString();
@@ -64,7 +64,12 @@ namespace IOTWebApp
                             int idRecurso = item.IdRecurso;
                             string NombreRecurso = item.NombreRecurso;
                             lts.Add(new KeyValuePair<int, string>(idRecurso, NombreRecurso));
+                            TreeNode tNode = new TreeNode(NombreRecurso, idRecurso.ToString());
+                            tNode.Checked = false;
+                            tNode.Collapse();
+                            TreeViewRoles.Nodes.Add(tNode);
                         }
+                        TreeViewRoles.ShowCheckBoxes = TreeNodeTypes.All;
                     }
                 }
             }

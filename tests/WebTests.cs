@@ -1,3 +1,5 @@
+using System;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -25,6 +27,14 @@ namespace IOT.Tests
                 c.Get("LogOut.aspx");
                 Assert.EndsWith("/Default.aspx", c.Url.AbsolutePath);
                 Assert.Contains("name=\"TextBoxUsuario\"", c.Html);
+
+                // A session that expired while the sign-in cookie lives leads back to the sign-in page.
+                c.Ingresar("admin", "admin");
+                foreach (Cookie galleta in c.Cookies.GetCookies(new Uri(WebClient.BaseUrl)))
+                    if (galleta.Name == "ASP.NET_SessionId")
+                        galleta.Expired = true;
+                c.Get("ActualizarTanque.aspx");
+                Assert.EndsWith("/Default.aspx", c.Url.AbsolutePath);
             }
         }
 

@@ -14,6 +14,10 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
+            if (sessionSky == null)
+            {
+                Response.Redirect("LogOut.aspx");
+            }
             
             if (!Page.IsPostBack)
             {

@@ -45,7 +45,7 @@ namespace IOTWebApp
                 terminal.Activo = Convert.ToBoolean(DropDownListActivo.SelectedValue);
                 terminal.lectorBanda = Convert.ToBoolean(DropDownListLectorBanda.SelectedValue);
                 terminal.idEstacion = sessionSky.IdEstacion;
-                terminal.imei = TextBoxImei.Text;
+                terminal.imei = sessionSky.IdTerminal;
                 terminal.imprimir = Convert.ToBoolean(DropDownListImprimir.SelectedValue);
                 terminal.numeroTerminalLocal = Convert.ToInt32(TextBoxNumeroTerminalLocal.Text);
                 terminal.tipo = TextBoxTipo.Text;

@@ -78,6 +78,7 @@ namespace IOT.Tests
                 Seleccionar(c, "GridViewUsuarios", usuario);
                 Assert.EndsWith("/ActualizarUsuario.aspx", c.Url.AbsolutePath);
                 Assert.Contains("value=\"Nombre " + usuario + "\"", c.Html);
+                Assert.DoesNotContain("value=\"clave1\"", c.Html);
                 c.PostBack(P + "LinkButtonConfirmar", P + "TextBoxNombre", "Renombrado");
                 Assert.StartsWith("Actividad ejecutada exitosamente.", c.Texto("LabelMensaje"));
                 c.Get("Usuarios.aspx");

@@ -25,8 +25,8 @@ namespace IOTWebApp
                     DropDownListActivo.SelectedValue = usuario.Activo.ToString();
                     TextBoxApellido.Text = usuario.Apellido;
                     TextBoxNombre.Text = usuario.Nombre;
-                    TextBoxClave.Text = usuario.Clave;
-                    TextBoxConfirmacionClave.Text = usuario.Clave;
+                    TextBoxClave.Text = String.Empty;
+                    TextBoxConfirmacionClave.Text = String.Empty;
                     TextBoxDireccion.Text = usuario.Direccion;
                     TextBoxEmail.Text = usuario.Email;
                     TextBoxTelefono.Text = usuario.Telefono;
@@ -58,6 +58,8 @@ namespace IOTWebApp
                 usuario.Activo = Convert.ToBoolean(DropDownListActivo.SelectedValue);
                 usuario.Apellido = TextBoxApellido.Text;
                 usuario.Clave = TextBoxClave.Text;
+                if (String.IsNullOrEmpty(usuario.Clave) && !sessionSky.IdUsuario.Equals(-1))
+                    usuario.Clave = usuarioBl.TraerUsuario(sessionSky.IdUsuario).Clave;
                 usuario.Direccion = TextBoxDireccion.Text;
                 usuario.Email = TextBoxEmail.Text;
                 usuario.IdPropietarioEDS = sessionSky.UsuarioRegistrado.IdPropietarioEDS;

@@ -9,10 +9,8 @@
         <asp:RequiredFieldValidator ID="RequiredFieldValidatorApellido" runat="server" ControlToValidate="TextBoxApellido" ErrorMessage="Campo requerido" Display="Dynamic" /></p>
     <p>Usuario<br /><asp:TextBox ID="TextBoxUsuario" runat="server" MaxLength="50" />
         <asp:RequiredFieldValidator ID="RequiredFieldValidatorUsuario" runat="server" ControlToValidate="TextBoxUsuario" ErrorMessage="Campo requerido" Display="Dynamic" /></p>
-    <p>Clave<br /><asp:TextBox ID="TextBoxClave" runat="server" MaxLength="100" />
-        <asp:RequiredFieldValidator ID="RequiredFieldValidatorClave" runat="server" ControlToValidate="TextBoxClave" ErrorMessage="Campo requerido" Display="Dynamic" /></p>
+    <p>Clave<br /><asp:TextBox ID="TextBoxClave" runat="server" MaxLength="100" /></p>
     <p>Confirmación clave<br /><asp:TextBox ID="TextBoxConfirmacionClave" runat="server" MaxLength="100" />
-        <asp:RequiredFieldValidator ID="RequiredFieldValidatorConfirmacionClave" runat="server" ControlToValidate="TextBoxConfirmacionClave" ErrorMessage="Campo requerido" Display="Dynamic" />
         <asp:CompareValidator ID="CompareValidatorClave" runat="server" ControlToValidate="TextBoxConfirmacionClave" ControlToCompare="TextBoxClave" ErrorMessage="Las claves no coinciden" Display="Dynamic" /></p>
     <p>Email<br /><asp:TextBox ID="TextBoxEmail" runat="server" MaxLength="100" />
         <asp:RequiredFieldValidator ID="RequiredFieldValidatorEmail" runat="server" ControlToValidate="TextBoxEmail" ErrorMessage="Campo requerido" Display="Dynamic" />

@@ -14,7 +14,7 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
                 Response.Redirect("LogOut.aspx");
 
             if (!Page.IsPostBack)
@@ -25,11 +25,12 @@ namespace IOTWebApp
                 {
                     UsuarioPropietarioFlota usuario = usuarioBl.TraerUsuarioPropietarioFlota(sessionSky.IdUsuarioPropietarioFlota);
                     DropDownListActivo.SelectedValue = usuario.Activo.ToString();
-                    DropDownListRolUsuario.SelectedValue = usuario.IdRolUsuario.ToString();
+                    if (DropDownListRolUsuario.Items.FindByValue(usuario.IdRolUsuario.ToString()) != null)
+                        DropDownListRolUsuario.SelectedValue = usuario.IdRolUsuario.ToString();
                     LabelIdClienteEDS.Text = usuario.IdClienteEDS.ToString();
                     TextBoxApellido.Text = usuario.Apellido;
-                    TextBoxClave.Text = usuario.Clave;
-                    TextBoxConfirmacionClave.Text = usuario.Clave;
+                    TextBoxClave.Text = String.Empty;
+                    TextBoxConfirmacionClave.Text = String.Empty;
                     TextBoxDireccion.Text = usuario.Direccion;
                     TextBoxEmail.Text = usuario.Email;
                     TextBoxNombre.Text = usuario.Nombre;
@@ -59,6 +60,8 @@ namespace IOTWebApp
                 usuario.Activo = Convert.ToBoolean(DropDownListActivo.SelectedValue);
                 usuario.Apellido = TextBoxApellido.Text;
                 usuario.Clave = TextBoxClave.Text;
+                if (String.IsNullOrEmpty(usuario.Clave) && !sessionSky.IdUsuarioPropietarioFlota.Equals(-1))
+                    usuario.Clave = usuarioBl.TraerUsuarioPropietarioFlota(sessionSky.IdUsuarioPropietarioFlota).Clave;
                 usuario.Direccion = TextBoxDireccion.Text;
                 usuario.Email = TextBoxEmail.Text;
                 usuario.IdClienteEDS = Convert.ToInt32(LabelIdClienteEDS.Text);

@@ -13,7 +13,7 @@ namespace IOTWebApp
             sessionSky = (SessionSky)Session["SessionSky"];
             // The module check runs on every request, including postbacks, so losing the
             // permission mid-edit logs the user out.
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL")) {
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL")) {
                 Response.Redirect("LogOut.aspx");
             }
             if (!Page.IsPostBack) {

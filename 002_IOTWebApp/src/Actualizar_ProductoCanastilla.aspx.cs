@@ -24,7 +24,7 @@ namespace IOTWebApp
 
             // Stations without the "CANAS" module are sent to LogOut on every request, including
             // postbacks, before any product data is read.
-            if (!sessionSky.ModulosEstacion.Contains("CANAS"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("CANAS"))
             {
                 Response.Redirect("LogOut.aspx");
             }

@@ -19,7 +19,7 @@ namespace IOTWebApp
             sessionSky = (SessionSky)Session["SessionSky"];
             // Stations without the "INVCO" module are sent to the log out page before any tank
             // data loads.
-            if (!sessionSky.ModulosEstacion.Contains("INVCO"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("INVCO"))
             {
                 Response.Redirect("LogOut.aspx");
             }

@@ -17,6 +17,10 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (Entidades.SessionSky)Session["SessionSky"];
+            if (sessionSky == null)
+            {
+                Response.Redirect("LogOut.aspx");
+            }
 
             if (!this.Page.IsPostBack)
             {

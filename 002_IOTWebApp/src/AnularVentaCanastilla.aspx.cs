@@ -110,10 +110,11 @@ namespace IOTWebApp
 
             // With an empty receipt box no lookup is made and the empty list leads to the "no
             // results" message.
-            if (!TextBoxIdVentaCanasta.Text.Equals(""))
+            int idRecibo;
+            if (!TextBoxIdVentaCanasta.Text.Equals("") && int.TryParse(TextBoxIdVentaCanasta.Text, out idRecibo))
             {
                 listado = canastillaBL.TraerVentasCanastillaPorRecibo(sessionSky.IdEstacion,
-                    Convert.ToInt32(TextBoxIdVentaCanasta.Text));
+                    idRecibo);
             }
 
             if (listado.Count > 0)

@@ -21,7 +21,7 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             this.sessionSky = (SessionSky)Session["SessionSky"];
-            if (!sessionSky.ModulosEstacion.Contains("CANAS"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("CANAS"))
             {
                 Response.Redirect("LogOut.aspx");
             }
@@ -127,12 +127,21 @@ namespace IOTWebApp
                     // id and cell 6 the current stock, so the grid layout must keep this order.
                     filaActual.IdBodega = int.Parse(fila.Cells[1].Text);
                     filaActual.IdProductoCanastilla = sessionSky.IdProductoCanastilla;
-                    // Empty or non-numeric min and max boxes make int.Parse throw, and the whole
-                    // postback fails before anything is saved.
-                    filaActual.StockMaximo = int.Parse(
-                        ((System.Web.UI.WebControls.TextBox)(object)fila.FindControl("txtMaximo")).Text);
-                    filaActual.StockMinimo = int.Parse(
-                        ((System.Web.UI.WebControls.TextBox)(object)fila.FindControl("txtMinimo")).Text);
+                    // Empty or non-numeric min and max boxes show a message, and nothing is
+                    // saved.
+                    int maximoFila;
+                    int minimoFila;
+                    if (!int.TryParse(
+                            ((System.Web.UI.WebControls.TextBox)(object)fila.FindControl("txtMaximo")).Text, out maximoFila) ||
+                        !int.TryParse(
+                            ((System.Web.UI.WebControls.TextBox)(object)fila.FindControl("txtMinimo")).Text, out minimoFila))
+                    {
+                        LabelMensaje.CssClass = "alert alert-danger";
+                        LabelMensaje.Text = "Ingrese valores numéricos válidos para el stock minimo y maximo";
+                        return;
+                    }
+                    filaActual.StockMaximo = maximoFila;
+                    filaActual.StockMinimo = minimoFila;
                     // Current stock is sent as 0 on every row; this save only updates limits and
                     // active flags.
                     filaActual.StockActual = 0;
@@ -199,14 +208,20 @@ namespace IOTWebApp
             string IdBodega = gvRow.Cells[1].Text;
 
             int valorCambio = 0;
-            int Minimo = int.Parse(txtMin.Text);
-            int Maximo = int.Parse(txtMax.Text);
+            int Minimo;
+            int Maximo;
+            if (!int.TryParse(txtMin.Text, out Minimo) || !int.TryParse(txtMax.Text, out Maximo))
+            {
+                LabelMensaje.CssClass = "alert alert-danger";
+                LabelMensaje.Text = "Ingrese valores numéricos válidos para el stock minimo y maximo";
+                return;
+            }
             int stockA = int.Parse(stockactual);
             int prod = int.Parse(IdProducto);
             int bodega = int.Parse(IdBodega);
 
-            // The adjustment amount must be a positive whole number; min, max and stock are parsed
-            // before this check, so a bad value in them throws first.
+            // The adjustment amount must be a positive whole number; min and max are validated
+            // and stock is parsed before this check.
             if (string.IsNullOrEmpty(txtVal.Text))
             {
                 LabelMensaje.CssClass = "alert alert-danger";

@@ -87,9 +87,9 @@ namespace IOTWebApp
         protected void GridViewBodegas_PageIndexChanging(object sender,
             System.Web.UI.WebControls.GridViewPageEventArgs e)
         {
-            // The new page index is set but the grid is not rebound here, so the page shown stays
-            // the same until the next Cargar.
+            // The new page index is set and the grid is rebound so the chosen page is shown.
             GridViewBodegas.PageIndex = e.NewPageIndex;
+            Cargar();
         }
 
 

@@ -51,10 +51,19 @@ namespace IOTWebApp
             IOTControl.VentaBL objVentaBL = new IOTControl.VentaBL();
 
             Int32 idEstacion = sessionSky.IdEstacion;
-            // Convert.ToInt32 throws FormatException on non-numeric text and OverflowException
-            // outside the Int32 range; an empty text box also throws here.
-            Int32 idVentaLocal = Convert.ToInt32(TextBoxIdVentaLocal.Text);
-            Int32 kilometraje = Convert.ToInt32(TextBoxKilometraje.Text);
+            // Non-numeric, empty or out-of-range text is reported to the user, and the mileage
+            // field is unlocked so it can be corrected.
+            Int32 idVentaLocal;
+            Int32 kilometraje;
+            if (!Int32.TryParse(TextBoxIdVentaLocal.Text, out idVentaLocal) || !Int32.TryParse(TextBoxKilometraje.Text, out kilometraje))
+            {
+                LabelMensaje.CssClass = "alert alert-warning";
+                LabelMensaje.Text = "Ingrese un recibo y un kilometraje numéricos.";
+                LabelMensaje.Visible = true;
+                TextBoxKilometraje.Enabled = true;
+                LinkButtonConfirmar.Enabled = true;
+                return;
+            }
             string placa = TextBoxPlaca.Text;
             // The business layer returns the literal "OK" on success; any other string is treated
             // as an error message and shown to the user as is.
@@ -95,9 +104,18 @@ namespace IOTWebApp
             // Ventas
             IOTControl.VentaBL objVentaBL = new IOTControl.VentaBL();
             List<VentaResumida> listaVentasResumidas = new List<VentaResumida>();
-            // Needs a numeric receipt number; blank or non-numeric input throws before any grid is
-            // shown.
-            listaVentasResumidas = objVentaBL.TraerVentaResumidaPorIdVentaLocal(sessionSky.IdEstacion, Convert.ToInt32(TextBoxIdVentaLocal.Text));
+            // Needs a numeric receipt number; blank or non-numeric input is reported before any
+            // grid is shown.
+            Int32 idVentaLocal;
+            if (!Int32.TryParse(TextBoxIdVentaLocal.Text, out idVentaLocal))
+            {
+                LabelMensaje.CssClass = "alert alert-warning";
+                LabelMensaje.Text = "Ingrese un número de recibo válido.";
+                LabelMensaje.Visible = true;
+                LinkButtonConsultar.Enabled = true;
+                return;
+            }
+            listaVentasResumidas = objVentaBL.TraerVentaResumidaPorIdVentaLocal(sessionSky.IdEstacion, idVentaLocal);
             if (listaVentasResumidas.Count > 0)
             {
                 GridViewVentas.DataSource = listaVentasResumidas;

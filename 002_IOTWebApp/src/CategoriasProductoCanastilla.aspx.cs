@@ -56,9 +56,15 @@ namespace IOTWebApp
         protected void GridViewCategoriasProductoCanastilla_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GridViewCategoriasProductoCanastilla.PageIndex = e.NewPageIndex;
-            // Paging, filtering and clearing call with no sort expression, which skips sorting, so
-            // the rows come back in the order the business layer returns them.
-            this.TraerCategoriasProductoCanastilla();
+            // Filtering and clearing call with no sort expression, which skips sorting, so
+            // the rows come back in the order the business layer returns them. Paging reapplies
+            // the last sort; the direction is pre-flipped because the sorted call flips it back.
+            string expresionOrdenar = ViewState["ExpresionOrdenar"] as string;
+            if (expresionOrdenar != null)
+            {
+                DireccionOrdenar = DireccionOrdenar == "Ascending" ? "Descending" : "Ascending";
+            }
+            this.TraerCategoriasProductoCanastilla(expresionOrdenar);
         }
 
         protected void GridViewCategoriasProductoCanastilla_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -146,6 +152,7 @@ namespace IOTWebApp
             //---Ordena los registros del Grid---
             if (expresionOrdenar != null)
             {
+                ViewState["ExpresionOrdenar"] = expresionOrdenar;
                 // Every sorted call flips the direction, so clicking the same header again
                 // reverses the order; clicking another header also flips instead of starting over.
                 DireccionOrdenar = DireccionOrdenar == "Ascending" ? "Descending" : "Ascending";

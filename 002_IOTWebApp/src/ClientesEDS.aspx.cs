@@ -50,7 +50,13 @@ namespace IOTWebApp
         protected void GridViewClientesEDS_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GridViewClientesEDS.PageIndex = e.NewPageIndex;
-            this.TraerClientesEDS();
+            string expresion = ViewState["ExpresionOrdenar"] as string;
+            if (expresion != null)
+            {
+                // Pre-flip the direction so the call below keeps the current sort order.
+                DireccionOrdenar = DireccionOrdenar == "Ascending" ? "Descending" : "Ascending";
+            }
+            this.TraerClientesEDS(expresion);
         }
 
         protected void GridViewClientesEDS_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -153,6 +159,7 @@ namespace IOTWebApp
                 // The direction flips on every sorted call, so the first load sorts by name
                 // ascending and each header click reverses the order.
                 DireccionOrdenar = DireccionOrdenar == "Ascending" ? "Descending" : "Ascending";
+                ViewState["ExpresionOrdenar"] = expresionOrdenar;
                 // A sort expression that is not a public property of ClienteEDS gives null here
                 // and the sort then fails.
                 var propertyInfo = typeof(ClienteEDS).GetProperty(expresionOrdenar);

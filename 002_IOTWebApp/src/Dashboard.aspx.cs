@@ -804,10 +804,11 @@ namespace IOTWebApp
 
                 foreach (DataRow dr in dtPromedioHistoricoVentaCombustible.Rows)
                 {
-                    // The row is opened with the average here and completed only if a matching
-                    // product is found below. Without a match the row stays open and the resulting
-                    // script is malformed.
+                    // The row is opened with the average here and completed below, with zero sales
+                    // for the current month when no matching product is found.
                     stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Volumen"] + ", '" + Convert.ToDouble(dr["Volumen"]).ToString("N0") + "', ");
+
+                    bool productoEncontrado = false;
 
                     foreach (DataRow dr2 in dtVentasCombustible.Rows)
                     {
@@ -823,8 +824,14 @@ namespace IOTWebApp
                             // drops only that space and the array keeps a trailing comma before
                             // "]".
                             stbFragmentoCodigo.Append(dr2["Volumen"] + ", '" + ventaMesActual.ToString("P1") + "'], ");
+                            productoEncontrado = true;
                             break;
                         }
+                    }
+
+                    if (!productoEncontrado)
+                    {
+                        stbFragmentoCodigo.Append("0, '" + 0d.ToString("P1") + "'], ");
                     }
                 }
 

@@ -29,6 +29,9 @@ namespace IOTWebApp
         {
             sessionSky = (SessionSky)(Session["SessionSky"]);
 
+            if (sessionSky == null)
+                Response.Redirect("LogOut.aspx");
+
             if (!this.Page.IsPostBack)
             {
                 fechaFiltroGlobal = DateTime.Now;
@@ -563,7 +566,8 @@ namespace IOTWebApp
         {
             idEstacionGlobal = sessionSky.IdEstacion;
 
-            fechaFiltroGlobal = Convert.ToDateTime(TextBoxFecha.Text);
+            if (!DateTime.TryParse(TextBoxFecha.Text, out fechaFiltroGlobal))
+                return;
 
             this.GenerarDashboard(idEstacionGlobal, fechaFiltroGlobal);
         }

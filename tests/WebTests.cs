@@ -46,7 +46,7 @@ namespace IOT.Tests
                 c.Ingresar("admin", "admin", recordarme: true);
                 c.Get("LogOut.aspx");
                 Assert.Matches("<input type=\"text\" value=\"admin\"[^>]*name=\"TextBoxUsuario\"", c.Html);
-                Assert.Matches("name=\"TextBoxContrasena\"[^>]*value=\"admin\"", c.Html);
+                Assert.DoesNotMatch("name=\"TextBoxContrasena\"[^>]*value=\"admin\"", c.Html);
                 Assert.Matches("id=\"CheckBoxRecordarme\"[^>]*checked=\"checked\"", c.Html);
 
                 c.Ingresar("admin", "admin", recordarme: false);

@@ -20,10 +20,21 @@ namespace IOTWebApp
                 Session.Clear();
                 if (Request.Cookies["SkyUsuario"] != null && Request.Cookies["SkyClaveUsuario"] != null)
                 {
-                    TextBoxUsuario.Text = Decrypt(Request.Cookies["SkyUsuario"].Value);
-                    TextBoxContrasena.Attributes["value"] = Decrypt(Request.Cookies["SkyClaveUsuario"].Value);
-                    CheckBoxRecordarme.Checked = true;
-                    LinkButtonIngresar.Focus();
+                    try
+                    {
+                        TextBoxUsuario.Text = Decrypt(Request.Cookies["SkyUsuario"].Value);
+                        TextBoxContrasena.Attributes["value"] = Decrypt(Request.Cookies["SkyClaveUsuario"].Value);
+                        CheckBoxRecordarme.Checked = true;
+                        LinkButtonIngresar.Focus();
+                    }
+                    catch (FormatException)
+                    {
+                        TextBoxUsuario.Focus();
+                    }
+                    catch (CryptographicException)
+                    {
+                        TextBoxUsuario.Focus();
+                    }
                 }
                 else
                 {
@@ -65,7 +76,7 @@ namespace IOTWebApp
                         Response.Cookies["SkyClaveUsuario"].Expires = DateTime.Now.AddDays(-1);
                     }
                     Response.Cookies["SkyUsuario"].Value = Encrypt(TextBoxUsuario.Text.Trim());
-                    Response.Cookies["SkyClaveUsuario"].Value = Encrypt(TextBoxContrasena.Text.Trim());
+                    Response.Cookies["SkyClaveUsuario"].Value = Encrypt(String.Empty);
                     FormsAuthentication.RedirectFromLoginPage(vlUsuarioAutenticado.IdUsuario.ToString(), false);
                     Response.Redirect("Home.aspx", false);
                     Context.ApplicationInstance.CompleteRequest();

@@ -18,7 +18,7 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
-            if (sessionSky.ModulosEstacion.Contains("FLOTL") == false)
+            if (sessionSky == null || sessionSky.ModulosEstacion.Contains("FLOTL") == false)
             {
                 Response.Redirect("LogOut.aspx");
             }
@@ -42,7 +42,10 @@ namespace IOTWebApp
         {
             Int32 idClienteEDS = Convert.ToInt32(ComboBoxClienteEDS.SelectedValue);
             GridViewDescuentosClienteEDS.PageIndex = e.NewPageIndex;
-            TraerDescuentosClienteEDS(idClienteEDS);
+            string expresionOrdenar = ViewState["ExpresionOrdenar"] as string;
+            if (expresionOrdenar != null)
+                DireccionOrdenar = (DireccionOrdenar == "Ascending") ? "Descending" : "Ascending";
+            TraerDescuentosClienteEDS(idClienteEDS, expresionOrdenar);
         }
         protected void GridViewCuentasClienteEDS_RowCommand(object sender, GridViewCommandEventArgs e)
         {
@@ -153,6 +156,7 @@ namespace IOTWebApp
             if (expresionOrdenar != null)
             {
                 DireccionOrdenar = (DireccionOrdenar == "Ascending") ? "Descending" : "Ascending";
+                ViewState["ExpresionOrdenar"] = expresionOrdenar;
                 PropertyInfo prop = typeof(DescuentoClienteEDS).GetProperty(expresionOrdenar);
                 if (DireccionOrdenar == "Ascending")
                     lstDescuentosClienteEDS = lstDescuentosClienteEDS.OrderBy(x => prop.GetValue(x, null)).ToList();

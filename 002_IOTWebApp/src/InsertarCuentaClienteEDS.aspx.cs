@@ -12,7 +12,7 @@ namespace IOTWebApp
         {
             sessionSky = (Entidades.SessionSky)Session["SessionSky"];
             // This screen needs the same FLOTL module as the customer screens.
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

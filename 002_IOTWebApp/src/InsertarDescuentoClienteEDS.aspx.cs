@@ -12,7 +12,7 @@ namespace IOTWebApp
         {
             sessionSky = (Entidades.SessionSky)Session["SessionSky"];
             // A session without the FLOTL module is sent to LogOut.aspx.
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

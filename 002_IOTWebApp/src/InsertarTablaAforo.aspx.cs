@@ -15,7 +15,7 @@ namespace IOTWebApp
         {
             sessionSky = (Entidades.SessionSky)Session["SessionSky"];
 
-            if (!sessionSky.ModulosEstacion.Contains("INVCO"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("INVCO"))
             {
                 Response.Redirect("LogOut.aspx");
             }

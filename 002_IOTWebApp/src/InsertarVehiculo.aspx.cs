@@ -20,13 +20,13 @@ namespace IOTWebApp
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            // This reads the session object that the login flow stored under "SessionSky"; the
-            // following lines use it without a null check.
+            // This reads the session object that the login flow stored under "SessionSky"; a
+            // missing object sends the user to the logout page.
             sessionSky = (Entidades.SessionSky)Session["SessionSky"];
             
             // Users whose station modules lack "FLOTL" are sent to the logout page before any list
             // is loaded.
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

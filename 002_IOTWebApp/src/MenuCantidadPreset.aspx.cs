@@ -100,10 +100,12 @@ namespace IOTWebApp
                         vlCantidad = decimal.Parse(RadioButtonListValor.SelectedValue);
                     }
                     // Reached for "Otro" (value "0") and for volume presets, which have no list
-                    // value; decimal.Parse throws on an empty or non-numeric text box.
-                    if (vlCantidad == 0)
+                    // value; an empty or non-numeric text box stops the request with a message.
+                    if (vlCantidad == 0 && !decimal.TryParse(TextBoxCandidad.Text, out vlCantidad))
                     {
-                        vlCantidad = decimal.Parse(TextBoxCandidad.Text);
+                        LabelMensaje.Text = "Ingrese una cantidad valida";
+                        LabelMensaje.Visible = true;
+                        return;
                     }
                 }
                 // The quantity is written back to the session before the send step, so InfoPreset

@@ -134,6 +134,11 @@ namespace IOTWebApp
             if (expresionOrdenar != null)
             {
                 DireccionOrdenar = DireccionOrdenar == "Descending" ? "Ascending" : "Descending";
+                this.ViewState["ExpresionOrdenar"] = expresionOrdenar;
+            }
+            expresionOrdenar = expresionOrdenar ?? (string)this.ViewState["ExpresionOrdenar"];
+            if (expresionOrdenar != null)
+            {
                 PropertyInfo propertyInfo = typeof(ModuloSkyEstacion).GetProperty(expresionOrdenar);
                 if (DireccionOrdenar == "Ascending")
                 {

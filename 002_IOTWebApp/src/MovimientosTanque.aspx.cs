@@ -27,7 +27,7 @@ namespace IOTWebApp
             // Page is only reachable when the selected station has the INVCO module; otherwise the
             // user is logged out. Runs on postbacks too, so switching to a station without INVCO
             // also ends the session here.
-            if (!sessionSky.ModulosEstacion.Contains("INVCO"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("INVCO"))
             {
                 Response.Redirect("LogOut.aspx");
             }

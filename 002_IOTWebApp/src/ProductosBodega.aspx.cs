@@ -83,6 +83,11 @@ namespace IOTWebApp
 
         protected void GridViewProductos_RowCommand(object sender, GridViewCommandEventArgs e)
         {
+            if (e.CommandName.Equals("Page"))
+            {
+                return;
+            }
+
             // The clicked button's naming container is its grid row, so the quantity is read from
             // the textbox in that same row.
             GridViewRow gvrow = (GridViewRow)((LinkButton)e.CommandSource).NamingContainer;

@@ -65,7 +65,7 @@ namespace IOTWebApp
   
 
             DataSet resultadoDataSet = new DataSet();
-            resultadoDataSet = TraerReporte(idEstacionGlobal, Convert.ToDateTime(TextBoxFechaInicial.Text), Convert.ToDateTime(TextBoxFechaFinal.Text));
+            resultadoDataSet = TraerReporte(idEstacionGlobal, Convert.ToDateTime(fechaInicioString), Convert.ToDateTime(fechaFinString));
 
             if (resultadoDataSet.Tables.Count > 0)
             {

@@ -16,7 +16,7 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
-            if (!sessionSky.ModulosEstacion.Contains("CANAS"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("CANAS"))
             {
                 Response.Redirect("LogOut.aspx");
             }

@@ -29,7 +29,7 @@ namespace IOTWebApp
             sessionSky = (SessionSky)Session["SessionSky"];
 
             //verificar que el usuario tenga un modulo activo
-            if (!sessionSky.ModulosEstacion.Contains("RFULL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("RFULL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

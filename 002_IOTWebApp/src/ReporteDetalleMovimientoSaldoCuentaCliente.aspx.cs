@@ -23,7 +23,7 @@ namespace IOTWebApp
             sessionSky = (SessionSky)Session["SessionSky"];
 
             //verificar que el usuario tenga un modulo activo
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

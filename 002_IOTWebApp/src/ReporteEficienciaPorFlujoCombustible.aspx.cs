@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Text;
 using System.Web.UI;
 using Entidades;
@@ -68,10 +69,10 @@ namespace IOTWebApp
                     // Each row becomes one chart entry such as ['1 Diesel', 45.20, 30.10].
                     string posicion = (Convert.ToString(dataRow["Posicion"]));
                     string producto = (Convert.ToString(dataRow["Producto"]));
-                    // The F2 format uses the current culture. The values are written straight into
+                    // The F2 format uses the invariant culture. The values are written straight into
                     // JavaScript, so a decimal comma would split one number into two array items.
-                    string maximo = (Convert.ToDecimal(dataRow["Maximo"]).ToString("F2"));
-                    string promedio = (Convert.ToDecimal(dataRow["Promedio"]).ToString("F2"));
+                    string maximo = (Convert.ToDecimal(dataRow["Maximo"]).ToString("F2", CultureInfo.InvariantCulture));
+                    string promedio = (Convert.ToDecimal(dataRow["Promedio"]).ToString("F2", CultureInfo.InvariantCulture));
 
                     tablaDatos.Append("['" + posicion + " " + producto + "', " + maximo + ", " + promedio + "],");
                 }

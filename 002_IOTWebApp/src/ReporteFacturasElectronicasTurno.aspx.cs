@@ -57,14 +57,17 @@ namespace IOTWebApp
                 DateTime pFechaInicial = Convert.ToDateTime(fechaInicial);
                 DateTime pFechaFinal = Convert.ToDateTime(fechaFinal);
                 dataSetReporte = TraerReporte(pFechaInicial, pFechaFinal);
-                GenerarReporte(fechaInicial, fechaFinal, dataSetReporte);
+                if (dataSetReporte != null)
+                {
+                    GenerarReporte(fechaInicial, fechaFinal, dataSetReporte);
+                }
             }
 
         }
 
         /// <summary>
-        /// Any failure in the data layer yields an empty DataSet with no tables, which makes
-        /// Tables[0] in GenerarReporte throw.
+        /// Any failure in the data layer shows a message and yields null, so no report is
+        /// generated.
         /// </summary>
         private DataSet TraerReporte(DateTime fechaInicio, DateTime fechaFin)
         {
@@ -76,7 +79,8 @@ namespace IOTWebApp
             }
             catch (Exception ex)
             {
-                return new DataSet();
+                LabelMensaje.Text = "Error al consultar el reporte.";
+                return null;
             }
 
 

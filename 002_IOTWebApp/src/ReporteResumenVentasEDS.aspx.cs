@@ -19,7 +19,7 @@ namespace IOTWebApp
         {
             sessionSky = (SessionSky)Session["SessionSky"];
             // Without the RFULL module the user is logged out; the redirect ends the request.
-            if (!sessionSky.ModulosEstacion.Contains("RFULL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("RFULL"))
             {
                 Response.Redirect("LogOut.aspx");
             }

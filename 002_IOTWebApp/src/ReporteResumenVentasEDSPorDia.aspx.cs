@@ -22,7 +22,11 @@ namespace IOTWebApp
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
-            // Throws if the session has expired, because sessionSky is then null.
+            // An expired session leaves sessionSky null, so send the user back to log in.
+            if (sessionSky == null)
+            {
+                Response.Redirect("LogOut.aspx");
+            }
             idEstacionGlobal = sessionSky.IdEstacion;
 
             //Validar si el módulo RFULL esta activo para la estación, de lo contrario redirecciona a pag de login
@@ -56,6 +60,11 @@ namespace IOTWebApp
             string[] lsTextoFormaPago = DropDownListTurnoApertura.SelectedItem.Text.Split(';');
             //Obtenemos la fecha del reporte final
             string[] lsTextoFormaPago2 = DropDownListTurnoCierre.SelectedItem.Text.Split(';');
+            if (lsTextoFormaPago.Length < 4 || lsTextoFormaPago2.Length < 4)
+            {
+                LabelMensaje.Text = "Seleccione el turno inicial y el turno final";
+                return;
+            }
 
             string parametroEstacion = sessionSky.NombreEstacion;
             string parametroFechaInicio = lsTextoFormaPago[3];

@@ -18,7 +18,7 @@ namespace IOTWebApp
         {
             sessionSky = (SessionSky)Session["SessionSky"];
 
-            if (!sessionSky.ModulosEstacion.Contains("FLOTL"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("FLOTL"))
                 Response.Redirect("LogOut.aspx");
 
             if (!IsPostBack)

@@ -76,6 +76,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
+            GridViewRolesUsuarios.AllowPaging = false;
+            TraerRolesEstacion(sessionSky.IdEstacion);
             GridViewRolesUsuarios.GridLines = GridLines.Both;
             GridViewRolesUsuarios.HeaderStyle.Font.Bold = true;
             GridViewRolesUsuarios.RenderControl(htmlTextWriter);

@@ -89,7 +89,7 @@ namespace IOTWebApp
                                     {
                                             ProductoCanastaModel producto = new ProductoCanastaModel();
 
-                                            switch (sheet.GetRow(row).GetCell(0).CellType)
+                                            switch (sheet.GetRow(row).GetCell(0, MissingCellPolicy.CREATE_NULL_AS_BLANK).CellType)
                                             {
                                                 case CellType.Numeric:
                                                     producto.Nombre = (sheet.GetRow(row).GetCell(0).NumericCellValue).ToString();
@@ -104,7 +104,7 @@ namespace IOTWebApp
                                                     break;
                                             }
 
-                                            switch (sheet.GetRow(row).GetCell(1).CellType)
+                                            switch (sheet.GetRow(row).GetCell(1, MissingCellPolicy.CREATE_NULL_AS_BLANK).CellType)
                                             {
                                                 case CellType.Numeric:
 
@@ -120,7 +120,7 @@ namespace IOTWebApp
                                                     break;
                                             }
 
-                                            switch (sheet.GetRow(row).GetCell(2).CellType)
+                                            switch (sheet.GetRow(row).GetCell(2, MissingCellPolicy.CREATE_NULL_AS_BLANK).CellType)
                                             {
                                                 case CellType.Numeric:
 
@@ -136,7 +136,7 @@ namespace IOTWebApp
                                                     break;
                                             }
 
-                                            switch (sheet.GetRow(row).GetCell(3).CellType)
+                                            switch (sheet.GetRow(row).GetCell(3, MissingCellPolicy.CREATE_NULL_AS_BLANK).CellType)
                                             {
                                                 case CellType.Numeric:
                                                     producto.CodigoSistema = (sheet.GetRow(row).GetCell(3).NumericCellValue).ToString();
@@ -151,7 +151,7 @@ namespace IOTWebApp
                                                     break;
                                             }
 
-                                            switch (sheet.GetRow(row).GetCell(4).CellType)
+                                            switch (sheet.GetRow(row).GetCell(4, MissingCellPolicy.CREATE_NULL_AS_BLANK).CellType)
                                             {
                                                 case CellType.Numeric:
                                                     producto.Precio = (sheet.GetRow(row).GetCell(4).NumericCellValue).ToString();
@@ -166,7 +166,7 @@ namespace IOTWebApp
                                                     break;
                                             }
 
-                                            switch (sheet.GetRow(row).GetCell(5).CellType)
+                                            switch (sheet.GetRow(row).GetCell(5, MissingCellPolicy.CREATE_NULL_AS_BLANK).CellType)
                                             {
                                                 case CellType.Numeric:
                                                     producto.Impuesto = (sheet.GetRow(row).GetCell(5).NumericCellValue).ToString();
@@ -197,12 +197,12 @@ namespace IOTWebApp
                             {
 
                                 ProductoCanastaModel producto = new ProductoCanastaModel();
-                                producto.Nombre = ((Object)excelWorksheet.Cells[rowIterator, 1].Value).ToString().ToUpper();
-                                producto.Descripcion = ((Object)excelWorksheet.Cells[rowIterator, 2].Value).ToString();
-                                producto.CodigoBarras = ((Object)excelWorksheet.Cells[rowIterator, 3].Value).ToString();
-                                producto.CodigoSistema = ((Object)excelWorksheet.Cells[rowIterator, 4].Value).ToString();
-                                producto.Precio = ((Object)excelWorksheet.Cells[rowIterator, 5].Value).ToString();
-                                producto.Impuesto = ((Object)excelWorksheet.Cells[rowIterator, 6].Value).ToString();
+                                producto.Nombre = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 1].Value).ToUpper();
+                                producto.Descripcion = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 2].Value);
+                                producto.CodigoBarras = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 3].Value);
+                                producto.CodigoSistema = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 4].Value);
+                                producto.Precio = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 5].Value);
+                                producto.Impuesto = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 6].Value);
 
                                 lstProductoCanasta.Add(producto);
 
@@ -217,9 +217,13 @@ namespace IOTWebApp
                     {
                         CanastillaBL canastillaBl = new CanastillaBL();
                         canastillaBl.SubirProductosCanasta(lstProductoCanasta, sessionSky.UsuarioRegistrado.IdPropietarioEDS, sessionSky.IdEstacion, sessionSky.UsuarioRegistrado.IdUsuario);
+                        LabelMensaje.ForeColor = Color.Green;
+                        LabelMensaje.Text = "Se han modificado o agregado algunos productos de canasta";
                     }
-                    LabelMensaje.ForeColor = Color.Green;
-                    LabelMensaje.Text = "Se han modificado o agregado algunos productos de canasta";
+                    else
+                    {
+                        LabelMensaje.Text = "No fué posible cargar el archivo";
+                    }
                 }
                 else
                 {

@@ -112,6 +112,8 @@ namespace IOTWebApp
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
 
+            GridViewIsleros.AllowPaging = false;
+            TraerIsleros(sessionSky.IdEstacion);
             GridViewIsleros.GridLines = GridLines.Both;
             GridViewIsleros.HeaderStyle.Font.Bold = true;
             // Needs the empty VerifyRenderingInServerForm override to render outside the form.

@@ -296,9 +296,17 @@ namespace IOT.Tests
                 Assert.Equal(cedula + " - Ana Rojas", WebClient.CamposFormulario(c.Html)[P + "TextBoxIslero"]);
                 Assert.Contains("<td>" + producto.Nombre + "</td><td>2500</td><td>2</td>", c.Html);
                 Assert.Contains("<td>EFECT</td><td>5950</td>", c.Html);
+                // The sale list opened in another tab clears the chosen sale; this form still updates its own.
+                using (WebClient otraPestana = new WebClient())
+                {
+                    otraPestana.Cookies.Add(c.Cookies.GetCookies(new Uri(WebClient.BaseUrl)));
+                    otraPestana.Get("VentasCanastilla.aspx");
+                }
                 c.PostBack(P + "LinkButtonActualizarCliente", P + "TextBoxCliente", "Juan Perez");
                 Assert.Equal("Actividad ejecutada exitosamente. Dato cliente actualizado.", c.Texto("LabelMensaje"));
-                c.Get("VentaCanastilla.aspx");
+                c.Get("VentasCanastilla.aspx");
+                c.PostBack(P + "LinkButtonConsultarPorRecibo", P + "TextBoxRecibo", recibo.ToString());
+                c.PostBack(P + "GridViewVentasCanastilla", "__EVENTARGUMENT", "Select$0");
                 Assert.Matches("value=\"Juan Perez\"[^>]*disabled=\"disabled\"", c.Html);
 
                 c.Get("DashboardCanastilla.aspx");

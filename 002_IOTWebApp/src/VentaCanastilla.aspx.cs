@@ -12,10 +12,9 @@ namespace IOTWebApp
         CanastillaBL canastillaBL = new CanastillaBL();
         protected void Page_Load(object sender, EventArgs e)
         {
-            // The session object is cast without a null check, so reaching this page without a
-            // prior login throws here instead of redirecting.
+            // Reaching this page without a prior login redirects to logout.
             sessionSky = (SessionSky)Session["SessionSky"];
-            if (!sessionSky.ModulosEstacion.Contains("CANAS"))
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("CANAS"))
             {
                 // Redirect ends the response, so no later code runs for a station without the
                 // "CANAS" module.
@@ -23,6 +22,10 @@ namespace IOTWebApp
             }
             // The list page resets IdVentaCanastilla to -1 and only sets a real id when a row is
             // selected, so -1 means no sale was chosen and the fields stay empty.
+            if (!Page.IsPostBack)
+            {
+                ViewState["IdVentaCanastilla"] = sessionSky.IdVentaCanastilla;
+            }
             if (!Page.IsPostBack && !sessionSky.IdVentaCanastilla.Equals(-1))
             {
                 Entidades.VentaCanastilla ventaCanastilla = canastillaBL.TraerVentaCanastilla(sessionSky.IdVentaCanastilla);
@@ -71,9 +74,9 @@ namespace IOTWebApp
         protected void LinkButtonActualizarIdentificacion_Click(object sender, EventArgs e)
         {
             String identificacion = TextBoxIdentificacion.Text;
-            // This writes whatever is in the box, even an empty string, against the sale id kept
-            // in session rather than the id shown on the page.
-            if (canastillaBL.ActualizarNitVentaCanastilla(sessionSky.IdVentaCanastilla, identificacion))
+            // This writes whatever is in the box, even an empty string, against the sale id shown
+            // on the page.
+            if (canastillaBL.ActualizarNitVentaCanastilla((int)ViewState["IdVentaCanastilla"], identificacion))
             {
                 LabelMensaje.CssClass = "alert alert-success";
                 LabelMensaje.Text = "Actividad ejecutada exitosamente. Dato identificación actualizado.";
@@ -88,7 +91,7 @@ namespace IOTWebApp
         protected void LinkButtonActualizarCliente_Click(object sender, EventArgs e)
         {
             String cliente = TextBoxCliente.Text;
-            if (canastillaBL.ActualizarClienteVentaCanastilla(sessionSky.IdVentaCanastilla, cliente))
+            if (canastillaBL.ActualizarClienteVentaCanastilla((int)ViewState["IdVentaCanastilla"], cliente))
             {
                 LabelMensaje.CssClass = "alert alert-success";
                 LabelMensaje.Text = "Actividad ejecutada exitosamente. Dato cliente actualizado.";

@@ -114,11 +114,16 @@ namespace IOTWebApp
         }
 
         /// <summary>
-        /// The session object is read on every request. This page does not check it for null.
+        /// The session object is read on every request. When it is missing, the user is logged out.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
             sessionSky = (SessionSky)Session["SessionSky"];
+
+            if (sessionSky == null)
+            {
+                Response.Redirect("LogOut.aspx");
+            }
 
             // Runs before the lists are rebound. On the first request they are still empty, so the
             // button captions are left as the markup sets them.

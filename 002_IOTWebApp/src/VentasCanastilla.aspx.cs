@@ -44,7 +44,7 @@ namespace IOTWebApp
         {
             sessionSky = (SessionSky)Session["SessionSky"];
             // Stations without the "CANAS" module are logged out before any sales data is loaded.
-            if (!sessionSky.ModulosEstacion.Contains("CANAS")) {
+            if (sessionSky == null || !sessionSky.ModulosEstacion.Contains("CANAS")) {
                 Response.Redirect("LogOut.aspx");
             }
             // The error text is reset on every request because the checks in
@@ -159,10 +159,11 @@ namespace IOTWebApp
             LabelMensaje.Visible = false;
             CanastillaBL ventaCanastillaBL = new CanastillaBL();
             List<Entidades.VentaCanastilla> listaVentasCanastilla = new List<Entidades.VentaCanastilla>();
-            if (!TextBoxRecibo.Text.Equals(""))
+            int recibo;
+            if (!TextBoxRecibo.Text.Equals("") && int.TryParse(TextBoxRecibo.Text, out recibo))
             {
-                // Convert.ToInt32 throws on non-numeric receipt text, and this is not caught here.
-                listaVentasCanastilla = ventaCanastillaBL.TraerVentasCanastillaPorRecibo(sessionSky.IdEstacion, Convert.ToInt32(TextBoxRecibo.Text));
+                // Receipt text that is not a whole number leaves the result empty.
+                listaVentasCanastilla = ventaCanastillaBL.TraerVentasCanastillaPorRecibo(sessionSky.IdEstacion, recibo);
             }
             GridViewVentasCanastilla.DataSource = listaVentasCanastilla;
             GridViewVentasCanastilla.DataBind();

@@ -14,9 +14,12 @@ namespace IOTWebApp
         private SessionSky sessionSky;
         protected void Page_Load(object sender, EventArgs e)
         {
-            // The session object is cast and used without a null check and without the module
-            // check the sales pages make.
+            // The session object is cast and used without the module check the sales pages make.
             sessionSky = (SessionSky)Session["SessionSky"];
+            if (sessionSky == null)
+            {
+                Response.Redirect("LogOut.aspx");
+            }
             if (!Page.IsPostBack)
             {
                 // Clearing IdVenta to -1 means Venta.aspx has no sale selected until a row is
@@ -121,8 +124,9 @@ namespace IOTWebApp
             // exported file.
             GridViewVentas.GridLines = GridLines.Both;
             GridViewVentas.HeaderStyle.Font.Bold = true;
-            // Only the grid's current page is rendered, so a paged result exports just the visible
-            // rows.
+            // Paging is turned off and the grid rebound so every row of the result is exported.
+            GridViewVentas.AllowPaging = false;
+            TraerUltimasVentasRecuperadasResumida(sessionSky.IdEstacion, Convert.ToDateTime(TextBoxFecha.Text));
             GridViewVentas.RenderControl(htmlWrite);
             Response.Write(stringWrite.ToString());
             // Response.End stops the rest of the page from being written after the grid markup.

@@ -76,9 +76,10 @@ namespace IOTWebApp
             {
                 vlDataSetReporte = TraerReporte(Convert.ToDateTime(vlFechaInicioGlobalString),
                                                 Convert.ToDateTime(vlFechaFinGlobalString));
-                GenerarReporte(vlFechaInicioGlobalString,
-                               vlFechaFinGlobalString,
-                               vlDataSetReporte);
+                if (vlDataSetReporte.Tables.Count > 0)
+                    GenerarReporte(vlFechaInicioGlobalString,
+                                   vlFechaFinGlobalString,
+                                   vlDataSetReporte);
             }
            
         }
@@ -117,8 +118,9 @@ namespace IOTWebApp
                                                                           fechaFin);
                 return vlDataSetReporte;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LabelMensaje.Text = ex.Message;
                 return new System.Data.DataSet();
             }
         }

@@ -3,6 +3,7 @@ using IOTControl;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Web;
@@ -79,10 +80,10 @@ namespace IOTWebApp
                 {
                     string producto = HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"]));
                     // Variations come as fractions and are scaled to percent, e.g. 0.0123 becomes
-                    // "1.23". The F2 text is written straight into script as a number, so the
-                    // current culture must use '.' as the decimal separator or the array breaks.
-                    string ultimaVariacion = (Convert.ToDecimal(dr["UltimaVariacion"]) * 100).ToString("F2");
-                    string variacionAcumulada = (Convert.ToDecimal(dr["VariacionAcumulada"]) * 100).ToString("F2");
+                    // "1.23". The F2 text is written straight into script as a number, so it is
+                    // written with the invariant culture's '.' decimal separator.
+                    string ultimaVariacion = (Convert.ToDecimal(dr["UltimaVariacion"]) * 100).ToString("F2", CultureInfo.InvariantCulture);
+                    string variacionAcumulada = (Convert.ToDecimal(dr["VariacionAcumulada"]) * 100).ToString("F2", CultureInfo.InvariantCulture);
 
                     // Each value is written twice: as a {v, f} cell, so the tooltip shows "1.23%",
                     // and as the following annotation column, so the label above the bar shows the
@@ -178,7 +179,7 @@ namespace IOTWebApp
                     // chart is skipped by the catch.
                     for (int i = 1; i < dr.ItemArray.Length; i++)
                     {
-                        string valorFila = (Convert.ToDecimal(dr[i]) * 100).ToString("F2");
+                        string valorFila = (Convert.ToDecimal(dr[i]) * 100).ToString("F2", CultureInfo.InvariantCulture);
 
                         stbFragmentoCodigoDatos.Append("{ v: " + valorFila + ", f: '" + valorFila + "%'}, ");
                     }
@@ -234,10 +235,9 @@ namespace IOTWebApp
 				            var data = google.visualization.arrayToDataTable([
                                 ['Label', 'Value'],");
 
-                    // VolumenCombustible and VolumenTanque are concatenated using their default
-                    // ToString, so decimals follow the current culture, unlike the F2 values
-                    // elsewhere.
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dtDatos.Rows[i]["Producto"])) + "', " + dtDatos.Rows[i]["VolumenCombustible"] + "]");
+                    // VolumenCombustible and VolumenTanque are written with the invariant culture,
+                    // like the F2 values elsewhere.
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dtDatos.Rows[i]["Producto"])) + "', " + Convert.ToString(dtDatos.Rows[i]["VolumenCombustible"], CultureInfo.InvariantCulture) + "]");
 
                     stbFragmentoCodigo.Append("]);");
 
@@ -245,7 +245,7 @@ namespace IOTWebApp
 				            var options = {	                                
                                 width: 150, height: 150,
                                 max: ");
-                    stbFragmentoCodigo.Append(dtDatos.Rows[i]["VolumenTanque"] + ",");
+                    stbFragmentoCodigo.Append(Convert.ToString(dtDatos.Rows[i]["VolumenTanque"], CultureInfo.InvariantCulture) + ",");
                     stbFragmentoCodigo.Append(@"minorTicks: 5,					        
                                 redFrom: 0, redTo: ");
 
@@ -254,9 +254,9 @@ namespace IOTWebApp
                     // size.
                     double redTo = Convert.ToDouble(dtDatos.Rows[i]["VolumenTanque"]) * 0.04;
 
-                    // redTo is written with the current culture's double format, so a comma
-                    // separator would break the options object.
-                    stbFragmentoCodigo.Append(redTo.ToString() + ",");
+                    // redTo is written with the invariant culture, so no comma separator breaks
+                    // the options object.
+                    stbFragmentoCodigo.Append(redTo.ToString(CultureInfo.InvariantCulture) + ",");
                     stbFragmentoCodigo.Append(@"yellowFrom: 10, yellowTo: 25,					        
 				            };
 
@@ -332,7 +332,7 @@ namespace IOTWebApp
                 foreach (DataRow dr in dtDatos.Rows)
                 {
                     var tanque = HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Tanque"]));
-                    var alturaAgua = Convert.ToDecimal(dr["AlturaAgua"]).ToString("F2");
+                    var alturaAgua = Convert.ToDecimal(dr["AlturaAgua"]).ToString("F2", CultureInfo.InvariantCulture);
 
                     stbFragmentoCodigoDatos.Append("['" + tanque + "', " + alturaAgua + "],");
                 }
@@ -412,7 +412,7 @@ namespace IOTWebApp
                     {
                         // Values are written as bare numbers without an f label, so the tooltip
                         // shows the chart's own number format.
-                        string valorFila = Convert.ToDecimal(dr[i]).ToString("F2");
+                        string valorFila = Convert.ToDecimal(dr[i]).ToString("F2", CultureInfo.InvariantCulture);
 
                         stbFragmentoCodigoDatos.Append(valorFila + ", ");
                     }
@@ -500,7 +500,7 @@ namespace IOTWebApp
 
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Transacciones"] + "],");
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + Convert.ToString(dr["Transacciones"], CultureInfo.InvariantCulture) + "],");
                 }
 
                 // Removes the comma after the last data row before closing the array. With no rows
@@ -551,7 +551,7 @@ namespace IOTWebApp
 
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["FormaPago"])) + "', " + dr["Dinero"] + "],");
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["FormaPago"])) + "', " + Convert.ToString(dr["Dinero"], CultureInfo.InvariantCulture) + "],");
                 }
 
                 stbFragmentoCodigo.Remove(stbFragmentoCodigo.Length - 1, 1);
@@ -598,7 +598,7 @@ namespace IOTWebApp
 
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Volumen"] + "],");
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + Convert.ToString(dr["Volumen"], CultureInfo.InvariantCulture) + "],");
                 }
 
                 stbFragmentoCodigo.Remove(stbFragmentoCodigo.Length - 1, 1);
@@ -653,7 +653,7 @@ namespace IOTWebApp
                     // The "#,##0,,M" format divides by a million through the two scaling commas,
                     // e.g. 12,500,000 shows as "13M" after rounding. Values under half a million
                     // show as "0M".
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Islero"])) + "', " + dr["Dinero"] + 
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Islero"])) + "', " + Convert.ToString(dr["Dinero"], CultureInfo.InvariantCulture) + 
                         ", '" + Convert.ToDouble(dr["Dinero"]).ToString("#,##0,,M") + "'],");
                 }
 
@@ -702,7 +702,7 @@ namespace IOTWebApp
 
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Posicion"])) + "', " + dr["Dinero"] + 
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Posicion"])) + "', " + Convert.ToString(dr["Dinero"], CultureInfo.InvariantCulture) + 
                         ", '" + Convert.ToDouble(dr["Dinero"]).ToString("#,##0,,M") + "'],");
                 }
 
@@ -751,7 +751,7 @@ namespace IOTWebApp
 
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Cliente"])) + "', " + dr["Dinero"] + 
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Cliente"])) + "', " + Convert.ToString(dr["Dinero"], CultureInfo.InvariantCulture) + 
                         ", '" + Convert.ToDouble(dr["Dinero"]).ToString("#,##0,,M") + "'],");
                 }
 
@@ -806,7 +806,7 @@ namespace IOTWebApp
                 {
                     // The row is opened with the average here and completed below, with zero sales
                     // for the current month when no matching product is found.
-                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Volumen"] + ", '" + Convert.ToDouble(dr["Volumen"]).ToString("N0") + "', ");
+                    stbFragmentoCodigo.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + Convert.ToString(dr["Volumen"], CultureInfo.InvariantCulture) + ", '" + Convert.ToDouble(dr["Volumen"]).ToString("N0") + "', ");
 
                     bool productoEncontrado = false;
 
@@ -823,7 +823,7 @@ namespace IOTWebApp
                             // The row ends in "], " with a trailing space, so the later Remove
                             // drops only that space and the array keeps a trailing comma before
                             // "]".
-                            stbFragmentoCodigo.Append(dr2["Volumen"] + ", '" + ventaMesActual.ToString("P1") + "'], ");
+                            stbFragmentoCodigo.Append(Convert.ToString(dr2["Volumen"], CultureInfo.InvariantCulture) + ", '" + ventaMesActual.ToString("P1") + "'], ");
                             productoEncontrado = true;
                             break;
                         }

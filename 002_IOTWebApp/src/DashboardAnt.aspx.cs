@@ -4,6 +4,7 @@ using IOTControl;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Web;
@@ -80,12 +81,11 @@ namespace IOTWebApp
                 foreach (DataRow dr in dtDatos.Rows)
                 {                    
                     sbScript.Append("[");
-                    // Values go into the script through ToString with no quoting, so they must be
-                    // numbers; a decimal written with a comma under the server culture would split
-                    // one value into two.
+                    // Values go into the script with the invariant culture and no quoting, so they
+                    // must be numbers.
                     foreach (object o in dr.ItemArray)
                     {
-                        sbScript.Append(o.ToString() + ",");
+                        sbScript.Append(Convert.ToString(o, CultureInfo.InvariantCulture) + ",");
                     }
 
                     // Removes the trailing comma after the last value of the row; the row is
@@ -170,7 +170,7 @@ namespace IOTWebApp
                 {
                     // Names are JavaScript-encoded because they are placed inside single-quoted
                     // string literals; the money value is written raw and must be numeric.
-                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Islero"])) + "', " + dr["Dinero"] + "],");
+                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Islero"])) + "', " + Convert.ToString(dr["Dinero"], CultureInfo.InvariantCulture) + "],");
                 }
                 sbScript.Remove(sbScript.Length - 1, 1);
                 sbScript.Append("]);");
@@ -233,7 +233,7 @@ namespace IOTWebApp
                         data.addRows([");
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Posicion"])) + "', " + dr["Volumen"] + "],");
+                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Posicion"])) + "', " + Convert.ToString(dr["Volumen"], CultureInfo.InvariantCulture) + "],");
                 }
                 sbScript.Remove(sbScript.Length - 1, 1);
                 sbScript.Append("]);");
@@ -295,7 +295,7 @@ namespace IOTWebApp
                         data.addRows([");
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Cantidad"] + "],");
+                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + Convert.ToString(dr["Cantidad"], CultureInfo.InvariantCulture) + "],");
                 }
                 sbScript.Remove(sbScript.Length - 1, 1);
                 sbScript.Append("]);");
@@ -355,7 +355,7 @@ namespace IOTWebApp
                         data.addRows([");
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Dinero"] + "],");
+                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + Convert.ToString(dr["Dinero"], CultureInfo.InvariantCulture) + "],");
                 }
                 sbScript.Remove(sbScript.Length - 1, 1);
                 sbScript.Append("]);");
@@ -414,7 +414,7 @@ namespace IOTWebApp
                         data.addRows([");
                 foreach (DataRow dr in dtDatos.Rows)
                 {
-                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + dr["Volumen"] + "],");
+                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(dr["Producto"])) + "', " + Convert.ToString(dr["Volumen"], CultureInfo.InvariantCulture) + "],");
                 }
                 sbScript.Remove(sbScript.Length - 1, 1);
                 sbScript.Append("]);");
@@ -471,7 +471,7 @@ namespace IOTWebApp
                         data.addRows([");
                 foreach (DataRow drFormasPago in dtDatos.Rows)
                 {
-                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(drFormasPago["FormaPago"])) + "', " + drFormasPago["Dinero"] + "],");
+                    sbScript.Append("['" + HttpUtility.JavaScriptStringEncode(Convert.ToString(drFormasPago["FormaPago"])) + "', " + Convert.ToString(drFormasPago["Dinero"], CultureInfo.InvariantCulture) + "],");
                 }
                 sbScript.Remove(sbScript.Length - 1, 1);
                 sbScript.Append("]);");

@@ -4,6 +4,7 @@ using Entidades;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
+using System.Globalization;
 using System.Text;
 
 namespace IOTWebApp
@@ -36,7 +37,7 @@ namespace IOTWebApp
                 sb.Append("\r\n                    <script type='text/javascript'>      \r\n                    \r\n                    // Load the Visualization API and the corechart package.\r\n                    google.charts.load('current', {'packages':['corechart']});      \r\n                    \r\n                    // Set a callback to run when the Google Visualization API is loaded.\r\n                    google.charts.setOnLoadCallback(drawChart_TopIsleros);\r\n\r\n                    // Callback that creates and populates a data table, instantiates the chart, passes in the data and draws it.\r\n                    function drawChart_TopIsleros() \r\n                    {        \r\n                        // Create the data table.\r\n                        var data = new google.visualization.DataTable();\r\n                        data.addColumn('string', 'Islero');\r\n                        data.addColumn('number', 'Dinero');                        \r\n                        data.addRows([");
                 foreach (DataRow drFila in dtDatos.Rows)
                 {
-                    sb.Append("['" + System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(drFila["Islero"])) + "', " + drFila["Dinero"] + "],");
+                    sb.Append("['" + System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(drFila["Islero"])) + "', " + Convert.ToString(drFila["Dinero"], CultureInfo.InvariantCulture) + "],");
                 }
                 if (dtDatos.Rows.Count > 0)
                     sb.Remove(sb.Length - 1, 1);
@@ -66,7 +67,7 @@ namespace IOTWebApp
                 sb.Append("\r\n                    <script type='text/javascript'>      \r\n                    \r\n                    // Load the Visualization API and the corechart package.\r\n                    google.charts.load('current', {'packages':['corechart']});      \r\n                    \r\n                    // Set a callback to run when the Google Visualization API is loaded.\r\n                    google.charts.setOnLoadCallback(drawChart_VentasEnCantidad);\r\n\r\n                    // Callback that creates and populates a data table, instantiates the chart, passes in the data and draws it.\r\n                    function drawChart_VentasEnCantidad() \r\n                    {        \r\n                        // Create the data table.\r\n                        var data = new google.visualization.DataTable();\r\n                        data.addColumn('string', 'Producto');\r\n                        data.addColumn('number', 'Cantidad');\r\n                        data.addRows([");
                 foreach (DataRow drFila in dtDatos.Rows)
                 {
-                    sb.Append("['" + System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(drFila["Producto"])) + "', " + drFila["Cantidad"] + "],");
+                    sb.Append("['" + System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(drFila["Producto"])) + "', " + Convert.ToString(drFila["Cantidad"], CultureInfo.InvariantCulture) + "],");
                 }
                 if (dtDatos.Rows.Count > 0)
                     sb.Remove(sb.Length - 1, 1);
@@ -96,7 +97,7 @@ namespace IOTWebApp
                 sb.Append("\r\n                <script type='text/javascript'>      \r\n                    // Load the Visualization API and the corechart package.\r\n                    google.charts.load('current', {'packages':['corechart']});      \r\n                    \r\n                    // Set a callback to run when the Google Visualization API is loaded.\r\n                    google.charts.setOnLoadCallback(drawChart_VentasEnDinero);\r\n\r\n                    // Callback that creates and populates a data table, instantiates the chart, passes in the data and draws it.\r\n                    function drawChart_VentasEnDinero() \r\n                    {        \r\n                        // Create the data table.\r\n                        var data = new google.visualization.DataTable();\r\n                        data.addColumn('string', 'Producto');\r\n                        data.addColumn('number', 'Dinero');                       \r\n\r\n                        data.addRows([");
                 foreach (DataRow drFila in dtDatos.Rows)
                 {
-                    sb.Append("['" + drFila["Producto"] + "', " + drFila["Dinero"] + "],");
+                    sb.Append("['" + System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(drFila["Producto"])) + "', " + Convert.ToString(drFila["Dinero"], CultureInfo.InvariantCulture) + "],");
                 }
                 if (dtDatos.Rows.Count > 0)
                     sb.Remove(sb.Length - 1, 1);

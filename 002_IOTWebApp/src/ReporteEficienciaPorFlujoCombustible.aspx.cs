@@ -67,8 +67,8 @@ namespace IOTWebApp
                 foreach (DataRow dataRow in dtDatos.Rows)
                 {
                     // Each row becomes one chart entry such as ['1 Diesel', 45.20, 30.10].
-                    string posicion = (Convert.ToString(dataRow["Posicion"]));
-                    string producto = (Convert.ToString(dataRow["Producto"]));
+                    string posicion = System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(dataRow["Posicion"]));
+                    string producto = System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(dataRow["Producto"]));
                     // The F2 format uses the invariant culture. The values are written straight into
                     // JavaScript, so a decimal comma would split one number into two array items.
                     string maximo = (Convert.ToDecimal(dataRow["Maximo"]).ToString("F2", CultureInfo.InvariantCulture));

@@ -16,6 +16,18 @@ namespace IOTWebApp
 
         #region Events
         /// <summary>
+        /// Runs before the content page loads; without a session object (expired or never signed
+        /// in) the user is sent to log out, as the pages with a module check do.
+        /// </summary>
+        protected void Page_Init(object sender, EventArgs e)
+        {
+            if (Session["SessionSky"] == null)
+            {
+                Response.Redirect("LogOut.aspx");
+            }
+        }
+
+        /// <summary>
         /// Runs inside every content page using this master; rebuilds the menu, station list and
         /// favourite button on first load only.
         /// </summary>

@@ -109,6 +109,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewAlturasTanque.AllowPaging = false;
+            this.TraerUltimasAlturasTanque(Convert.ToInt32(DropDownListTanque.SelectedValue));
             GridViewAlturasTanque.GridLines = GridLines.Both;
             GridViewAlturasTanque.HeaderStyle.Font.Bold = true;
             GridViewAlturasTanque.RenderControl(htmlWrite);

@@ -120,6 +120,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewCategoriasProductoCanastilla.AllowPaging = false;
+            GridViewCategoriasProductoCanastilla_PageIndexChanging(sender, new GridViewPageEventArgs(0));
             GridViewCategoriasProductoCanastilla.GridLines = GridLines.Both;
             GridViewCategoriasProductoCanastilla.HeaderStyle.Font.Bold = true;
             GridViewCategoriasProductoCanastilla.RenderControl(htmlWrite);

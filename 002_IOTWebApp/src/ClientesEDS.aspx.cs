@@ -112,6 +112,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewClientesEDS.AllowPaging = false;
+            GridViewClientesEDS_PageIndexChanging(sender, new GridViewPageEventArgs(0));
             GridViewClientesEDS.GridLines = GridLines.Both;
             GridViewClientesEDS.HeaderStyle.Font.Bold = true;
             GridViewClientesEDS.RenderControl(htmlWrite);

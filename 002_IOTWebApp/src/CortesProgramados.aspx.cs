@@ -115,6 +115,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
+            GridViewCortesProgramados.AllowPaging = false;
+            TraerCortesProgramados(sessionSky.IdEstacion);
             GridViewCortesProgramados.GridLines = GridLines.Both;
             GridViewCortesProgramados.HeaderStyle.Font.Bold = true;
             GridViewCortesProgramados.RenderControl(htmlWrite);

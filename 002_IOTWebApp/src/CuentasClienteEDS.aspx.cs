@@ -174,6 +174,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
+            GridViewCuentasClienteEDS.AllowPaging = false;
+            this.TraerCuentasClienteEDS(Convert.ToInt32(DropDownListClienteEDS.SelectedValue));
             // Grid lines and a bold header are set just before rendering so the exported cells
             // keep borders.
             GridViewCuentasClienteEDS.GridLines = GridLines.Both;

@@ -116,6 +116,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + path);
+            GridViewDescuentosClienteEDS.AllowPaging = false;
+            GridViewCuentasClienteEDS_PageIndexChanging(sender, new GridViewPageEventArgs(0));
             GridViewDescuentosClienteEDS.GridLines = GridLines.Both;
             GridViewDescuentosClienteEDS.HeaderStyle.Font.Bold = true;
             GridViewDescuentosClienteEDS.RenderControl(htmlWrite);

@@ -92,6 +92,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewDispensadores.AllowPaging = false;
+            TraerDispensadores(this.sessionSky.IdEstacion);
             GridViewDispensadores.GridLines = GridLines.Both;
             GridViewDispensadores.HeaderStyle.Font.Bold = true;
             GridViewDispensadores.RenderControl(htmlWrite);

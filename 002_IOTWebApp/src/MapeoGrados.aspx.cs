@@ -94,6 +94,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewGrados.AllowPaging = false;
+            TraerGrados(this.sessionSky.IdEstacion);
             GridViewGrados.GridLines = GridLines.Both;
             GridViewGrados.HeaderStyle.Font.Bold = true;
             GridViewGrados.RenderControl(htmlWrite);

@@ -96,6 +96,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewIslas.AllowPaging = false;
+            TraerIslas(this.sessionSky.IdEstacion);
             GridViewIslas.GridLines = GridLines.Both;
             GridViewIslas.HeaderStyle.Font.Bold = true;
             GridViewIslas.RenderControl(htmlWrite);

@@ -95,6 +95,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewPosiciones.AllowPaging = false;
+            TraerPosiciones(sessionSky.IdEstacion);
             GridViewPosiciones.GridLines = GridLines.Both;
             GridViewPosiciones.HeaderStyle.Font.Bold = true;
             GridViewPosiciones.RenderControl(htmlWrite);

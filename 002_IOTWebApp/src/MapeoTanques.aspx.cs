@@ -93,6 +93,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
+            GridViewTanques.AllowPaging = false;
+            TraerTanques(this.sessionSky.IdEstacion);
             GridViewTanques.GridLines = GridLines.Both;
             GridViewTanques.HeaderStyle.Font.Bold = true;
             GridViewTanques.RenderControl(htmlWrite);

@@ -98,6 +98,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
+            this.GridViewTerminales.AllowPaging = false;
+            TraerTerminales(sessionSky.IdEstacion);
             this.GridViewTerminales.GridLines = GridLines.Both;
             this.GridViewTerminales.HeaderStyle.Font.Bold = true;
             this.GridViewTerminales.RenderControl(htmlTextWriter);

@@ -121,9 +121,11 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", attachment);
+            GridViewAutorizacionesRechazadas.AllowPaging = false;
+            GridViewAutorizacionesRechazadas_PageIndexChanging(sender, new GridViewPageEventArgs(0));
             GridViewAutorizacionesRechazadas.GridLines = GridLines.Both;
             GridViewAutorizacionesRechazadas.HeaderStyle.Font.Bold = true;
-            // Renders only the rows of the current grid page as they were bound on this request.
+            // Renders every row of the query, rebound above with paging off.
             GridViewAutorizacionesRechazadas.RenderControl(htw);
             Response.Write(sw.ToString());
             // Response.End stops the page so nothing else is appended to the file; it ends the

@@ -101,6 +101,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
+            this.GridViewModulosEstacion.AllowPaging = false;
+            TraerModulosEstacion();
             this.GridViewModulosEstacion.GridLines = GridLines.Both;
             this.GridViewModulosEstacion.HeaderStyle.Font.Bold = true;
             this.GridViewModulosEstacion.RenderControl(htmlTextWriter);

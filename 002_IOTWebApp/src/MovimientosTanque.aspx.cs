@@ -130,6 +130,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + attachment);
+            GridViewMovimientosTanque.AllowPaging = false;
+            TraerUltimosMovimientosTanque(Convert.ToInt32(DropDownListTanque.SelectedValue));
             GridViewMovimientosTanque.GridLines = GridLines.Both;
             GridViewMovimientosTanque.HeaderStyle.Font.Bold = true;
             // Rendering a grid outside the form needs VerifyRenderingInServerForm overridden

@@ -81,6 +81,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + attachment);
+            GridViewPreciosProductoProgramados.AllowPaging = false;
+            TraerPreciosProductoProgramados(sessionSky.IdEstacion);
             GridViewPreciosProductoProgramados.GridLines = GridLines.Both;
             GridViewPreciosProductoProgramados.HeaderStyle.Font.Bold = true;
             GridViewPreciosProductoProgramados.RenderControl(htw);

@@ -125,6 +125,8 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + fileName);
+            GridViewProductosCanastilla.AllowPaging = false;
+            TraerProductoCanastillaPorCategoria(Convert.ToInt32(ComboBoxCategoriaProductoCanastilla.SelectedValue));
             GridViewProductosCanastilla.GridLines = GridLines.Both;
             GridViewProductosCanastilla.HeaderStyle.Font.Bold = true;
             GridViewProductosCanastilla.RenderControl(htmlWrite);

@@ -80,9 +80,11 @@ namespace IOTWebApp
             Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombre);
+            GridViewResolucionFacturacion.AllowPaging = false;
+            TraerResolucionesFacturacion(sessionSky.IdEstacion);
             GridViewResolucionFacturacion.GridLines = GridLines.Both;
             GridViewResolucionFacturacion.HeaderStyle.Font.Bold = true;
-            // Exports only the rows bound to the grid's current page, as paged.
+            // Exports every row, rebound above with paging off.
             GridViewResolucionFacturacion.RenderControl(htmlWrite);
             Response.Write(stringWrite.ToString());
             // Ends the response so the page's own markup is not appended after the exported grid.

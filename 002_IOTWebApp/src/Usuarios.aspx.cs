@@ -102,6 +102,8 @@ namespace IOTWebApp
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + fileName);
        
+            GridViewUsuarios.AllowPaging = false;
+            TraerUsuarios(sessionSky.UsuarioRegistrado.IdPropietarioEDS);
             GridViewUsuarios.GridLines = GridLines.Both;
             //sets font
             GridViewUsuarios.HeaderStyle.Font.Bold = true;

@@ -197,6 +197,8 @@ namespace IOTWebApp
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
 
+            GridViewUsuariosPropietarioFlota.AllowPaging = false;
+            TraerUsuariosPropietarioFlota(Convert.ToInt32(DropDownListClienteEDS.SelectedValue));
             GridViewUsuariosPropietarioFlota.GridLines = GridLines.Both;
             GridViewUsuariosPropietarioFlota.HeaderStyle.Font.Bold = true;
             // Rendering a control outside the page's form needs the empty

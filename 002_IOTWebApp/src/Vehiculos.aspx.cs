@@ -236,6 +236,8 @@ namespace IOTWebApp
             Response.ContentType = "application/vnd.ms-excel";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
 
+            GridViewVehiculos.AllowPaging = false;
+            TraerVehiculosPorCuenta(Convert.ToInt32(DropDownListCuentaClienteEDS.SelectedValue));
             GridViewVehiculos.GridLines = GridLines.Both;
             GridViewVehiculos.HeaderStyle.Font.Bold = true;
             // Needs the empty VerifyRenderingInServerForm override to render outside the form.

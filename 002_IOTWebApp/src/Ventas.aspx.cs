@@ -749,6 +749,8 @@ namespace IOTWebApp
 
             Response.AddHeader("Content-Disposition", "attachment;filename=" + nombreArchivo);
 
+            GridViewVentas.AllowPaging = false;
+            TraerUltimasVentasFiltro(FiltroUltimasVentas);
             // The override of VerifyRenderingInServerForm below is what lets RenderControl run
             // outside the page's form.
             GridViewVentas.GridLines = GridLines.Both;

@@ -188,6 +188,11 @@ namespace IOTWebApp
             if (expresionOrdenar != null)
             {
                 DireccionOrdenar = (DireccionOrdenar == "Ascending") ? "Descending" : "Ascending";
+                ViewState["ExpresionOrdenar"] = expresionOrdenar;
+            }
+            expresionOrdenar = expresionOrdenar ?? (string)ViewState["ExpresionOrdenar"];
+            if (expresionOrdenar != null)
+            {
                 PropertyInfo propiedad = typeof(ProductoCanastilla).GetProperty(expresionOrdenar);
                 if (DireccionOrdenar == "Ascending")
                 {

@@ -340,6 +340,11 @@ namespace IOTWebApp
                 // The direction flips before sorting, so the first sort after a fresh load is
                 // descending.
                 DireccionOrdenar = DireccionOrdenar == "Ascending" ? "Descending" : "Ascending";
+                ViewState["ExpresionOrdenar"] = expresionOrdenar;
+            }
+            expresionOrdenar = expresionOrdenar ?? (string)ViewState["ExpresionOrdenar"];
+            if (expresionOrdenar != null)
+            {
                 // The sort expression must match a public property name of VentaCanastilla
                 // exactly; otherwise propertyInfo is null and GetValue throws.
                 PropertyInfo propertyInfo = typeof(Entidades.VentaCanastilla).GetProperty(expresionOrdenar);

@@ -45,6 +45,7 @@ namespace IOTWebApp
             }
             catch (Exception ex)
             {
+                LabelMensaje.Text = ex.Message;
                 return new DataSet();
             }
         }
@@ -77,7 +78,8 @@ namespace IOTWebApp
             else
             {
                 DataSet dataSetReporte = TraerReporte(Convert.ToDateTime(parameterFechaInicial), Convert.ToDateTime(parameterFechaFinal));
-                GenerarReporte(parameterFechaInicial, parameterFechaFinal, dataSetReporte);
+                if (dataSetReporte.Tables.Count > 0)
+                    GenerarReporte(parameterFechaInicial, parameterFechaFinal, dataSetReporte);
             }
         }
     }

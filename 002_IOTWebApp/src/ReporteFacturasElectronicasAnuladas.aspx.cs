@@ -72,7 +72,8 @@ namespace IOTWebApp
                 DateTime pFechaInicial = Convert.ToDateTime(fechaInicial);
                 DateTime pFechaFinal = Convert.ToDateTime(fechaFinal);
                 dataSetReporte = TraerReporte(pFechaInicial, pFechaFinal);
-                GenerarReporte(fechaInicial, fechaFinal, dataSetReporte);
+                if (dataSetReporte.Tables.Count > 0)
+                    GenerarReporte(fechaInicial, fechaFinal, dataSetReporte);
 
             }
 
@@ -80,8 +81,7 @@ namespace IOTWebApp
 
         /// <summary>
         /// Binds the first table to the report's data set name; that name must match the one
-        /// declared in the rdlc file. An empty DataSet from TraerReporte has no tables, so
-        /// Tables[0] throws.
+        /// declared in the rdlc file. An empty DataSet from TraerReporte is not passed here.
         /// </summary>
         private void GenerarReporte(string parameterFechaInicial, string parameterFechaFinal, DataSet dataSetReporte)
         {
@@ -102,8 +102,8 @@ namespace IOTWebApp
         }
 
         /// <summary>
-        /// Any failure in the data layer yields an empty DataSet with no tables instead of an
-        /// exception.
+        /// Any failure in the data layer shows its message and yields an empty DataSet with no
+        /// tables, so no report is generated.
         /// </summary>
         private DataSet TraerReporte(DateTime fechaInicio, DateTime fechaFin)
         {
@@ -115,6 +115,7 @@ namespace IOTWebApp
             }
             catch (Exception ex)
             {
+                LabelMensaje.Text = ex.Message;
                 return new DataSet();
             }
 

@@ -72,6 +72,11 @@ namespace IOTWebApp
             // TraerTurnosPorEstacionYFecha, so the split indices depend on that order. A name
             // containing ';' would shift the indices.
             String[] arrVal = DropDownListTurno.SelectedItem.Text.Split(';');
+            if (arrVal.Length < 4)
+            {
+                LabelMensaje.Text = "Seleccione el turno";
+                return;
+            }
             String variableENtorno = sessionSky.NombreEstacion;
             string idTurno = arrVal[0].ToString();
             string idIslero = arrVal[1].ToString();
@@ -82,7 +87,7 @@ namespace IOTWebApp
             string horaInicioTurno = arrVal[3].ToString();
             // The shift start is the chosen date plus the opening time, e.g. "2024-05-10" + "
             // 06:00:00". The "Seleccionar" item has no ';', so querying without choosing a shift
-            // fails on arrVal[1].
+            // stops above with a message.
             DataSet dsReporte = TraerReporte(idEstacionGlobal, Convert.ToInt32(idIslero), Convert.ToDateTime(TextBoxFecha.Text+" "+horaInicioTurno), Convert.ToInt32(idTurnoLocal));
             if (dsReporte.Tables.Count > 0)
             {

@@ -65,6 +65,11 @@ namespace IOTWebApp
             LabelMensaje.Text = "";
             //separar valor
             string[] turnos = DropDownListTurno.SelectedItem.Text.Split(';');
+            if (turnos.Length < 4)
+            {
+                LabelMensaje.Text = "Seleccione el turno";
+                return;
+            }
 
             string nombreEstacion = sessionSky.NombreEstacion;
             string idTurnoLocal = turnos[0];

@@ -152,7 +152,8 @@ namespace IOTWebApp
         protected void LinkButtonConsultar_Click(object sender, EventArgs e)
         {
             idEstacionGlobal = sessionSky.IdEstacion;
-            fechaFiltroGlobal = Convert.ToDateTime(TextBoxFecha.Text);
+            if (!DateTime.TryParse(TextBoxFecha.Text, out fechaFiltroGlobal))
+                return;
             GenerarDashboard(idEstacionGlobal, fechaFiltroGlobal);
         }
         private DataSet TraerKPIsDashboarCanastilladDiario(Int32 IdEstacion, DateTime Fecha)

@@ -68,8 +68,13 @@ namespace IOTWebApp
             DateTime dt2 = DateTime.Parse(TexBoxFechaFin.Value);
             string parameterFechaFinal = dt2.ToString("yyyy-MM-dd HH:mm:ss");
             // An invoice number takes precedence over the date range. This query is not wrapped by
-            // TraerReporte, so its exceptions, and a non-numeric number in Convert.ToInt32, reach
-            // the page.
+            // TraerReporte, so its exceptions reach the page; a non-numeric number shows a message.
+            int numeroFactura;
+            if (!string.IsNullOrEmpty(TextBoxNumeroFactura.Value) && !int.TryParse(TextBoxNumeroFactura.Value, out numeroFactura))
+            {
+                LabelMensaje.Text = "Número de factura no válido";
+                return;
+            }
             if (!string.IsNullOrEmpty(TextBoxNumeroFactura.Value))
             {
                 DataSet dataSetReporte = new ReporteBL().TraerReporteFacturasAnuladas(sessionSky.IdEstacion, Convert.ToInt32(TextBoxNumeroFactura.Value));

@@ -43,8 +43,14 @@ namespace IOTWebApp
 
             DataSet dataSetReporte;            
 
-            // A typed invoice number takes priority over the date range; Convert.ToInt32 throws on
-            // non-numeric text.
+            // A typed invoice number takes priority over the date range; non-numeric text shows a
+            // message.
+            int numeroFactura;
+            if (!string.IsNullOrEmpty(TextBoxNumeroFactura.Value) && !int.TryParse(TextBoxNumeroFactura.Value, out numeroFactura))
+            {
+                LabelMensaje.Text = "Número de factura no válido";
+                return;
+            }
             if (!string.IsNullOrEmpty(TextBoxNumeroFactura.Value))
             {
                 ReporteBL reporteBl = new ReporteBL();

@@ -62,8 +62,14 @@ namespace IOTWebApp
             System.Data.DataSet vlDataSetReporte;
 
             // A typed invoice number takes priority and the date range is ignored for the query;
-            // the dates are still passed to the report as labels. Non-numeric text makes
-            // Convert.ToInt32 throw.
+            // the dates are still passed to the report as labels. Non-numeric text shows a
+            // message.
+            int numeroFactura;
+            if (!String.IsNullOrEmpty(TextBoxNumeroFactura.Value) && !int.TryParse(TextBoxNumeroFactura.Value, out numeroFactura))
+            {
+                LabelMensaje.Text = "Número de factura no válido";
+                return;
+            }
             if (!String.IsNullOrEmpty(TextBoxNumeroFactura.Value))
             { 
                 vlDataSetReporte = vlReporte.TraerFacturasCombustible(sessionSky.IdEstacion,

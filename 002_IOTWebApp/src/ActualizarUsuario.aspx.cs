@@ -33,7 +33,7 @@ namespace IOTWebApp
                     TextBoxUsuario.Text = usuario.usuario;
                     if (usuario.IdRolEstacion > 0)
                         DropDownListRolUsuario.SelectedValue = usuario.IdRolEstacion.ToString();
-                    else
+                    else if (DropDownListRolUsuario.Items.FindByValue(usuario.IdRolUsuario) != null)
                         DropDownListRolUsuario.SelectedValue = usuario.IdRolUsuario.ToString();
                     TextBoxNombre.Focus();
                 }

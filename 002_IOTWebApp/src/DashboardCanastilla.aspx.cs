@@ -49,7 +49,7 @@ namespace IOTWebApp
                 LiteralScripts_TopIsleros.Text = sb.ToString();
                 return;
             }
-            catch (Exception hghhg)
+            catch (Exception)
             {
                 return;
             }
@@ -79,7 +79,7 @@ namespace IOTWebApp
                 LiteralScripts_VentasEnCantidad.Text = sb.ToString();
                 return;
             }
-            catch (Exception hghhg)
+            catch (Exception)
             {
                 return;
             }
@@ -109,7 +109,7 @@ namespace IOTWebApp
                 LiteralScripts_VentasEnDinero.Text = sb.ToString();
                 return;
             }
-            catch (Exception hghhg)
+            catch (Exception)
             {
                 return;
             }

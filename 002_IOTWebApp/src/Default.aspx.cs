@@ -88,10 +88,10 @@ namespace IOTWebApp
                     Session.Remove("SessionUsuario");
                 }
             }
-            catch (Exception hghhg)
+            catch (Exception ex)
             {
                 LabelMensaje.Visible = true;
-                LabelMensaje.Text = "Ocurrió un error: " + hghhg.Message;
+                LabelMensaje.Text = "Ocurrió un error: " + ex.Message;
                 Session.Remove("SessionUsuario");
             }
         }

@@ -132,9 +132,9 @@ namespace IOTWebApp
                     int maximoFila;
                     int minimoFila;
                     if (!int.TryParse(
-                            ((System.Web.UI.WebControls.TextBox)(object)fila.FindControl("txtMaximo")).Text, out maximoFila) ||
+                            ((System.Web.UI.WebControls.TextBox)fila.FindControl("txtMaximo")).Text, out maximoFila) ||
                         !int.TryParse(
-                            ((System.Web.UI.WebControls.TextBox)(object)fila.FindControl("txtMinimo")).Text, out minimoFila))
+                            ((System.Web.UI.WebControls.TextBox)fila.FindControl("txtMinimo")).Text, out minimoFila))
                     {
                         LabelMensaje.CssClass = "alert alert-danger";
                         LabelMensaje.Text = "Ingrese valores numéricos válidos para el stock minimo y maximo";
@@ -146,7 +146,7 @@ namespace IOTWebApp
                     // active flags.
                     filaActual.StockActual = 0;
                     filaActual.FechaActualizacion = System.DateTime.Now;
-                    filaActual.Activo = ((System.Web.UI.WebControls.CheckBox)(object)fila.FindControl("ckActivo"))
+                    filaActual.Activo = ((System.Web.UI.WebControls.CheckBox)fila.FindControl("ckActivo"))
                         .Checked;
                     filaActual.IdUsuario = sessionSky.UsuarioRegistrado.IdUsuario;
                     filaActual.TipoActualizacion = "ACTUALIZACION";

@@ -120,7 +120,7 @@ namespace IOTWebApp
             {
                 // A row checked as main, or whose island number is 0, shows "Bodega Principal" in
                 // place of the island number.
-                if (((System.Web.UI.WebControls.CheckBox)(object)e.Row.FindControl("ckPrincipal")).Checked ==
+                if (((System.Web.UI.WebControls.CheckBox)e.Row.FindControl("ckPrincipal")).Checked ==
                     true || e.Row.Cells[1].Text.Equals("0"))
                 {
                     e.Row.Cells[1].Text = "Bodega Principal";
@@ -166,12 +166,12 @@ namespace IOTWebApp
                     BodCanastillaActual.IdEstacion = int.Parse(fila.Cells[2].Text);
                     // The name is taken from cell 0, the same cell read as the storeroom id.
                     BodCanastillaActual.Nombre = fila.Cells[0].Text;
-                    BodCanastillaActual.Activo = ((System.Web.UI.WebControls.CheckBox)(object)
+                    BodCanastillaActual.Activo = ((System.Web.UI.WebControls.CheckBox)
                         fila.FindControl("ckActivo")).Checked;
                     BodCanastillaActual.FechaActualizacion = System.DateTime.Now;
-                    BodCanastillaActual.InvGlobal = ((System.Web.UI.WebControls.CheckBox)(object)
+                    BodCanastillaActual.InvGlobal = ((System.Web.UI.WebControls.CheckBox)
                         fila.FindControl("ckInvGlobal")).Checked;
-                    BodCanastillaActual.Principal = ((System.Web.UI.WebControls.CheckBox)(object)
+                    BodCanastillaActual.Principal = ((System.Web.UI.WebControls.CheckBox)
                         fila.FindControl("ckPrincipal")).Checked;
                     if (BodCanastillaActual.Principal)
                     {

@@ -197,12 +197,12 @@ namespace IOTWebApp
                             {
 
                                 ProductoCanastaModel producto = new ProductoCanastaModel();
-                                producto.Nombre = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 1].Value).ToUpper();
-                                producto.Descripcion = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 2].Value);
-                                producto.CodigoBarras = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 3].Value);
-                                producto.CodigoSistema = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 4].Value);
-                                producto.Precio = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 5].Value);
-                                producto.Impuesto = Convert.ToString((Object)excelWorksheet.Cells[rowIterator, 6].Value);
+                                producto.Nombre = Convert.ToString(excelWorksheet.Cells[rowIterator, 1].Value).ToUpper();
+                                producto.Descripcion = Convert.ToString(excelWorksheet.Cells[rowIterator, 2].Value);
+                                producto.CodigoBarras = Convert.ToString(excelWorksheet.Cells[rowIterator, 3].Value);
+                                producto.CodigoSistema = Convert.ToString(excelWorksheet.Cells[rowIterator, 4].Value);
+                                producto.Precio = Convert.ToString(excelWorksheet.Cells[rowIterator, 5].Value);
+                                producto.Impuesto = Convert.ToString(excelWorksheet.Cells[rowIterator, 6].Value);
 
                                 lstProductoCanasta.Add(producto);
 

@@ -43,17 +43,17 @@ namespace IOTControl
 				// without an empty check, so a blank value in any of them throws and ends the loop
 				// for all later rows.
 				int idAutorizacionOnLine = int.Parse(dataTable.Rows[i]["IdAutorizacionOnLine"].ToString());
-				string text = dataTable.Rows[i]["NumeroAutorizacionOnLine"].ToString();
+				string numeroAutorizacionOnLine = dataTable.Rows[i]["NumeroAutorizacionOnLine"].ToString();
 				// An empty idVenta becomes 0. A 0 is never sent as a sale, only as a release when
 				// VentaZero is set.
 				int idVenta = ((dataTable.Rows[i]["idVenta"].ToString() == "") ? 0 : int.Parse(dataTable.Rows[i]["idVenta"].ToString()));
 				bool ventaZero = dataTable.Rows[i]["VentaZero"].ToString() != "" && bool.Parse(dataTable.Rows[i]["VentaZero"].ToString());
-				string text2 = dataTable.Rows[i]["IdentificadorWeb"].ToString();
+				string identificadorWeb = dataTable.Rows[i]["IdentificadorWeb"].ToString();
 				string idFormaPago = dataTable.Rows[i]["IdFormaPago"].ToString();
 				int kilometraje = int.Parse(dataTable.Rows[i]["Kilometraje"].ToString());
 				string idTipoSistemaProducto = dataTable.Rows[i]["IdTipoSistema"].ToString();
-				int num = int.Parse(dataTable.Rows[i]["IdEstacion"].ToString());
-				string text3 = dataTable.Rows[i]["Placa"].ToString();
+				int idEstacion = int.Parse(dataTable.Rows[i]["IdEstacion"].ToString());
+				string placa = dataTable.Rows[i]["Placa"].ToString();
 				// Missing start or end dates fall back to the local clock of this process, not to
 				// the time of the sale.
 				DateTime fechaInicialVenta = ((dataTable.Rows[i]["FechaInicial"].ToString() == "") ? DateTime.Now : Convert.ToDateTime(dataTable.Rows[i]["FechaInicial"]));
@@ -74,7 +74,7 @@ namespace IOTControl
 				int numeroPosicionLocal = ((dataTable.Rows[i]["NumeroPosicionLocal"].ToString() == "") ? 0 : int.Parse(dataTable.Rows[i]["NumeroPosicionLocal"].ToString()));
 				// IdGrado is the grade used to look up the product code for the external system;
 				// an empty value is looked up as grade 0.
-				int num2 = ((dataTable.Rows[i]["IdGrado"].ToString() == "") ? 0 : int.Parse(dataTable.Rows[i]["IdGrado"].ToString()));
+				int idGrado = ((dataTable.Rows[i]["IdGrado"].ToString() == "") ? 0 : int.Parse(dataTable.Rows[i]["IdGrado"].ToString()));
 				int numeroGradoLocal = ((dataTable.Rows[i]["NumeroGradoLocal"].ToString() == "") ? 0 : int.Parse(dataTable.Rows[i]["NumeroGradoLocal"].ToString()));
 				decimal volumenInicial = ((dataTable.Rows[i]["VolumenInicial"].ToString() == "") ? 0m : decimal.Parse(dataTable.Rows[i]["VolumenInicial"].ToString()));
 				decimal volumenFinal = ((dataTable.Rows[i]["VolumenFinal"].ToString() == "") ? 0m : decimal.Parse(dataTable.Rows[i]["VolumenFinal"].ToString()));
@@ -84,7 +84,7 @@ namespace IOTControl
 				int idVentaLocal = int.Parse(dataTable.Rows[i]["IdVentaLocal"].ToString());
 				Venta venta = new Venta();
 				venta.idVenta = idVenta;
-				venta.idEstacion = num;
+				venta.idEstacion = idEstacion;
 				venta.fechaInicial = fechaInicialVenta;
 				venta.fechaFinal = fechaFinalVenta;
 				venta.volumen = volumen;
@@ -92,19 +92,19 @@ namespace IOTControl
 				venta.precio = precio;
 				venta.numeroPosicionLocal = numeroPosicionLocal;
 				venta.numeroGradoLocal = numeroGradoLocal;
-				venta.identificadorWeb = text2;
+				venta.identificadorWeb = identificadorWeb;
 				venta.volumenInicial = volumenInicial;
 				venta.volumenFinal = volumenFinal;
 				venta.dineroInicial = dineroInicial;
 				venta.dineroFinal = dineroFinal;
-				venta.numeroAutorizacionOnLine = text;
+				venta.numeroAutorizacionOnLine = numeroAutorizacionOnLine;
 				venta.idVentaLocal = idVentaLocal;
-				venta.placa = text3;
+				venta.placa = placa;
 				venta.kilometraje = kilometraje;
 				EstacionBL eStacionBL = new EstacionBL();
-				Estacion estacion = eStacionBL.traerEstacion(num);
+				Estacion estacion = eStacionBL.traerEstacion(idEstacion);
 				ProductoBL productoBL = new ProductoBL();
-				ProductoTipoSistema productoTipoSistema = productoBL.traerProductoTipoSistema(num2, idTipoSistemaProducto);
+				ProductoTipoSistema productoTipoSistema = productoBL.traerProductoTipoSistema(idGrado, idTipoSistemaProducto);
 				int numeroEDSSistemaProducto = 0;
 				// The station code sent to the external system depends on which of the two system
 				// slots holds this row's system. If neither matches, 0 is sent.
@@ -116,7 +116,7 @@ namespace IOTControl
 				{
 					numeroEDSSistemaProducto = estacion.CodigoEDSSistema2;
 				}
-				bool flag = false;
+				bool exitosa = false;
 				string mensaje = "";
 				string respuesta = "";
 				switch (idTipoSistemaProducto)
@@ -128,13 +128,13 @@ namespace IOTControl
 					MasterOnlineService masterOnlineService = new MasterOnlineService();
 					if (idVenta > 0 && !ventaZero)
 					{
-						flag = masterOnlineService.InsertarVenta(venta, productoTipoSistema.codigoProductoSistema, numeroEDSSistemaProducto, kilometraje);
+						exitosa = masterOnlineService.InsertarVenta(venta, productoTipoSistema.codigoProductoSistema, numeroEDSSistemaProducto, kilometraje);
 					}
 					else if (ventaZero)
 					{
-						flag = masterOnlineService.LiberarAutorizacion(text, numeroEDSSistemaProducto);
+						exitosa = masterOnlineService.LiberarAutorizacion(numeroAutorizacionOnLine, numeroEDSSistemaProducto);
 					}
-					if (flag)
+					if (exitosa)
 					{
 						creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
 					}
@@ -145,29 +145,29 @@ namespace IOTControl
 					AutogasOnlineService autogasOnlineService = new AutogasOnlineService();
 					if (idVenta > 0 && !ventaZero)
 					{
-						flag = autogasOnlineService.InsertarVenta(venta, productoTipoSistema.codigoProductoSistema, numeroEDSSistemaProducto, kilometraje, out mensaje, out respuesta);
+						exitosa = autogasOnlineService.InsertarVenta(venta, productoTipoSistema.codigoProductoSistema, numeroEDSSistemaProducto, kilometraje, out mensaje, out respuesta);
 					}
 					else if (ventaZero)
 					{
-						flag = autogasOnlineService.LiberarAutorizacion(text, numeroEDSSistemaProducto, out mensaje, out respuesta);
+						exitosa = autogasOnlineService.LiberarAutorizacion(numeroAutorizacionOnLine, numeroEDSSistemaProducto, out mensaje, out respuesta);
 					}
-					if (flag)
+					if (exitosa)
 					{
 						creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
 					}
 					if (idVenta > 0 && !ventaZero)
 					{
-						LogOperacionBL logOperacionBL2 = new LogOperacionBL();
+						LogOperacionBL logOperacionBL = new LogOperacionBL();
 						// Log timestamps are taken as UTC minus 5 hours, a fixed offset with no
 						// daylight-saving rule. For example, 17:00 UTC is logged as 12:00.
 						DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-						logOperacionBL2.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "VENTA", "AGAS", num, idVenta);
+						logOperacionBL.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "VENTA", "AGAS", idEstacion, idVenta);
 					}
 					else if (ventaZero)
 					{
-						LogOperacionBL logOperacionBL3 = new LogOperacionBL();
+						LogOperacionBL logOperacionBL = new LogOperacionBL();
 						DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-						logOperacionBL3.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "LIBER", "AGAS", num, 0);
+						logOperacionBL.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "LIBER", "AGAS", idEstacion, 0);
 					}
 					break;
 				}
@@ -175,47 +175,47 @@ namespace IOTControl
 				{
 					// Satelite sales carry their payment breakdown, read by the sale id. Each
 					// row's valor must be convertible to decimal or the batch throws.
-					DataTable dataTable2 = creditoDA.TraerFormasPagoVentas(venta.idVenta);
+					DataTable formasPago = creditoDA.TraerFormasPagoVentas(venta.idVenta);
 					new List<PagoVenta>();
 					venta.pagosVenta = new List<PagoVenta>();
-					for (int j = 0; j < dataTable2.Rows.Count; j++)
+					for (int j = 0; j < formasPago.Rows.Count; j++)
 					{
 						PagoVenta pagoVenta = new PagoVenta();
-						pagoVenta.idFormaPago = dataTable2.Rows[j]["idFormaPago"].ToString();
-						pagoVenta.valor = Convert.ToDecimal(dataTable2.Rows[j]["valor"]);
-						pagoVenta.referenciaPago = dataTable2.Rows[j]["referencia"].ToString();
+						pagoVenta.idFormaPago = formasPago.Rows[j]["idFormaPago"].ToString();
+						pagoVenta.valor = Convert.ToDecimal(formasPago.Rows[j]["valor"]);
+						pagoVenta.referenciaPago = formasPago.Rows[j]["referencia"].ToString();
 						venta.pagosVenta.Add(pagoVenta);
 					}
 					SateliteService sateliteService = new SateliteService();
 					OperacionSateliteModel operacionSateliteModel = new OperacionSateliteModel();
 					if (idVenta > 0 && !ventaZero)
 					{
-						EstacionBL eStacionBL2 = new EstacionBL();
-						List<Cortes> list = eStacionBL2.traerUltimoCorteByEstacion(venta.idEstacion);
+						EstacionBL estacionCortesBL = new EstacionBL();
+						List<Cortes> ultimosCortes = estacionCortesBL.traerUltimoCorteByEstacion(venta.idEstacion);
 						// If the station has no previous cut, cut 1 is used. Otherwise the
 						// IdCorteLocal of the first entry returned is used.
-						int num3 = 1;
-						if (list.Count != 0)
+						int idCorteLocal = 1;
+						if (ultimosCortes.Count != 0)
 						{
-							num3 = list[0].IdCorteLocal;
+							idCorteLocal = ultimosCortes[0].IdCorteLocal;
 						}
 						// The authorization number and the payment form must be integer strings
 						// here; a non-numeric value throws for this row and stops the batch.
-						operacionSateliteModel = sateliteService.InsertarVenta(venta, int.Parse(text), infoAdicional, productoTipoSistema.codigoProductoSistema, int.Parse(idFormaPago), num3);
-						flag = operacionSateliteModel.Exitosa;
-						LogOperacionBL logOperacionBL4 = new LogOperacionBL();
-						logOperacionBL4.insertarOperacionWeb(operacionSateliteModel.FechaPeticion, operacionSateliteModel.FechaRespuesta, operacionSateliteModel.PeticionJson, operacionSateliteModel.Respuesta, "VENTA", "SATE", num, idVenta);
+						operacionSateliteModel = sateliteService.InsertarVenta(venta, int.Parse(numeroAutorizacionOnLine), infoAdicional, productoTipoSistema.codigoProductoSistema, int.Parse(idFormaPago), idCorteLocal);
+						exitosa = operacionSateliteModel.Exitosa;
+						LogOperacionBL logOperacionBL = new LogOperacionBL();
+						logOperacionBL.insertarOperacionWeb(operacionSateliteModel.FechaPeticion, operacionSateliteModel.FechaRespuesta, operacionSateliteModel.PeticionJson, operacionSateliteModel.Respuesta, "VENTA", "SATE", idEstacion, idVenta);
 					}
 					else if (ventaZero)
 					{
-						flag = sateliteService.LiberarAutorizacion(int.Parse(text), numeroEDSSistemaProducto, out mensaje, out respuesta);
-						LogOperacionBL logOperacionBL5 = new LogOperacionBL();
+						exitosa = sateliteService.LiberarAutorizacion(int.Parse(numeroAutorizacionOnLine), numeroEDSSistemaProducto, out mensaje, out respuesta);
+						LogOperacionBL logOperacionBL = new LogOperacionBL();
 						DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-						logOperacionBL5.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "LIBER", "SATE", num, 0);
+						logOperacionBL.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "LIBER", "SATE", idEstacion, 0);
 					}
 					// SATE and TEXA mark the row as synchronized only when the call succeeded, so
 					// failed rows come back on the next run.
-					if (flag)
+					if (exitosa)
 					{
 						creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
 					}
@@ -223,27 +223,27 @@ namespace IOTControl
 				}
 				case "TEXA":
 				{
-					EstacionBL eStacionBL3 = new EstacionBL();
+					EstacionBL estacionModulosBL = new EstacionBL();
 					// Reads the FLTEX module settings as "key::value" pairs separated by ";;".
 					// Only CodigoEDS, used as the user, and Clave, used as the account, are used.
 					// The first module entry is required, and a pair with no value after "::"
 					// throws.
-					string parametrosConfig = eStacionBL3.traerModulosEstacion(venta.idEstacion, "FLTEX")[0].ParametrosConfig;
-					string[] array = new string[1] { ";;" };
-					string[] array2 = parametrosConfig.Split(array, StringSplitOptions.RemoveEmptyEntries);
+					string parametrosConfig = estacionModulosBL.traerModulosEstacion(venta.idEstacion, "FLTEX")[0].ParametrosConfig;
+					string[] separadorParametros = new string[1] { ";;" };
+					string[] parametros = parametrosConfig.Split(separadorParametros, StringSplitOptions.RemoveEmptyEntries);
 					string cuenta = "";
 					string usuario = "";
-					for (int k = 0; k < array2.Length; k++)
+					for (int k = 0; k < parametros.Length; k++)
 					{
-						string[] array3 = new string[1] { "::" };
-						string[] array4 = array2[k].Split(array3, StringSplitOptions.RemoveEmptyEntries);
-						if (array4[0] == "CodigoEDS")
+						string[] separadorValor = new string[1] { "::" };
+						string[] parametro = parametros[k].Split(separadorValor, StringSplitOptions.RemoveEmptyEntries);
+						if (parametro[0] == "CodigoEDS")
 						{
-							usuario = array4[1];
+							usuario = parametro[1];
 						}
-						else if (array4[0] == "Clave")
+						else if (parametro[0] == "Clave")
 						{
-							cuenta = array4[1];
+							cuenta = parametro[1];
 						}
 					}
 					VentaBL ventaBL = new VentaBL();
@@ -261,13 +261,13 @@ namespace IOTControl
 					}
 					if (idVenta > 0 && !ventaZero)
 					{
-						flag = texacoService.RegistrarVentaCombustible(usuario, cuenta, productoTipoSistema.codigoProductoSistema, venta, turno.idTurnoLocal, turno.cedula, out mensaje, out respuesta);
+						exitosa = texacoService.RegistrarVentaCombustible(usuario, cuenta, productoTipoSistema.codigoProductoSistema, venta, turno.idTurnoLocal, turno.cedula, out mensaje, out respuesta);
 					}
 					else if (ventaZero)
 					{
-						flag = texacoService.LiberarCupo(usuario, cuenta, venta.numeroAutorizacionOnLine, out mensaje, out respuesta);
+						exitosa = texacoService.LiberarCupo(usuario, cuenta, venta.numeroAutorizacionOnLine, out mensaje, out respuesta);
 					}
-					if (flag)
+					if (exitosa)
 					{
 						creditoDA.sincronizarAutorizacionOnLine(idAutorizacionOnLine, true);
 					}
@@ -275,13 +275,13 @@ namespace IOTControl
 					{
 						LogOperacionBL logOperacionBL = new LogOperacionBL();
 						DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-						logOperacionBL.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "VENTA", "TEXA", num, idVenta);
+						logOperacionBL.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "VENTA", "TEXA", idEstacion, idVenta);
 					}
 					else if (ventaZero)
 					{
-						LogOperacionBL logOperacionBL6 = new LogOperacionBL();
+						LogOperacionBL logOperacionBL = new LogOperacionBL();
 						DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-						logOperacionBL6.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "LIBER", "TEXA", num, 0);
+						logOperacionBL.insertarOperacionWeb(dateTime, dateTime, mensaje, respuesta, "LIBER", "TEXA", idEstacion, 0);
 					}
 					break;
 				}
@@ -314,52 +314,52 @@ namespace IOTControl
 			Estacion pEstacion = eStacionBL.traerEstacion(pIdEstacion);
 			DispensadorBL dispensadorBL = new DispensadorBL();
 			Dispensador dispensador = dispensadorBL.TraerDispensador(pIdDispensador);
-			RespuestaAutorizacionOnLine respuestaAutorizacionOnLine = new RespuestaAutorizacionOnLine();
-			RespuestaAutorizacionOnLine respuestaAutorizacionOnLine2 = new RespuestaAutorizacionOnLine();
-			RespuestaAutorizacionOnLine respuestaAutorizacionOnLine3 = new RespuestaAutorizacionOnLine();
+			RespuestaAutorizacionOnLine respuestaSistema1 = new RespuestaAutorizacionOnLine();
+			RespuestaAutorizacionOnLine respuestaSistema2 = new RespuestaAutorizacionOnLine();
+			RespuestaAutorizacionOnLine respuestaFinal = new RespuestaAutorizacionOnLine();
 			if (pEstacion.IdTipoSistema1 != null && pEstacion.IdTipoSistema1 != "")
 			{
-				respuestaAutorizacionOnLine = this.AutorizacionOnLine(pEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pEstacion.IdTipoSistema1, pEstacion.CodigoEDSSistema1, pClaveIdentificador, pIdDispensador, pPrecioLocal, pPlaca);
+				respuestaSistema1 = this.AutorizacionOnLine(pEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pEstacion.IdTipoSistema1, pEstacion.CodigoEDSSistema1, pClaveIdentificador, pIdDispensador, pPrecioLocal, pPlaca);
 			}
-			if (pEstacion.IdTipoSistema2 != null && pEstacion.IdTipoSistema2 != "" && !respuestaAutorizacionOnLine.autorizado)
+			if (pEstacion.IdTipoSistema2 != null && pEstacion.IdTipoSistema2 != "" && !respuestaSistema1.autorizado)
 			{
-				respuestaAutorizacionOnLine2 = this.AutorizacionOnLine(pEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pEstacion.IdTipoSistema2, pEstacion.CodigoEDSSistema2, pClaveIdentificador, pIdDispensador, pPrecioLocal, pPlaca);
+				respuestaSistema2 = this.AutorizacionOnLine(pEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pEstacion.IdTipoSistema2, pEstacion.CodigoEDSSistema2, pClaveIdentificador, pIdDispensador, pPrecioLocal, pPlaca);
 			}
-			if (respuestaAutorizacionOnLine.autorizado)
+			if (respuestaSistema1.autorizado)
 			{
-				respuestaAutorizacionOnLine3 = respuestaAutorizacionOnLine;
+				respuestaFinal = respuestaSistema1;
 			}
 			// If both systems somehow authorized, the second response takes precedence. In
 			// practice the second is only called when the first refused.
-			if (respuestaAutorizacionOnLine2.autorizado)
+			if (respuestaSistema2.autorizado)
 			{
-				respuestaAutorizacionOnLine3 = respuestaAutorizacionOnLine2;
+				respuestaFinal = respuestaSistema2;
 			}
-			if (!respuestaAutorizacionOnLine.autorizado && !respuestaAutorizacionOnLine2.autorizado)
+			if (!respuestaSistema1.autorizado && !respuestaSistema2.autorizado)
 			{
-				respuestaAutorizacionOnLine3.autorizado = false;
-				string text = "";
-				text = ((!(pEstacion.IdTipoSistema1 == "SATE")) ? ("Validación de Vehículo en Sistema " + pEstacion.IdTipoSistema1 + ": \r\n ") : ("Validación de Vehículo en Sistema Terpel: \r\n "));
-				respuestaAutorizacionOnLine3.mensajeRespuesta = text + respuestaAutorizacionOnLine.mensajeRespuesta + "\r\n ";
+				respuestaFinal.autorizado = false;
+				string encabezadoSistema = "";
+				encabezadoSistema = ((!(pEstacion.IdTipoSistema1 == "SATE")) ? ("Validación de Vehículo en Sistema " + pEstacion.IdTipoSistema1 + ": \r\n ") : ("Validación de Vehículo en Sistema Terpel: \r\n "));
+				respuestaFinal.mensajeRespuesta = encabezadoSistema + respuestaSistema1.mensajeRespuesta + "\r\n ";
 				if (!string.IsNullOrEmpty(pEstacion.IdTipoSistema2))
 				{
-					text = ((!(pEstacion.IdTipoSistema2 == "SATE")) ? ("Validación de Vehículo en Sistema " + pEstacion.IdTipoSistema2 + ": \r\n ") : ("Validación de Vehículo en Sistema Terpel: \r\n "));
-					respuestaAutorizacionOnLine3.mensajeRespuesta = respuestaAutorizacionOnLine3.mensajeRespuesta + text + " " + respuestaAutorizacionOnLine2.mensajeRespuesta + "\r\n ";
+					encabezadoSistema = ((!(pEstacion.IdTipoSistema2 == "SATE")) ? ("Validación de Vehículo en Sistema " + pEstacion.IdTipoSistema2 + ": \r\n ") : ("Validación de Vehículo en Sistema Terpel: \r\n "));
+					respuestaFinal.mensajeRespuesta = respuestaFinal.mensajeRespuesta + encabezadoSistema + " " + respuestaSistema2.mensajeRespuesta + "\r\n ";
 				}
 			}
 			// A dispenser with 6 money digits can show at most 999,999, so money authorizations
 			// are capped at 990,000. For example, an authorized 1,200,000 is reduced to 990,000.
-			if (dispensador.digitosDinero == 6 && respuestaAutorizacionOnLine3.autorizado && respuestaAutorizacionOnLine3.esDinero && respuestaAutorizacionOnLine3.dineroAutorizado >= 990000m)
+			if (dispensador.digitosDinero == 6 && respuestaFinal.autorizado && respuestaFinal.esDinero && respuestaFinal.dineroAutorizado >= 990000m)
 			{
-				respuestaAutorizacionOnLine3.dineroAutorizado = 990000m;
+				respuestaFinal.dineroAutorizado = 990000m;
 			}
 			// The same 990,000 cap applies to any money authorization when either system slot is
 			// SATE, whatever the dispenser's digit count.
-			if (respuestaAutorizacionOnLine3.autorizado && (pEstacion.IdTipoSistema1 == "SATE" || pEstacion.IdTipoSistema2 == "SATE") && respuestaAutorizacionOnLine3.autorizado && respuestaAutorizacionOnLine3.esDinero && respuestaAutorizacionOnLine3.dineroAutorizado >= 990000m)
+			if (respuestaFinal.autorizado && (pEstacion.IdTipoSistema1 == "SATE" || pEstacion.IdTipoSistema2 == "SATE") && respuestaFinal.autorizado && respuestaFinal.esDinero && respuestaFinal.dineroAutorizado >= 990000m)
 			{
-				respuestaAutorizacionOnLine3.dineroAutorizado = 990000m;
+				respuestaFinal.dineroAutorizado = 990000m;
 			}
-			return respuestaAutorizacionOnLine3;
+			return respuestaFinal;
 		}
 
 		/// <summary>
@@ -377,8 +377,8 @@ namespace IOTControl
 			{
 			case "SKY":
 			{
-				CreditoDA creditoDA7 = new CreditoDA();
-				DataTable dataTable = creditoDA7.insertarAutorizacionSKY(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pIdTipoIdentificador, pClaveIdentificador, 0);
+				CreditoDA creditoDA = new CreditoDA();
+				DataTable dataTable = creditoDA.insertarAutorizacionSKY(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pIdTipoIdentificador, pClaveIdentificador, 0);
 				// An empty result leaves the response not authorized with no message.
 				if (dataTable.Rows.Count <= 0)
 				{
@@ -398,13 +398,13 @@ namespace IOTControl
 				// from the original result.
 				if (!respuestaAutorizacionOnLine.autorizado && dataTable.Rows[0]["Mensaje"].ToString().Contains("Identificador no registrado"))
 				{
-					DataTable dataTable2 = creditoDA7.traerPropietariosRedEDS(pEstacion.IdEstacion);
-					foreach (DataRow row in dataTable2.Rows)
+					DataTable propietariosRed = creditoDA.traerPropietariosRedEDS(pEstacion.IdEstacion);
+					foreach (DataRow row in propietariosRed.Rows)
 					{
 						// Convert.ToInt16 throws for owner ids above 32767. The canasta path uses
 						// Int32 instead.
 						int propietarioRed = Convert.ToInt16(row["IdPropietarioEDSRed"]);
-						dataTable = creditoDA7.insertarAutorizacionSKY(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pIdTipoIdentificador, pClaveIdentificador, propietarioRed);
+						dataTable = creditoDA.insertarAutorizacionSKY(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pIdTipoIdentificador, pClaveIdentificador, propietarioRed);
 						if (dataTable.Rows.Count > 0)
 						{
 							if (dataTable.Rows[0]["IdEstadoAutorizacion"].ToString() == "AUTO")
@@ -444,13 +444,13 @@ namespace IOTControl
 			}
 			case "MAOL":
 			{
-				ProductoBL productoBL4 = new ProductoBL();
-				ProductoTipoSistema productoTipoSistema4 = productoBL4.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
-				CreditoDA creditoDA4 = new CreditoDA();
-				int pIdAutorizacion4 = creditoDA4.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
-				IOTWebClient.MasterOnline.RespuestaModel respuestaModel4 = new MasterOnlineService().AutorizacionMasterOnline(productoTipoSistema4.codigoProductoSistema, pCodigoEDSSistemaValidar, pKilometraje, pIdentificadorWeb);
+				ProductoBL productoBL = new ProductoBL();
+				ProductoTipoSistema productoTipoSistema = productoBL.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
+				CreditoDA creditoDA = new CreditoDA();
+				int pIdAutorizacion = creditoDA.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
+				IOTWebClient.MasterOnline.RespuestaModel respuestaModel = new MasterOnlineService().AutorizacionMasterOnline(productoTipoSistema.codigoProductoSistema, pCodigoEDSSistemaValidar, pKilometraje, pIdentificadorWeb);
 				string pEstado = "";
-				if (respuestaModel4.CodRespuesta == "00")
+				if (respuestaModel.CodRespuesta == "00")
 				{
 					respuestaAutorizacionOnLine.autorizado = true;
 					pEstado = "AUTO";
@@ -460,126 +460,126 @@ namespace IOTControl
 					respuestaAutorizacionOnLine.autorizado = false;
 					pEstado = "RECH";
 				}
-				respuestaAutorizacionOnLine.codRespuesta = respuestaModel4.CodRespuesta;
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine3 = respuestaAutorizacionOnLine;
-				Guid idReferenciaventa = respuestaModel4.IdReferenciaventa;
-				respuestaAutorizacionOnLine3.NumeroAutorizacionOnLine = idReferenciaventa.ToString();
-				respuestaAutorizacionOnLine.mensajeRespuesta = respuestaModel4.CodRespuesta;
-				if (respuestaModel4.Nombre == null)
+				respuestaAutorizacionOnLine.codRespuesta = respuestaModel.CodRespuesta;
+				RespuestaAutorizacionOnLine respuestaNumeroAutorizacion = respuestaAutorizacionOnLine;
+				Guid idReferenciaventa = respuestaModel.IdReferenciaventa;
+				respuestaNumeroAutorizacion.NumeroAutorizacionOnLine = idReferenciaventa.ToString();
+				respuestaAutorizacionOnLine.mensajeRespuesta = respuestaModel.CodRespuesta;
+				if (respuestaModel.Nombre == null)
 				{
 					respuestaAutorizacionOnLine.nombreCliente = "";
 				}
 				else
 				{
-					respuestaAutorizacionOnLine.nombreCliente = respuestaModel4.Nombre;
+					respuestaAutorizacionOnLine.nombreCliente = respuestaModel.Nombre;
 				}
-				if (respuestaModel4.Placa == null)
+				if (respuestaModel.Placa == null)
 				{
 					respuestaAutorizacionOnLine.placa = "";
 				}
 				else
 				{
-					respuestaAutorizacionOnLine.placa = respuestaModel4.Placa;
+					respuestaAutorizacionOnLine.placa = respuestaModel.Placa;
 				}
-				bool esDinero2;
+				bool esDinero;
 				// ModoControl 1 is a money limit: volume = money / ppu, for example 100000 / 10000
 				// gives 10. Mode 2 is a volume limit: money = volume * ppu, for example 10 * 10000
 				// gives 100000. Any other mode leaves both at 0 and is treated as money. A ppu of
 				// 0 in mode 1 throws DivideByZeroException.
-				if (respuestaModel4.ModoControl == 1)
+				if (respuestaModel.ModoControl == 1)
 				{
-					esDinero2 = true;
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine4 = respuestaAutorizacionOnLine;
-					double num19 = respuestaModel4.ValorAutorizado;
+					esDinero = true;
+					RespuestaAutorizacionOnLine respuestaDinero = respuestaAutorizacionOnLine;
+					double valorPpu = respuestaModel.ValorAutorizado;
 					// Doubles are converted through their culture-dependent string. A locale whose
 					// decimal separator differs from the one decimal.Parse expects misreads or
 					// rejects fractional values.
-					respuestaAutorizacionOnLine4.dineroAutorizado = decimal.Parse(num19.ToString());
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine5 = respuestaAutorizacionOnLine;
-					decimal num20 = decimal.Parse(respuestaModel4.ValorAutorizado.ToString());
-					num19 = respuestaModel4.Ppu;
-					respuestaAutorizacionOnLine5.volumenAutorizado = num20 / decimal.Parse(num19.ToString());
+					respuestaDinero.dineroAutorizado = decimal.Parse(valorPpu.ToString());
+					RespuestaAutorizacionOnLine respuestaVolumen = respuestaAutorizacionOnLine;
+					decimal dineroAutorizado = decimal.Parse(respuestaModel.ValorAutorizado.ToString());
+					valorPpu = respuestaModel.Ppu;
+					respuestaVolumen.volumenAutorizado = dineroAutorizado / decimal.Parse(valorPpu.ToString());
 				}
-				else if (respuestaModel4.ModoControl == 2)
+				else if (respuestaModel.ModoControl == 2)
 				{
-					esDinero2 = false;
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine6 = respuestaAutorizacionOnLine;
-					decimal num21 = decimal.Parse(respuestaModel4.ValorAutorizado.ToString());
-					double num19 = respuestaModel4.Ppu;
-					respuestaAutorizacionOnLine6.dineroAutorizado = num21 * decimal.Parse(num19.ToString());
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine7 = respuestaAutorizacionOnLine;
-					num19 = respuestaModel4.ValorAutorizado;
-					respuestaAutorizacionOnLine7.volumenAutorizado = decimal.Parse(num19.ToString());
+					esDinero = false;
+					RespuestaAutorizacionOnLine respuestaDinero = respuestaAutorizacionOnLine;
+					decimal volumenAutorizado = decimal.Parse(respuestaModel.ValorAutorizado.ToString());
+					double valorPpu = respuestaModel.Ppu;
+					respuestaDinero.dineroAutorizado = volumenAutorizado * decimal.Parse(valorPpu.ToString());
+					RespuestaAutorizacionOnLine respuestaVolumen = respuestaAutorizacionOnLine;
+					valorPpu = respuestaModel.ValorAutorizado;
+					respuestaVolumen.volumenAutorizado = decimal.Parse(valorPpu.ToString());
 				}
 				else
 				{
-					esDinero2 = true;
+					esDinero = true;
 				}
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine8 = respuestaAutorizacionOnLine;
-				double num18 = respuestaModel4.Ppu;
-				respuestaAutorizacionOnLine8.ppu = decimal.Parse(num18.ToString());
-				respuestaAutorizacionOnLine.visitaDia = respuestaModel4.VisitaDia;
-				respuestaAutorizacionOnLine.visitaSem = respuestaModel4.VisitaSem;
-				respuestaAutorizacionOnLine.visitaMes = respuestaModel4.VisitaMes;
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine9 = respuestaAutorizacionOnLine;
-				float num22 = respuestaModel4.VolDia;
+				RespuestaAutorizacionOnLine respuestaPpu = respuestaAutorizacionOnLine;
+				double ppuSaldo = respuestaModel.Ppu;
+				respuestaPpu.ppu = decimal.Parse(ppuSaldo.ToString());
+				respuestaAutorizacionOnLine.visitaDia = respuestaModel.VisitaDia;
+				respuestaAutorizacionOnLine.visitaSem = respuestaModel.VisitaSem;
+				respuestaAutorizacionOnLine.visitaMes = respuestaModel.VisitaMes;
+				RespuestaAutorizacionOnLine respuestaVolVisita = respuestaAutorizacionOnLine;
+				float acumulado = respuestaModel.VolDia;
 				// volVisita and dinVisita are filled from the daily figures VolDia and DinDia.
-				respuestaAutorizacionOnLine9.volVisita = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine10 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.VolDia;
-				respuestaAutorizacionOnLine10.volDia = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine11 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.VolSem;
-				respuestaAutorizacionOnLine11.volSem = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine12 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.VolMes;
-				respuestaAutorizacionOnLine12.volMes = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine13 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.DinDia;
-				respuestaAutorizacionOnLine13.dinVisita = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine14 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.DinDia;
-				respuestaAutorizacionOnLine14.dinDia = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine15 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.DinSem;
-				respuestaAutorizacionOnLine15.dinSem = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine16 = respuestaAutorizacionOnLine;
-				num22 = respuestaModel4.DinMes;
-				respuestaAutorizacionOnLine16.dinMes = decimal.Parse(num22.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine17 = respuestaAutorizacionOnLine;
-				num18 = respuestaModel4.SaldoEstimado;
-				respuestaAutorizacionOnLine17.saldo = decimal.Parse(num18.ToString());
-				creditoDA4.actualizarAutorizacion(pIdAutorizacion4, respuestaAutorizacionOnLine.NumeroAutorizacionOnLine, respuestaAutorizacionOnLine.saldo, respuestaAutorizacionOnLine.nombreCliente, "", respuestaAutorizacionOnLine.placa, respuestaAutorizacionOnLine.dineroAutorizado, respuestaAutorizacionOnLine.volumenAutorizado, pEstado, respuestaModel4.TipoTransaccion, esDinero2, "", pPrecioLocal, 0m, false, false);
+				respuestaVolVisita.volVisita = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaVolDia = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.VolDia;
+				respuestaVolDia.volDia = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaVolSem = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.VolSem;
+				respuestaVolSem.volSem = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaVolMes = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.VolMes;
+				respuestaVolMes.volMes = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinVisita = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinDia;
+				respuestaDinVisita.dinVisita = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinDia = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinDia;
+				respuestaDinDia.dinDia = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinSem = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinSem;
+				respuestaDinSem.dinSem = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinMes = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinMes;
+				respuestaDinMes.dinMes = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaSaldo = respuestaAutorizacionOnLine;
+				ppuSaldo = respuestaModel.SaldoEstimado;
+				respuestaSaldo.saldo = decimal.Parse(ppuSaldo.ToString());
+				creditoDA.actualizarAutorizacion(pIdAutorizacion, respuestaAutorizacionOnLine.NumeroAutorizacionOnLine, respuestaAutorizacionOnLine.saldo, respuestaAutorizacionOnLine.nombreCliente, "", respuestaAutorizacionOnLine.placa, respuestaAutorizacionOnLine.dineroAutorizado, respuestaAutorizacionOnLine.volumenAutorizado, pEstado, respuestaModel.TipoTransaccion, esDinero, "", pPrecioLocal, 0m, false, false);
 				if (!respuestaAutorizacionOnLine.autorizado)
 				{
 					// A rejection code of the form "a|b|...|" is mapped, entry by entry, to
 					// MasterOnline response-code names. The last split piece is dropped. Each
 					// remaining piece must be an integer, or int.Parse throws.
-					List<string> source = System.Linq.Enumerable.ToList(respuestaAutorizacionOnLine.codRespuesta.Split('|'));
-					if (source.Count > 1)
+					List<string> codigosRespuesta = System.Linq.Enumerable.ToList(respuestaAutorizacionOnLine.codRespuesta.Split('|'));
+					if (codigosRespuesta.Count > 1)
 					{
-						source.RemoveAt(source.Count - 1);
-						List<string> list = new List<string>();
-						foreach (string item in source)
+						codigosRespuesta.RemoveAt(codigosRespuesta.Count - 1);
+						List<string> nombresCodigos = new List<string>();
+						foreach (string codigo in codigosRespuesta)
 						{
-							IOTWebClient.MasterOnline.CodigoRespuestaEnum codigoRespuestaEnum = (IOTWebClient.MasterOnline.CodigoRespuestaEnum)int.Parse(item);
-							list.Add(codigoRespuestaEnum.ToString());
+							IOTWebClient.MasterOnline.CodigoRespuestaEnum codigoRespuestaEnum = (IOTWebClient.MasterOnline.CodigoRespuestaEnum)int.Parse(codigo);
+							nombresCodigos.Add(codigoRespuestaEnum.ToString());
 						}
-						respuestaAutorizacionOnLine.mensajeRespuesta = string.Join(",", list.ToArray());
+						respuestaAutorizacionOnLine.mensajeRespuesta = string.Join(",", nombresCodigos.ToArray());
 					}
 				}
 				break;
 			}
 			case "AGAS":
 			{
-				ProductoBL productoBL3 = new ProductoBL();
-				ProductoTipoSistema productoTipoSistema3 = productoBL3.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
-				CreditoDA creditoDA3 = new CreditoDA();
-				int pIdAutorizacion3 = creditoDA3.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
-				IOTWebClient.Autogas.RespuestaModel respuestaModel3 = new AutogasOnlineService().AutorizacionMasterOnline(productoTipoSistema3.codigoProductoSistema, pCodigoEDSSistemaValidar, pKilometraje, pIdentificadorWeb, pPrecioLocal, out var message, out var respuesta);
+				ProductoBL productoBL = new ProductoBL();
+				ProductoTipoSistema productoTipoSistema = productoBL.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
+				CreditoDA creditoDA = new CreditoDA();
+				int pIdAutorizacion = creditoDA.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
+				IOTWebClient.Autogas.RespuestaModel respuestaModel = new AutogasOnlineService().AutorizacionMasterOnline(productoTipoSistema.codigoProductoSistema, pCodigoEDSSistemaValidar, pKilometraje, pIdentificadorWeb, pPrecioLocal, out var message, out var respuesta);
 				string pEstado = "";
 				// AGAS accepts both "00" and "0" as approval.
-				if (respuestaModel3.CodRespuesta == "00" || respuestaModel3.CodRespuesta == "0")
+				if (respuestaModel.CodRespuesta == "00" || respuestaModel.CodRespuesta == "0")
 				{
 					respuestaAutorizacionOnLine.autorizado = true;
 					pEstado = "AUTO";
@@ -589,105 +589,105 @@ namespace IOTControl
 					respuestaAutorizacionOnLine.autorizado = false;
 					pEstado = "RECH";
 				}
-				respuestaAutorizacionOnLine.codRespuesta = respuestaModel3.CodRespuesta;
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine3 = respuestaAutorizacionOnLine;
-				Guid idReferenciaventa = respuestaModel3.IdReferenciaventa;
-				respuestaAutorizacionOnLine3.NumeroAutorizacionOnLine = idReferenciaventa.ToString();
-				respuestaAutorizacionOnLine.mensajeRespuesta = respuestaModel3.DescError;
-				if (respuestaModel3.Nombre == null)
+				respuestaAutorizacionOnLine.codRespuesta = respuestaModel.CodRespuesta;
+				RespuestaAutorizacionOnLine respuestaNumeroAutorizacion = respuestaAutorizacionOnLine;
+				Guid idReferenciaventa = respuestaModel.IdReferenciaventa;
+				respuestaNumeroAutorizacion.NumeroAutorizacionOnLine = idReferenciaventa.ToString();
+				respuestaAutorizacionOnLine.mensajeRespuesta = respuestaModel.DescError;
+				if (respuestaModel.Nombre == null)
 				{
 					respuestaAutorizacionOnLine.nombreCliente = "";
 				}
 				else
 				{
-					respuestaAutorizacionOnLine.nombreCliente = respuestaModel3.Nombre;
+					respuestaAutorizacionOnLine.nombreCliente = respuestaModel.Nombre;
 				}
-				if (respuestaModel3.Placa == null)
+				if (respuestaModel.Placa == null)
 				{
 					respuestaAutorizacionOnLine.placa = "";
 				}
 				else
 				{
-					respuestaAutorizacionOnLine.placa = respuestaModel3.Placa;
+					respuestaAutorizacionOnLine.placa = respuestaModel.Placa;
 				}
-				respuestaAutorizacionOnLine.ModoControl = respuestaModel3.ModoControl;
+				respuestaAutorizacionOnLine.ModoControl = respuestaModel.ModoControl;
 				bool esDinero;
-				if (respuestaModel3.ModoControl == 1)
+				if (respuestaModel.ModoControl == 1)
 				{
 					esDinero = true;
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine18 = respuestaAutorizacionOnLine;
-					double num9 = respuestaModel3.ValorAutorizado;
-					respuestaAutorizacionOnLine18.dineroAutorizado = decimal.Parse(num9.ToString());
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine19 = respuestaAutorizacionOnLine;
-					decimal num10 = decimal.Parse(respuestaModel3.ValorAutorizado.ToString());
-					num9 = respuestaModel3.Ppu;
-					respuestaAutorizacionOnLine19.volumenAutorizado = num10 / decimal.Parse(num9.ToString());
+					RespuestaAutorizacionOnLine respuestaDinero = respuestaAutorizacionOnLine;
+					double valorPpu = respuestaModel.ValorAutorizado;
+					respuestaDinero.dineroAutorizado = decimal.Parse(valorPpu.ToString());
+					RespuestaAutorizacionOnLine respuestaVolumen = respuestaAutorizacionOnLine;
+					decimal dineroAutorizado = decimal.Parse(respuestaModel.ValorAutorizado.ToString());
+					valorPpu = respuestaModel.Ppu;
+					respuestaVolumen.volumenAutorizado = dineroAutorizado / decimal.Parse(valorPpu.ToString());
 				}
-				else if (respuestaModel3.ModoControl == 2)
+				else if (respuestaModel.ModoControl == 2)
 				{
 					esDinero = false;
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine20 = respuestaAutorizacionOnLine;
-					decimal num11 = decimal.Parse(respuestaModel3.ValorAutorizado.ToString());
-					double num9 = respuestaModel3.Ppu;
-					respuestaAutorizacionOnLine20.dineroAutorizado = num11 * decimal.Parse(num9.ToString());
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine21 = respuestaAutorizacionOnLine;
-					num9 = respuestaModel3.ValorAutorizado;
-					respuestaAutorizacionOnLine21.volumenAutorizado = decimal.Parse(num9.ToString());
+					RespuestaAutorizacionOnLine respuestaDinero = respuestaAutorizacionOnLine;
+					decimal volumenAutorizado = decimal.Parse(respuestaModel.ValorAutorizado.ToString());
+					double valorPpu = respuestaModel.Ppu;
+					respuestaDinero.dineroAutorizado = volumenAutorizado * decimal.Parse(valorPpu.ToString());
+					RespuestaAutorizacionOnLine respuestaVolumen = respuestaAutorizacionOnLine;
+					valorPpu = respuestaModel.ValorAutorizado;
+					respuestaVolumen.volumenAutorizado = decimal.Parse(valorPpu.ToString());
 				}
 				else
 				{
 					esDinero = true;
 				}
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine22 = respuestaAutorizacionOnLine;
-				double num8 = respuestaModel3.Ppu;
-				respuestaAutorizacionOnLine22.ppu = decimal.Parse(num8.ToString());
-				respuestaAutorizacionOnLine.visitaDia = respuestaModel3.VisitaDia;
-				respuestaAutorizacionOnLine.visitaSem = respuestaModel3.VisitaSem;
-				respuestaAutorizacionOnLine.visitaMes = respuestaModel3.VisitaMes;
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine23 = respuestaAutorizacionOnLine;
-				float num12 = respuestaModel3.VolDia;
-				respuestaAutorizacionOnLine23.volVisita = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine24 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.VolDia;
-				respuestaAutorizacionOnLine24.volDia = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine25 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.VolSem;
-				respuestaAutorizacionOnLine25.volSem = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine26 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.VolMes;
-				respuestaAutorizacionOnLine26.volMes = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine27 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.DinDia;
-				respuestaAutorizacionOnLine27.dinVisita = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine28 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.DinDia;
-				respuestaAutorizacionOnLine28.dinDia = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine29 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.DinSem;
-				respuestaAutorizacionOnLine29.dinSem = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine30 = respuestaAutorizacionOnLine;
-				num12 = respuestaModel3.DinMes;
-				respuestaAutorizacionOnLine30.dinMes = decimal.Parse(num12.ToString());
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine31 = respuestaAutorizacionOnLine;
-				num8 = respuestaModel3.SaldoEstimado;
-				respuestaAutorizacionOnLine31.saldo = decimal.Parse(num8.ToString());
+				RespuestaAutorizacionOnLine respuestaPpu = respuestaAutorizacionOnLine;
+				double ppuSaldo = respuestaModel.Ppu;
+				respuestaPpu.ppu = decimal.Parse(ppuSaldo.ToString());
+				respuestaAutorizacionOnLine.visitaDia = respuestaModel.VisitaDia;
+				respuestaAutorizacionOnLine.visitaSem = respuestaModel.VisitaSem;
+				respuestaAutorizacionOnLine.visitaMes = respuestaModel.VisitaMes;
+				RespuestaAutorizacionOnLine respuestaVolVisita = respuestaAutorizacionOnLine;
+				float acumulado = respuestaModel.VolDia;
+				respuestaVolVisita.volVisita = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaVolDia = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.VolDia;
+				respuestaVolDia.volDia = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaVolSem = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.VolSem;
+				respuestaVolSem.volSem = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaVolMes = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.VolMes;
+				respuestaVolMes.volMes = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinVisita = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinDia;
+				respuestaDinVisita.dinVisita = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinDia = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinDia;
+				respuestaDinDia.dinDia = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinSem = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinSem;
+				respuestaDinSem.dinSem = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaDinMes = respuestaAutorizacionOnLine;
+				acumulado = respuestaModel.DinMes;
+				respuestaDinMes.dinMes = decimal.Parse(acumulado.ToString());
+				RespuestaAutorizacionOnLine respuestaSaldo = respuestaAutorizacionOnLine;
+				ppuSaldo = respuestaModel.SaldoEstimado;
+				respuestaSaldo.saldo = decimal.Parse(ppuSaldo.ToString());
 				respuestaAutorizacionOnLine.idFormaPago = "AUGAS";
-				creditoDA3.actualizarAutorizacion_V2(pIdAutorizacion3, respuestaAutorizacionOnLine.NumeroAutorizacionOnLine, respuestaAutorizacionOnLine.saldo, respuestaAutorizacionOnLine.nombreCliente, "", respuestaAutorizacionOnLine.placa, respuestaAutorizacionOnLine.dineroAutorizado, respuestaAutorizacionOnLine.volumenAutorizado, pEstado, respuestaAutorizacionOnLine.idFormaPago.ToString(), esDinero, "", respuestaAutorizacionOnLine.ppu, 0m, false);
+				creditoDA.actualizarAutorizacion_V2(pIdAutorizacion, respuestaAutorizacionOnLine.NumeroAutorizacionOnLine, respuestaAutorizacionOnLine.saldo, respuestaAutorizacionOnLine.nombreCliente, "", respuestaAutorizacionOnLine.placa, respuestaAutorizacionOnLine.dineroAutorizado, respuestaAutorizacionOnLine.volumenAutorizado, pEstado, respuestaAutorizacionOnLine.idFormaPago.ToString(), esDinero, "", respuestaAutorizacionOnLine.ppu, 0m, false);
 				// After the update, the caller receives the local authorization id, not the remote
 				// reference stored on the row.
-				respuestaAutorizacionOnLine.NumeroAutorizacionOnLine = pIdAutorizacion3.ToString();
-				LogOperacionBL logOperacionBL2 = new LogOperacionBL();
+				respuestaAutorizacionOnLine.NumeroAutorizacionOnLine = pIdAutorizacion.ToString();
+				LogOperacionBL logOperacionBL = new LogOperacionBL();
 				DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-				logOperacionBL2.insertarOperacionWeb(dateTime, dateTime, message, respuesta, "SOLCR", "AGAS", pEstacion.IdEstacion, 0);
+				logOperacionBL.insertarOperacionWeb(dateTime, dateTime, message, respuesta, "SOLCR", "AGAS", pEstacion.IdEstacion, 0);
 				break;
 			}
 			case "SATE":
 			{
-				ProductoBL productoBL2 = new ProductoBL();
-				ProductoTipoSistema productoTipoSistema2 = productoBL2.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
-				CreditoDA creditoDA2 = new CreditoDA();
-				int pIdAutorizacion2 = creditoDA2.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
-				AutorizacionSateliteModel autorizacionSateliteModel = new SateliteService().AutorizacionSatelite(pEstacion.PCC, productoTipoSistema2.codigoProductoSistema, pPrecioLocal, pKilometraje, pIdentificadorWeb, pIdTipoIdentificador, pClaveIdentificador, pPlaca, out var pPeticionJson, out var pMensaje);
+				ProductoBL productoBL = new ProductoBL();
+				ProductoTipoSistema productoTipoSistema = productoBL.traerProductoTipoSistema(pIdGrado, pTipoSistemaValidar);
+				CreditoDA creditoDA = new CreditoDA();
+				int pIdAutorizacion = creditoDA.insertarAutorizacion(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pPlaca);
+				AutorizacionSateliteModel autorizacionSateliteModel = new SateliteService().AutorizacionSatelite(pEstacion.PCC, productoTipoSistema.codigoProductoSistema, pPrecioLocal, pKilometraje, pIdentificadorWeb, pIdTipoIdentificador, pClaveIdentificador, pPlaca, out var pPeticionJson, out var pMensaje);
 				string pEstado = "";
 				// Any non-zero Satelite authorization id counts as approval. Satelite
 				// authorizations are always money-based, and the ppu is the station's local price.
@@ -702,9 +702,9 @@ namespace IOTControl
 					pEstado = "RECH";
 				}
 				respuestaAutorizacionOnLine.codRespuesta = "";
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine3 = respuestaAutorizacionOnLine;
+				RespuestaAutorizacionOnLine respuestaNumeroAutorizacion = respuestaAutorizacionOnLine;
 				long idAutorizacion = autorizacionSateliteModel.IdAutorizacion;
-				respuestaAutorizacionOnLine3.NumeroAutorizacionOnLine = idAutorizacion.ToString();
+				respuestaNumeroAutorizacion.NumeroAutorizacionOnLine = idAutorizacion.ToString();
 				respuestaAutorizacionOnLine.mensajeRespuesta = autorizacionSateliteModel.Mensaje;
 				if (autorizacionSateliteModel.Nombre == null)
 				{
@@ -742,38 +742,38 @@ namespace IOTControl
 				respuestaAutorizacionOnLine.saldo = 0m;
 				respuestaAutorizacionOnLine.valorDescuneto = 0m;
 				respuestaAutorizacionOnLine.EsPorcentajeDescuento = false;
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine4 = respuestaAutorizacionOnLine;
+				RespuestaAutorizacionOnLine respuestaFormaPago = respuestaAutorizacionOnLine;
 				int idFormaPago = autorizacionSateliteModel.IdFormaPago;
-				respuestaAutorizacionOnLine4.idFormaPago = idFormaPago.ToString();
-				creditoDA2.actualizarAutorizacion(pIdAutorizacion2, respuestaAutorizacionOnLine.NumeroAutorizacionOnLine, respuestaAutorizacionOnLine.saldo, respuestaAutorizacionOnLine.nombreCliente, "", respuestaAutorizacionOnLine.placa, respuestaAutorizacionOnLine.dineroAutorizado, respuestaAutorizacionOnLine.volumenAutorizado, pEstado, autorizacionSateliteModel.IdFormaPago, pTieneInfoAdic, respuestaAutorizacionOnLine.mensajeRespuesta, pPrecioLocal, 0m, false, respuestaAutorizacionOnLine.InformacionAdicional);
-				respuestaAutorizacionOnLine.NumeroAutorizacionOnLine = pIdAutorizacion2.ToString();
-				LogOperacionBL logOperacionBL3 = new LogOperacionBL();
+				respuestaFormaPago.idFormaPago = idFormaPago.ToString();
+				creditoDA.actualizarAutorizacion(pIdAutorizacion, respuestaAutorizacionOnLine.NumeroAutorizacionOnLine, respuestaAutorizacionOnLine.saldo, respuestaAutorizacionOnLine.nombreCliente, "", respuestaAutorizacionOnLine.placa, respuestaAutorizacionOnLine.dineroAutorizado, respuestaAutorizacionOnLine.volumenAutorizado, pEstado, autorizacionSateliteModel.IdFormaPago, pTieneInfoAdic, respuestaAutorizacionOnLine.mensajeRespuesta, pPrecioLocal, 0m, false, respuestaAutorizacionOnLine.InformacionAdicional);
+				respuestaAutorizacionOnLine.NumeroAutorizacionOnLine = pIdAutorizacion.ToString();
+				LogOperacionBL logOperacionBL = new LogOperacionBL();
 				DateTime dateTime = DateTime.UtcNow.AddHours(-5.0);
-				logOperacionBL3.insertarOperacionWeb(dateTime, dateTime, pPeticionJson, pMensaje, "SOLCR", "SATE", pEstacion.IdEstacion, 0);
+				logOperacionBL.insertarOperacionWeb(dateTime, dateTime, pPeticionJson, pMensaje, "SOLCR", "SATE", pEstacion.IdEstacion, 0);
 				break;
 			}
 			case "TEXA":
 			{
-				EstacionBL eStacionBL2 = new EstacionBL();
-				Estacion estacion = eStacionBL2.traerEstacion(pEstacion.IdEstacion);
+				EstacionBL eStacionBL = new EstacionBL();
+				Estacion estacion = eStacionBL.traerEstacion(pEstacion.IdEstacion);
 				// Same FLTEX "key::value;;" parsing as in the sync path; CodigoEDS becomes the
 				// user and Clave the account.
-				string parametrosConfig = eStacionBL2.traerModulosEstacion(pEstacion.IdEstacion, "FLTEX")[0].ParametrosConfig;
-				string[] array = new string[1] { ";;" };
-				string[] array2 = parametrosConfig.Split(array, StringSplitOptions.RemoveEmptyEntries);
+				string parametrosConfig = eStacionBL.traerModulosEstacion(pEstacion.IdEstacion, "FLTEX")[0].ParametrosConfig;
+				string[] separadorParametros = new string[1] { ";;" };
+				string[] parametros = parametrosConfig.Split(separadorParametros, StringSplitOptions.RemoveEmptyEntries);
 				string cuenta = "";
 				string usuario = "";
-				for (int i = 0; i < array2.Length; i++)
+				for (int i = 0; i < parametros.Length; i++)
 				{
-					string[] array3 = new string[1] { "::" };
-					string[] array4 = array2[i].Split(array3, StringSplitOptions.RemoveEmptyEntries);
-					if (array4[0] == "CodigoEDS")
+					string[] separadorValor = new string[1] { "::" };
+					string[] parametro = parametros[i].Split(separadorValor, StringSplitOptions.RemoveEmptyEntries);
+					if (parametro[0] == "CodigoEDS")
 					{
-						usuario = array4[1];
+						usuario = parametro[1];
 					}
-					else if (array4[0] == "Clave")
+					else if (parametro[0] == "Clave")
 					{
-						cuenta = array4[1];
+						cuenta = parametro[1];
 					}
 				}
 				ProductoBL productoBL = new ProductoBL();
@@ -794,9 +794,9 @@ namespace IOTControl
 					pEstado = "RECH";
 				}
 				respuestaAutorizacionOnLine.codRespuesta = "";
-				RespuestaAutorizacionOnLine respuestaAutorizacionOnLine3 = respuestaAutorizacionOnLine;
+				RespuestaAutorizacionOnLine respuestaNumeroAutorizacion = respuestaAutorizacionOnLine;
 				int numeroAutorizacionTexaco = autorizacionTexacoModel.NumeroAutorizacionTexaco;
-				respuestaAutorizacionOnLine3.NumeroAutorizacionOnLine = numeroAutorizacionTexaco.ToString();
+				respuestaNumeroAutorizacion.NumeroAutorizacionOnLine = numeroAutorizacionTexaco.ToString();
 				respuestaAutorizacionOnLine.mensajeRespuesta = autorizacionTexacoModel.Mensaje;
 				if (autorizacionTexacoModel.NombreCliente == null)
 				{
@@ -837,9 +837,9 @@ namespace IOTControl
 				// external price lands in the catch and yields volume 0.
 				try
 				{
-					RespuestaAutorizacionOnLine respuestaAutorizacionOnLine4 = respuestaAutorizacionOnLine;
-					double num24 = autorizacionTexacoModel.ValorAutorizacion;
-					respuestaAutorizacionOnLine4.volumenAutorizado = decimal.Parse(num24.ToString()) / decimal.Parse(autorizacionTexacoModel.PPUTexaco.ToString());
+					RespuestaAutorizacionOnLine respuestaVolumen = respuestaAutorizacionOnLine;
+					double valorAutorizacion = autorizacionTexacoModel.ValorAutorizacion;
+					respuestaVolumen.volumenAutorizado = decimal.Parse(valorAutorizacion.ToString()) / decimal.Parse(autorizacionTexacoModel.PPUTexaco.ToString());
 				}
 				catch (Exception)
 				{
@@ -890,9 +890,9 @@ namespace IOTControl
 			DataTable dataTable = creditoDA.insertarAutorizacionCanastillaCredito(pIdEstacion, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pClaveIdentificador, pValorSolictado, 0);
 			if (dataTable.Rows.Count > 0)
 			{
-				string text = dataTable.Rows[0]["IdEstadoAutorizacion"].ToString();
+				string idEstadoAutorizacion = dataTable.Rows[0]["IdEstadoAutorizacion"].ToString();
 				respuestaAutorizacionCreditoCanastaModel.Mensaje = dataTable.Rows[0]["Mensaje"].ToString();
-				if (text == "AUTO")
+				if (idEstadoAutorizacion == "AUTO")
 				{
 					respuestaAutorizacionCreditoCanastaModel.autorizado = true;
 				}
@@ -902,8 +902,8 @@ namespace IOTControl
 				}
 				if (!respuestaAutorizacionCreditoCanastaModel.autorizado && respuestaAutorizacionCreditoCanastaModel.Mensaje.Contains("Identificador no registrado"))
 				{
-					DataTable dataTable2 = creditoDA.traerPropietariosRedEDS(pIdEstacion);
-					foreach (DataRow row in dataTable2.Rows)
+					DataTable propietariosRed = creditoDA.traerPropietariosRedEDS(pIdEstacion);
+					foreach (DataRow row in propietariosRed.Rows)
 					{
 						int propietarioRed = Convert.ToInt32(row["IdPropietarioEDSRed"]);
 						dataTable = creditoDA.insertarAutorizacionCanastillaCredito(pIdEstacion, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pClaveIdentificador, pValorSolictado, propietarioRed);

@@ -176,7 +176,6 @@ namespace IOTControl
 					// Satelite sales carry their payment breakdown, read by the sale id. Each
 					// row's valor must be convertible to decimal or the batch throws.
 					DataTable formasPago = creditoDA.TraerFormasPagoVentas(venta.idVenta);
-					new List<PagoVenta>();
 					venta.pagosVenta = new List<PagoVenta>();
 					for (int j = 0; j < formasPago.Rows.Count; j++)
 					{

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Station back office: install, database, build, start and test.
 #   ./run.sh install   Debian packages a clean machine lacks (mono, fastcgi-mono-server4, nginx, MariaDB, mosquitto)
-#   ./run.sh db        start MariaDB, create database "iot" and its user, load 006_IOTData/sql/*.sql (drops what was there)
+#   ./run.sh db        start MariaDB, create database "iot" and its user, load IOTData/sql/*.sql (drops what was there)
 #   ./run.sh build     dotnet build of the solution
 #   ./run.sh start     db + build + the outside-systems stand-in (stubs/OutsideSystems) + MQTT broker (mosquitto, 127.0.0.1:1883) and
 #                      station device stand-in (stubs/DispositivoEstacion) + fastcgi-mono-server4 behind nginx on http://127.0.0.1:8080/Default.aspx
@@ -32,7 +32,7 @@ db() {
   mysql -uroot -e "DROP DATABASE IF EXISTS iot; CREATE DATABASE iot CHARACTER SET utf8mb4;
     CREATE USER IF NOT EXISTS 'iot'@'127.0.0.1' IDENTIFIED BY 'iot'; CREATE USER IF NOT EXISTS 'iot'@'localhost' IDENTIFIED BY 'iot';
     GRANT ALL ON iot.* TO 'iot'@'127.0.0.1'; GRANT ALL ON iot.* TO 'iot'@'localhost';"
-  for f in 006_IOTData/sql/*.sql; do mysql -uroot iot < "$f"; done
+  for f in IOTData/sql/*.sql; do mysql -uroot iot < "$f"; done
 }
 
 build() {
@@ -52,7 +52,7 @@ start() {
   db
   build
   stop
-  local ROOT=$TOP/002_IOTWebApp/src
+  local ROOT=$TOP/IOTWebApp/src
   mkdir -p "$RUN/tmp"
   setsid mono stubs/OutsideSystems/bin/Debug/net48/OutsideSystems.exe stubs/OutsideSystems/datos.json </dev/null >"$RUN/outside.log" 2>&1 & echo $! >"$RUN/outside.pid"
   # MQTT broker of the station (Estacion.MQTTURL tcp://127.0.0.1:1883) and the stand-in dispenser cards / tank gauge.

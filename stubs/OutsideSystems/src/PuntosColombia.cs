@@ -1,5 +1,5 @@
 // Stand-in del programa de fidelizacion Puntos Colombia (puerto 8090, rutas /puntoscolombia/<Operacion>),
-// con el protocolo JSON que define 003_IOTWebClient/src/PuntosColombia/PuntosColombiaService.cs.
+// con el protocolo JSON que define IOTWebClient/src/PuntosColombia/PuntosColombiaService.cs.
 // RenovarAccessToken emite un token (vence en SegundosToken) al ClientId/ClientSecret de datos.json;
 // AcumularFidelizarVenta lo exige (Bearer), acumula al cliente un punto por cada PesosPorPunto de la venta
 // mas el bono de la familia del producto, una vez por comercio y venta; los rechazos van con estado 4xx y

@@ -1,5 +1,5 @@
 // Stand-in del credito de flotas Texaco (puerto 8090, rutas /texaco/<Operacion>), con el protocolo JSON que
-// define 003_IOTWebClient/src/Texaco/TexacoService.cs. La estacion se identifica con Usuario (CodigoEDS) y
+// define IOTWebClient/src/Texaco/TexacoService.cs. La estacion se identifica con Usuario (CodigoEDS) y
 // Cuenta (Clave) del modulo FLTEX. AutorizacionTexaco reserva el cupo del vehiculo (saldo menos lo reservado,
 // acotado por el cupo de la visita) al precio Texaco de la estacion; RegistrarVentaCombustible liquida la
 // reserva y descuenta la venta; LiberarCupo devuelve la reserva.

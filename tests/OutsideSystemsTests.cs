@@ -186,6 +186,7 @@ namespace IOT.Tests
             DataRow fila = UltimaAutorizacion(e, pSistema);
             Assert.Equal("AUTO", fila["IdEstadoAutorizacion"]);
             Assert.Equal(r.dineroAutorizado, Convert.ToDecimal(fila["Dinero"]));
+            Assert.Equal(Convert.ToBoolean(fila["EsDinero"]), r.esDinero);
             if (pSistema == "SATE")
                 Assert.True(new CreditoBL().insertarInformacionAdicionalTerpel("Orden de compra 4471", Convert.ToInt32(fila["IdAutorizacionOnLine"])));
 

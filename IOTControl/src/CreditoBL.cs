@@ -403,9 +403,10 @@ namespace IOTControl
 						// Convert.ToInt16 throws for owner ids above 32767. The canasta path uses
 						// Int32 instead.
 						int propietarioRed = Convert.ToInt16(row["IdPropietarioEDSRed"]);
-						dataTable = creditoDA.insertarAutorizacionSKY(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pIdTipoIdentificador, pClaveIdentificador, propietarioRed);
-						if (dataTable.Rows.Count > 0)
+						DataTable dataTableRed = creditoDA.insertarAutorizacionSKY(pEstacion.IdEstacion, pIdGrado, pKilometraje, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pTipoSistemaValidar, pIdTipoIdentificador, pClaveIdentificador, propietarioRed);
+						if (dataTableRed.Rows.Count > 0)
 						{
+							dataTable = dataTableRed;
 							if (dataTable.Rows[0]["IdEstadoAutorizacion"].ToString() == "AUTO")
 							{
 								respuestaAutorizacionOnLine.autorizado = true;
@@ -514,6 +515,7 @@ namespace IOTControl
 				{
 					esDinero = true;
 				}
+				respuestaAutorizacionOnLine.esDinero = esDinero;
 				RespuestaAutorizacionOnLine respuestaPpu = respuestaAutorizacionOnLine;
 				double ppuSaldo = respuestaModel.Ppu;
 				respuestaPpu.ppu = decimal.Parse(ppuSaldo.ToString());
@@ -637,6 +639,7 @@ namespace IOTControl
 				{
 					esDinero = true;
 				}
+				respuestaAutorizacionOnLine.esDinero = esDinero;
 				RespuestaAutorizacionOnLine respuestaPpu = respuestaAutorizacionOnLine;
 				double ppuSaldo = respuestaModel.Ppu;
 				respuestaPpu.ppu = decimal.Parse(ppuSaldo.ToString());
@@ -905,9 +908,10 @@ namespace IOTControl
 					foreach (DataRow row in propietariosRed.Rows)
 					{
 						int propietarioRed = Convert.ToInt32(row["IdPropietarioEDSRed"]);
-						dataTable = creditoDA.insertarAutorizacionCanastillaCredito(pIdEstacion, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pClaveIdentificador, pValorSolictado, propietarioRed);
-						if (dataTable.Rows.Count > 0)
+						DataTable dataTableRed = creditoDA.insertarAutorizacionCanastillaCredito(pIdEstacion, pIdentificadorWeb, pIdIslero, pFechaInicioTurno, pIdTipoIdentificador, pClaveIdentificador, pValorSolictado, propietarioRed);
+						if (dataTableRed.Rows.Count > 0)
 						{
+							dataTable = dataTableRed;
 							if (dataTable.Rows[0]["IdEstadoAutorizacion"].ToString() == "AUTO")
 							{
 								respuestaAutorizacionCreditoCanastaModel.autorizado = true;
@@ -918,8 +922,8 @@ namespace IOTControl
 					}
 				}
 			}
-			// Reads from the last result returned, so on a network retry the id, the state and the
-			// message belong to that attempt.
+			// Reads from the last result that returned rows, so on a network retry the id, the state
+			// and the message belong to that attempt.
 			respuestaAutorizacionCreditoCanastaModel.Mensaje = dataTable.Rows[0]["Mensaje"].ToString();
 			respuestaAutorizacionCreditoCanastaModel.IdAutorizacionCanastillaCredito = int.Parse(dataTable.Rows[0]["IdAutorizacionCanastillaCredito"].ToString());
 			if (respuestaAutorizacionCreditoCanastaModel.autorizado)

@@ -85,11 +85,11 @@ namespace IOT.Tests
         }
 
         /// <summary>Como la terminal: identificador y clave cifrados con RijndaelSKY, tipo BANDA, precio local 15000.</summary>
-        private static RespuestaAutorizacionOnLine Autorizar(Escenario e, string pIdentificador, string pClave)
+        private static RespuestaAutorizacionOnLine Autorizar(Escenario e, string pIdentificador, string pClave, decimal pPrecio = 15000m)
         {
             RijndaelSKY rijndael = new RijndaelSKY();
             return new CreditoBL().AutorizacionOnLineMultiple(e.IdEstacion, e.IdGrado, 15000, rijndael.Encriptar(pIdentificador), e.IdIslero, e.Apertura, "BANDA",
-                rijndael.Encriptar(pClave), e.IdDispensador, 15000m, "");
+                rijndael.Encriptar(pClave), e.IdDispensador, pPrecio, "");
         }
 
         private static DataRow UltimaAutorizacion(Escenario e, string pSistema)
@@ -197,6 +197,24 @@ namespace IOT.Tests
             Assert.Equal("RECH", UltimaAutorizacion(e, pSistema)["IdEstadoAutorizacion"]);
         }
 
+        [Fact]
+        public void L01_Satelite_PrecioConDecimalesEnCulturaDeComaDecimal()
+        {
+            Escenario e = CrearEstacion("SKY", 0, "SATE", 7001);
+            RespuestaAutorizacionOnLine r = EnCulturaDeComa(() => Autorizar(e, "7001002003", "1234", 15000.5m));
+
+            Assert.True(r.autorizado, r.mensajeRespuesta);
+            Assert.Equal(15000.5m, Convert.ToDecimal(UltimaAutorizacion(e, "SATE")["Precio"]));
+        }
+
+        private static T EnCulturaDeComa<T>(Func<T> pAccion)
+        {
+            System.Globalization.CultureInfo cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-CO");
+            try { return pAccion(); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = cultura; }
+        }
+
         // ------------------------------------------------------------ L02
 
         [Theory]
@@ -265,6 +283,7 @@ namespace IOT.Tests
             Assert.Equal("7001002005", saldo.nroTarjeta);
             Assert.Equal("Clave incorrecta", new CreditoBL().SolicitaSaldo(e.IdEstacion, rijndael.Encriptar("7001002005"), "BANDA", rijndael.Encriptar("0000")).mensaje);
             Assert.Equal(2, Convert.ToInt32(Conexion.Escalar("SELECT COUNT(*) FROM LogOperacionWeb WHERE IdTipoOperacion = 'SOLCR' AND IdTipoSistema = 'SATE' AND IdEstacion = @e", "@e", e.IdEstacion)));
+            Assert.Equal("Tarjeta no registrada", new CreditoBL().SolicitaSaldo(e.IdEstacion, rijndael.Encriptar("TX-7001"), "BANDA", rijndael.Encriptar("5678")).mensaje);
         }
 
         [Fact]

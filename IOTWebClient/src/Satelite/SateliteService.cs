@@ -220,7 +220,7 @@ namespace IOTWebClient.Satelite
             try
             {
                 jsonMovs = "{\"PCC\":\"" + TextoJson(pCodigoDispensadorEDS) + "\",\"IP\":"
-                    + pCodigoProductoQuadator.ToString() + ",\"PDV\":" + pPrecioCliente.ToString()
+                    + pCodigoProductoQuadator.ToString() + ",\"PDV\":" + pPrecioCliente.ToString().Replace(',', '.')
                     + ",\"KV\":" + pKiometraje.ToString() + ",\"IB\":\"" + TextoJson(pIdentificadorWeb) + "\",\"NS\":\"" + TextoJson(passwordCliente) + "\",\"TI\":\"" + TextoJson(pTipoIdentificador) + "\",\"UI\":\"" + 0.ToString() + "\",\"PL\":\"" + "\"}";
                 osm.PeticionJson = jsonMovs;
                 jsonEnvio = jsonMovs;
@@ -482,16 +482,16 @@ namespace IOTWebClient.Satelite
                 switch (pTipoIdentificador)
                 {
                     case "1":
-                        jsonMovs = jsonMovs + "\"esCodigoBarras\":false,\"CodBarras\":null,\"BandaMagnetica\":null,\"NoSeguridad\":null,\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":" + pIdentificadorWeb + "}}";
+                        jsonMovs = jsonMovs + "\"esCodigoBarras\":false,\"CodBarras\":null,\"BandaMagnetica\":null,\"NoSeguridad\":null,\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":\"" + TextoJson(pIdentificadorWeb) + "\"}}";
                         break;
                     case "2":
-                        jsonMovs = jsonMovs + "\"esCodigoBarras\":false,\"CodBarras\":null,\"BandaMagnetica\":" + pIdentificadorWeb + ",\"NoSeguridad\":null,\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":" + pIdentificadorWeb + "}}";
+                        jsonMovs = jsonMovs + "\"esCodigoBarras\":false,\"CodBarras\":null,\"BandaMagnetica\":\"" + TextoJson(pIdentificadorWeb) + "\",\"NoSeguridad\":null,\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":\"" + TextoJson(pIdentificadorWeb) + "\"}}";
                         break;
                     case "3":
-                        jsonMovs = jsonMovs + "\"esCodigoBarras\":false,\"CodBarras\":null,\"BandaMagnetica\":" + pIdentificadorWeb + ",\"NoSeguridad\":\"" + TextoJson(passwordClientes) + "\",\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":null}}";
+                        jsonMovs = jsonMovs + "\"esCodigoBarras\":false,\"CodBarras\":null,\"BandaMagnetica\":\"" + TextoJson(pIdentificadorWeb) + "\",\"NoSeguridad\":\"" + TextoJson(passwordClientes) + "\",\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":null}}";
                         break;
                     case "4":
-                        jsonMovs = jsonMovs + "\"esCodigoBarras\":true,\"CodBarras\":" + pIdentificadorWeb + ",\"BandaMagnetica\":null,\"NoSeguridad\":null,\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":null}}";
+                        jsonMovs = jsonMovs + "\"esCodigoBarras\":true,\"CodBarras\":\"" + TextoJson(pIdentificadorWeb) + "\",\"BandaMagnetica\":null,\"NoSeguridad\":null,\"Identificacion\":null,\"tipoIdentificador\":" + pTipoIdentificador + ",\"serial\":null}}";
                         break;
                 }
                 osm.PeticionJson = jsonMovs;

@@ -398,9 +398,10 @@ namespace IOT.Tests
             // Venta pagada con millas: 30000 / 30 pesos por milla = 1000 millas.
             int programacion = Programar(e, "SATE", "CC", "52123456");
             Venta venta = NuevaVenta(e, 30000m, "EFEC");
+            venta.precio = 14999.5m;
             int recibo = new VentaBL().insertarVenta(venta, programacion, 1);
             int millasAntes = (int)Estado("SateliteMiles")["Clientes"].First(x => (string)x["Documento"] == "52123456")["Millas"];
-            Assert.True(miles.RedimirVenta(7001, "301", "CC", "52123456", "", "", "", venta, "2468", 30m, out mensaje, out fecha, out envio, out respuesta), mensaje);
+            Assert.True(EnCulturaDeComa(() => miles.RedimirVenta(7001, "301", "CC", "52123456", "", "", "", venta, "2468", 30m, out mensaje, out fecha, out envio, out respuesta)), mensaje);
             Assert.Equal(millasAntes - 1000, (int)Estado("SateliteMiles")["Clientes"].First(x => (string)x["Documento"] == "52123456")["Millas"]);
             List<PagoVenta> pagos = new List<PagoVenta> { new PagoVenta { idFormaPago = "LIFEM", valor = 30000m, referenciaPago = "" } };
             Assert.True(new VentaBL().insertarRedencionVenta(recibo, e.IdEstacion, pagos, "4", "52123456", "SATE", "", 1000));
@@ -410,7 +411,7 @@ namespace IOT.Tests
             Assert.True(miles.ValidarVoucher(7001, "VOU-L09-01", 20000m, "", "", "", out mensaje, out fecha, out envio, out respuesta), mensaje);
             Venta conVoucher = NuevaVenta(e, 25000m, "EFEC");
             conVoucher.pagosVenta = new List<PagoVenta> { new PagoVenta { idFormaPago = "VOULM", valor = 20000m, referenciaPago = "VOU-L09-01" } };
-            Assert.True(miles.ReclamarVoucher(conVoucher, 7001, "301", "CC", "52123456", "", "", "", out mensaje, out fecha, out envio, out respuesta), mensaje);
+            Assert.True(EnCulturaDeComa(() => miles.ReclamarVoucher(conVoucher, 7001, "301", "CC", "52123456", "", "", "", out mensaje, out fecha, out envio, out respuesta)), mensaje);
             Assert.Equal("Reclamar Valido.", mensaje);
 
             Assert.True(new VentaBL().insertarCancelacionRedencionVenta(recibo, e.IdEstacion));

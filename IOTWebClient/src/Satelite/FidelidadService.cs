@@ -381,7 +381,7 @@ namespace IOTWebClient.Satelite
                                    "        \"productos\": [{\n" +
                                    "            \"idProducto\": \"" + JsonEscape(codigoProducto) + "\",\n" +
                                    "            \"cantidad\": " + _volumen + ",\n" +
-                                   "            \"valorUnitario\": " + datosFidelizarVenta.precio + ",\n" +
+                                   "            \"valorUnitario\": " + datosFidelizarVenta.precio.ToString().Replace(",", ".") + ",\n" +
                                    "            \"marca\": \"Quadator\",\n" +
                                    "            \"categoria\": \"categoria\",\n" +
                                    "            \"subcategoria\": \"subcategoria\",\n" +
@@ -651,8 +651,8 @@ namespace IOTWebClient.Satelite
                             "        \"tipoVenta\": \"L\",\n" +
                             "        \"productos\": [{\n" +
                             "            \"idProducto\": \"" + JsonEscape(pCodigoProducto) + "\",\n" +
-                            "            \"cantidad\": " + datosFidelizarVenta.volumen + ",\n" +
-                            "            \"valorUnitario\": " + datosFidelizarVenta.precio + ",\n" +
+                            "            \"cantidad\": " + datosFidelizarVenta.volumen.ToString().Replace(",", ".") + ",\n" +
+                            "            \"valorUnitario\": " + datosFidelizarVenta.precio.ToString().Replace(",", ".") + ",\n" +
                             "            \"marca\": \"Quadator\",\n" +
                             "            \"categoria\": \"categoria\",\n" +
                             "            \"subcategoria\": \"subcategoria\",\n" +

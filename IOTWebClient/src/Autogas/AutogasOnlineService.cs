@@ -10,8 +10,8 @@ using System.Runtime.Serialization.Json;
 namespace IOTWebClient.Autogas
 {
     /// <summary>
-    /// Client for the fleet authorization service over WCF. Database credentials go inside every
-    /// JSON frame sent.
+    /// Client for the fleet authorization service over WCF. Database credentials, read from the
+    /// UsuarioBdAutogas and PasswordBdAutogas settings, go inside every JSON frame sent.
     /// </summary>
     public class AutogasOnlineService
     {
@@ -20,8 +20,8 @@ namespace IOTWebClient.Autogas
 
         public AutogasOnlineService()
         {
-            _PasswordBd = "<db-password>";
-            _UsuarioBd = "<db-user>";
+            _PasswordBd = System.Configuration.ConfigurationManager.AppSettings["PasswordBdAutogas"];
+            _UsuarioBd = System.Configuration.ConfigurationManager.AppSettings["UsuarioBdAutogas"];
         }
 
         /// <summary>

@@ -7,7 +7,8 @@ namespace IOTWebClient.MasterOnline
 {
     /// <summary>
     /// Wraps the fleet-credit service client. Each call sends its data as a JSON string and reads a
-    /// JSON string back. Every call carries the database user and password set in the constructor.
+    /// JSON string back. Every call carries the database user and password that the constructor reads
+    /// from the UsuarioBdMasterOnline and PasswordBdMasterOnline settings.
     /// A response code of "00" is the only value treated as success.
     /// </summary>
     public class MasterOnlineService
@@ -21,8 +22,8 @@ namespace IOTWebClient.MasterOnline
         public MasterOnlineService()
         {
             //Credenciales de la Base de Datos del IOT
-            _PasswordBd = "<db-password>";
-            _UsuarioBd = "PEUsuarioEstacion";
+            _PasswordBd = System.Configuration.ConfigurationManager.AppSettings["PasswordBdMasterOnline"];
+            _UsuarioBd = System.Configuration.ConfigurationManager.AppSettings["UsuarioBdMasterOnline"];
         }
 
         /// <summary>

@@ -164,8 +164,7 @@ namespace IOTWebApp
                     }
 
                     BodCanastillaActual.IdEstacion = int.Parse(fila.Cells[2].Text);
-                    // The name is taken from cell 0, the same cell read as the storeroom id.
-                    BodCanastillaActual.Nombre = fila.Cells[0].Text;
+                    BodCanastillaActual.Nombre = Server.HtmlDecode(fila.Cells[3].Text);
                     BodCanastillaActual.Activo = ((System.Web.UI.WebControls.CheckBox)
                         fila.FindControl("ckActivo")).Checked;
                     BodCanastillaActual.FechaActualizacion = System.DateTime.Now;

@@ -18,6 +18,7 @@ namespace IOT.Tests
             public string Nombre { get; set; }
             public decimal Precio { get; set; }
             public IList Lotes { get; set; }
+            public int? Existencias { get; set; }
         }
 
         [Fact]
@@ -29,7 +30,8 @@ namespace IOT.Tests
             ventas.Columns.Add("Dinero", typeof(int));
             ventas.Rows.Add("Corriente", 105000);
             ventas.Rows.Add("Extra", 55000);
-            Producto[] productos = { new Producto { Nombre = "Aceite", Precio = 35000.5m, Lotes = new ArrayList { 1, 2 } } };
+            Producto[] productos = { new Producto { Nombre = "Aceite", Precio = 35000.5m, Lotes = new ArrayList { 1, 2 }, Existencias = 4 },
+                new Producto { Nombre = "Filtro", Precio = 12000m, Lotes = new ArrayList() } };
             using (SpreadsheetDocument documento = SpreadsheetDocument.Create(ruta, SpreadsheetDocumentType.Workbook))
             {
                 Spreadsheet hoja = new Spreadsheet(documento);
@@ -39,6 +41,9 @@ namespace IOT.Tests
                 hoja.Add("Total", 5, 1, primera);
                 hoja.Add(12.5m, "B5", primera);
                 hoja.FormatCell("B5", primera, CellStyleType.Currency);
+                hoja.Add(3, "C6", primera);
+                hoja.Add("Saldo", 6, 1, primera);
+                hoja.Add(5, "C6", primera);
                 hoja.AddConditionalFormatting("B5:B5", primera, ConditionalFormattingType.Bad, ConditionalFormattingOperatorValues.LessThan, "0");
                 hoja.AddSheet("Datos", libro);
                 WorksheetPart datos = TraerHoja(libro, "Datos");
@@ -54,8 +59,10 @@ namespace IOT.Tests
                 Assert.Equal("Aceite", TraerCelda(primera, "A2").InnerText);
                 Assert.Equal("35000.5", TraerCelda(primera, "B2").InnerText);
                 Assert.Equal("2", TraerCelda(primera, "C2").InnerText);
+                Assert.Equal("4", TraerCelda(primera, "D2").InnerText);
                 Assert.Equal("12.5", TraerCelda(primera, "B5").InnerText);
                 Assert.Equal((uint)CellStyleType.Currency, TraerCelda(primera, "B5").StyleIndex.Value);
+                Assert.Equal(new[] { "A6 Saldo", "C6 5" }, primera.Worksheet.Descendants<Row>().Single(r => r.RowIndex.Value == 6).Elements<Cell>().Select(c => c.CellReference.Value + " " + c.InnerText));
                 Table tabla = datos.TableDefinitionParts.Single().Table;
                 Assert.Equal("A1:B3", tabla.Reference.Value);
                 Assert.NotEqual(primera.TableDefinitionParts.Single().Table.Id.Value, tabla.Id.Value);

@@ -271,7 +271,7 @@ namespace Wrapper.OpenXml
                 }
                 else
                 {
-                    dt.Columns.Add(new DataColumn(prp.Name, prp.PropertyType));
+                    dt.Columns.Add(new DataColumn(prp.Name, Nullable.GetUnderlyingType(prp.PropertyType) ?? prp.PropertyType));
                 }
             }
             foreach (T item in t)
@@ -314,9 +314,9 @@ namespace Wrapper.OpenXml
                     }
                     else
                     {
-                        // Null property values must be avoided when the table is written, since
-                        // createCell calls GetType on each value.
-                        dr[prop.Name] = prop.GetValue(item, null);
+                        // A null property value is stored as DBNull, which createCell writes as an
+                        // empty text cell.
+                        dr[prop.Name] = prop.GetValue(item, null) ?? DBNull.Value;
                     }
                 }
                 dt.Rows.Add(dr);
@@ -400,13 +400,18 @@ namespace Wrapper.OpenXml
             return r;
         }
         /// <summary>
-        /// Cells are appended after any existing cells of the row, starting at column col, e.g. col
-        /// 2 with three values fills B, C and D.
+        /// Cells are placed in column order among the existing cells of the row, starting at column
+        /// col, e.g. col 2 with three values fills B, C and D; a cell already at that reference is
+        /// replaced.
         /// </summary>
         private void addToRow(ss.Row r, uint col, uint index, Object[] row) {
             for (uint i = 0; i < row.Length; i++)
             {
-                r.Append(createCell(getHeader(col + (uint)(i)), index, row[i]));
+                ss.Cell cell = createCell(getHeader(col + (uint)(i)), index, row[i]);
+                ss.Cell next = r.ChildElements.Cast<ss.Cell>().Where(c => getCordinates(c.CellReference)[1] >= col + i).FirstOrDefault();
+                if (next == null) r.Append(cell);
+                else if (next.CellReference == cell.CellReference) r.ReplaceChild(cell, next);
+                else r.InsertBefore(cell, next);
             }
         }
         /// <summary>

@@ -329,6 +329,38 @@ namespace IOT.Tests
         }
 
         [Fact]
+        public void SubirVehiculosPorCuenta_XlsConCeldasSinEscribirYXlsxConFilaEnBlanco()
+        {
+            int idCliente = CrearCliente(Unico("Cliente hoja "));
+            int idCuenta = CrearCuenta(idCliente, "Hoja", 0m);
+            using (WebClient c = Entrar())
+            {
+                c.Get("SubirVehiculosPorCuenta.aspx");
+                c.PostBack(P + "TabPanelCuenta$DropDownListClienteEDS", P + "TabPanelCuenta$DropDownListClienteEDS", idCliente.ToString());
+                c.PostBack(P + "TabPanelCuenta$DropDownListCuentaClienteEDS", P + "TabPanelCuenta$DropDownListCuentaClienteEDS", idCuenta.ToString());
+                foreach (NPOI.SS.UserModel.IWorkbook libro in new NPOI.SS.UserModel.IWorkbook[] { new NPOI.HSSF.UserModel.HSSFWorkbook(), new NPOI.XSSF.UserModel.XSSFWorkbook() })
+                {
+                    // Encabezado, fila 2 sin escribir y fila 3 con cliente, cuenta, placa y LUNES (celda 26); las demas celdas no existen.
+                    string placa = Unico("H").Substring(0, 6);
+                    NPOI.SS.UserModel.ISheet hoja = libro.CreateSheet("Vehiculos");
+                    hoja.CreateRow(0).CreateCell(0).SetCellValue("NombreCliente");
+                    NPOI.SS.UserModel.IRow fila = hoja.CreateRow(2);
+                    fila.CreateCell(0).SetCellValue("Cliente");
+                    fila.CreateCell(1).SetCellValue("Hoja");
+                    fila.CreateCell(2).SetCellValue(placa);
+                    fila.CreateCell(26).SetCellValue("SI");
+                    MemoryStream ms = new MemoryStream();
+                    libro.Write(ms);
+                    c.PostBackArchivo(P + "TabPanelCuenta$LinkButtonImportarExcel", P + "TabPanelCuenta$FileUpload1", libro is NPOI.HSSF.UserModel.HSSFWorkbook ? "hoja.xls" : "hoja.xlsx", ms.ToArray());
+
+                    Assert.Equal("Se han modificado o agregado algunos vehículos de la cuenta", c.Texto("LabelMensaje"));
+                    RestriccionVehiculoBL restriccionBL = new RestriccionVehiculoBL();
+                    Assert.Equal(2, restriccionBL.TraerRestriccionesDia(restriccionBL.TraerRestriccionVehiculo(1, placa).IdRestriccionVehiculo).Single().Dia);
+                }
+            }
+        }
+
+        [Fact]
         public void ClienteYCuenta_ReglasDeDuplicadosYMovimientosDeSaldo()
         {
             string nombre = Unico("Regla ");

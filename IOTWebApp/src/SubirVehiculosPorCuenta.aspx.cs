@@ -18,8 +18,8 @@ namespace IOTWebApp
         List<VehiculoExportarModel> _listVehiculo;
         protected void Page_Load(object sender, EventArgs e)
         {
-            // The session object is cast without a null check, so a request with no "SessionSky"
-            // entry throws here before the module check runs.
+            // A request with no "SessionSky" entry never gets here: Principal.master's Page_Init
+            // has already redirected it to LogOut.aspx.
             sessionSky = (SessionSky)Session["SessionSky"];
             // Access requires the "FLOTL" module on the station. Redirect ends the response, so
             // nothing below runs for users without it.
@@ -116,6 +116,8 @@ namespace IOTWebApp
                                     {
                                         //CARGA EL CONTENIDO DEL ARCHIVO SELECCIONADO
                                         HSSFWorkbook hssfwb = new HSSFWorkbook(file);
+                                        // Cells never written come back blank instead of null.
+                                        hssfwb.MissingCellPolicy = MissingCellPolicy.CREATE_NULL_AS_BLANK;
                                         //OBTIENE LA PRIMERA HOJA DE LA EXCEL
 
                                         ISheet sheet = hssfwb.GetSheetAt(0);
@@ -131,11 +133,9 @@ namespace IOTWebApp
                                             if (sheet.GetRow(row) != null)
                                             {
                                                
-                                                    // The .xls branch reads only cells 0 to 24, ending
-                                                    // at SUPR. The day-of-week fields DOMINGO to SABADO
-                                                    // are never set here, so an .xls upload leaves them
-                                                    // at their default while an .xlsx upload fills them
-                                                    // from columns 26 to 32.
+                                                    // The .xls branch reads cells 0 to 31: SUPR at 24,
+                                                    // then the day-of-week fields DOMINGO to SABADO at
+                                                    // 25 to 31, the .xlsx columns 26 to 32.
                                                     VehiculoExportarModel vehiculoExportarModel = new VehiculoExportarModel();
                                                     //verifica si el campo es tipo double o string
                                                     switch (sheet.GetRow(row).GetCell(0).CellType)
@@ -447,6 +447,90 @@ namespace IOTWebApp
                                                             vehiculoExportarModel.SUPR = string.Empty;
                                                             break;
                                                     }
+                                                    switch (sheet.GetRow(row).GetCell(25).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.DOMINGO = sheet.GetRow(row).GetCell(25).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.DOMINGO = sheet.GetRow(row).GetCell(25).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.DOMINGO = string.Empty;
+                                                            break;
+                                                    }
+                                                    switch (sheet.GetRow(row).GetCell(26).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.LUNES = sheet.GetRow(row).GetCell(26).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.LUNES = sheet.GetRow(row).GetCell(26).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.LUNES = string.Empty;
+                                                            break;
+                                                    }
+                                                    switch (sheet.GetRow(row).GetCell(27).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.MARTES = sheet.GetRow(row).GetCell(27).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.MARTES = sheet.GetRow(row).GetCell(27).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.MARTES = string.Empty;
+                                                            break;
+                                                    }
+                                                    switch (sheet.GetRow(row).GetCell(28).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.MIERCOLES = sheet.GetRow(row).GetCell(28).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.MIERCOLES = sheet.GetRow(row).GetCell(28).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.MIERCOLES = string.Empty;
+                                                            break;
+                                                    }
+                                                    switch (sheet.GetRow(row).GetCell(29).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.JUEVES = sheet.GetRow(row).GetCell(29).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.JUEVES = sheet.GetRow(row).GetCell(29).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.JUEVES = string.Empty;
+                                                            break;
+                                                    }
+                                                    switch (sheet.GetRow(row).GetCell(30).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.VIERNES = sheet.GetRow(row).GetCell(30).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.VIERNES = sheet.GetRow(row).GetCell(30).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.VIERNES = string.Empty;
+                                                            break;
+                                                    }
+                                                    switch (sheet.GetRow(row).GetCell(31).CellType)
+                                                    {
+                                                        case CellType.Numeric:
+                                                            vehiculoExportarModel.SABADO = sheet.GetRow(row).GetCell(31).NumericCellValue.ToString();
+                                                            break;
+                                                        case CellType.String:
+                                                            vehiculoExportarModel.SABADO = sheet.GetRow(row).GetCell(31).StringCellValue.ToString();
+                                                            break;
+                                                        case CellType.Blank:
+                                                            vehiculoExportarModel.SABADO = string.Empty;
+                                                            break;
+                                                    }
 
                                                     recordList.Add(vehiculoExportarModel);
                                             }
@@ -468,13 +552,11 @@ namespace IOTWebApp
                                     for (int row = rowStart; row <= ws.Dimension.End.Row; row++)
                                     {
                                         VehiculoExportarModel vehiculoExportarModel = new VehiculoExportarModel();
-                                        // Columns 1 and 2 are read without a null check, so a
-                                        // blank client name or account name throws and stops the
-                                        // whole import before anything is saved. Unlike the .xls
-                                        // branch, only the client name is upper-cased here, not
-                                        // the account name.
-                                        vehiculoExportarModel.NombreCliente = ws.Cells[row, 1].Value.ToString().ToUpper();
-                                        vehiculoExportarModel.NombreCuenta = ws.Cells[row, 2].Value.ToString();
+                                        // A blank client name or account name is read as an
+                                        // empty text. Unlike the .xls branch, only the client name
+                                        // is upper-cased here, not the account name.
+                                        vehiculoExportarModel.NombreCliente = Convert.ToString(ws.Cells[row, 1].Value).ToUpper();
+                                        vehiculoExportarModel.NombreCuenta = Convert.ToString(ws.Cells[row, 2].Value);
                                         // EPPlus cell addresses are 1-based. Column n here holds
                                         // the same field as cell n-1 in the .xls branch, so the
                                         // two layouts must be kept in step when a column is added.
